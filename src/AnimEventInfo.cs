@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AnimEventInfo
+{
+	public Transform sender;
+	public string data;
+}

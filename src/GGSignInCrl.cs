@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// Sign-in manager whose methods currently do nothing, so callers get no callback.
+/// </summary>
+public class GGSignInCrl : AutoGenManagers<GGSignInCrl>
+{
+    /// <summary>
+    /// The body is empty, so actionWhenComplete is never invoked.
+    /// </summary>
+    public void SignIn(Action<string> actionWhenComplete)
+    {
+
+    }
+
+    public void Disconnect()
+    {
+
+    }
+}

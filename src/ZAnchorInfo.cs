@@ -1,0 +1,22 @@
+using DG.Tweening;
+using UnityEngine;
+using Utility;
+using ZMC;
+
+/// <summary>
+/// Answers position requests on masterTF with the world position of the above-head anchor.
+/// </summary>
+public class ZAnchorInfo : MonoBehaviour
+{
+    public Transform masterTF, aboveHeadTF;
+
+    void Start()
+    {
+        Req.Ins.RegisterHandle(masterTF.gameObject, CydaFen.GameEvent.AskForAboveHeadPosition.ToString(), OnAskForAboveHeadPosition);
+    }
+
+    object OnAskForAboveHeadPosition(object[] data)
+    {
+        return aboveHeadTF.position; 
+    }
+}
