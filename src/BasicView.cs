@@ -1,4 +1,3 @@
-using ZO;
 using UnityEngine;
 using UnityEngine.UI;
 

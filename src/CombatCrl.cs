@@ -621,7 +621,7 @@ public class CombatCrl : MonoBehaviour
 								(object wasted) =>
 								{
 									DialogController.Ins.Hide(dialog.transform);
-									GlobalController.Ins.OnPlayerRestart();
+									GlobalController.Ins.OnPlayerRestart(new List<SlotSave>(), 0);
 								}
 							);
 		dialog.btnKeep.SetAction(
@@ -689,7 +689,7 @@ public class CombatCrl : MonoBehaviour
 				}
 				else
 				{
-					GlobalController.Ins.OnPlayerRestart();
+					GlobalController.Ins.OnPlayerRestart(new List<SlotSave>(), 0);
 				}
 			})
 		});

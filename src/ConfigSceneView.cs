@@ -76,7 +76,7 @@ public class ConfigSceneView : MonoBehaviour {
 		});
 		foreach(var objID in list) {
 			// ObjID.none gets no menu button.
-			if(objID == ObjID.none) {
+			if(objID == ObjID.None) {
 				continue;
 			}
 

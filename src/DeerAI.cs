@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
+using CydaFen;
 
 /// <summary>
 /// Makes a deer flee from anything it sees or anything that hits it, staying inside a land of landW

@@ -78,6 +78,20 @@ public class EventManager {
     {
         return listEventListener.Count;
     }
+
+    /// <summary>
+    /// A copy of the event's listeners (empty when none). Evt keeps its listeners in this registry
+    /// and calls them from the copy.
+    /// </summary>
+    internal static List<Action<object>> CopyListeners(string eventName)
+    {
+        List<Action<object>> list;
+        if (!listEventListener.TryGetValue(eventName, out list))
+        {
+            return new List<Action<object>>();
+        }
+        return new List<Action<object>>(list);
+    }
     
     
 

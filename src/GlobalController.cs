@@ -575,7 +575,7 @@ public class GlobalController : MonoBehaviour
                     }
                     LandCrl.Ins.Delete(bs);
                     LandView.Ins.RemoveGOFromList(masterTF.gameObject);
-                    Invoker.invoke(delegate
+                    Invoker.invoke((Action)delegate
                     {
                         if (masterTF == null)
                             return;

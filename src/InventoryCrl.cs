@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Collections;
 
 /// <summary>
 /// script is used to manage the player inventory,

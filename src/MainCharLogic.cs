@@ -201,6 +201,7 @@ public partial class MainCharLogic : MonoBehaviour
 
 	public void OnPlayerPressAtk (object wasted)
 	{
+		PressAtk();
 	}
 
 	private void OnMeleeAtkImpact (SlotSave wpSlot, float range)
@@ -213,6 +214,7 @@ public partial class MainCharLogic : MonoBehaviour
 			hitPos.y = transform.position.y;
 			if ((hitPos - transform.position).sqrMagnitude <= range * range)
 			{
+				Evt.Ins.Fire(CydaFen.GameEvent.OnMainPlayerMeleeAtk.ToString(), GameUtil.Ins.GetMasterTF(hit.collider.transform), ray.direction, hit);
 			}
 		}
 	}

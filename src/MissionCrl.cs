@@ -1,5 +1,4 @@
 using UnityEngine;
-using PublicSettingConfigure;
 using ZCFrame;
 
 public class MissionCrl : MonoBehaviour {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
-using FullSerializer;
 using System;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

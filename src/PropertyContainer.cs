@@ -1,4 +1,3 @@
-using  Global;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

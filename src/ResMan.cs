@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using UnityEngine.SceneManagement;
-using Global;
 using System.Linq;
-using UnityEngine.Assertions;
 using SDK;
 
 /// <summary>

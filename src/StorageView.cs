@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using FullSerializer;
 using System;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using SDKBOX;
+using SDK;
 
 //this Class the context-controller for game shop
 public class StoreCrl : MonoBehaviour{

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using SDK;
 public class StoreView : Crl<StoreView>
 {
     public MButton btnClose;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
 using System.Reflection;
-using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using CydaFen;
 

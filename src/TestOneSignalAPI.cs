@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public class TestOneSignalAPI : MonoBehaviour {

@@ -1,4 +1,3 @@
-using Extension;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -8,14 +7,6 @@ using UnityEngine.Advertisements;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Utility;
-using ZAnimationEvent;
-using ZMC;
-using ZMC.Bag;
-using ZMC.Garage;
-using ZMC.IAP;
-using ZMC.Shop;
-using ZShader;
 
 /// <summary>
 /// Drives one zombie's targeting through messages on masterTF: picks the closest attackable

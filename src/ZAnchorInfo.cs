@@ -1,7 +1,4 @@
-using DG.Tweening;
 using UnityEngine;
-using Utility;
-using ZMC;
 
 /// <summary>
 /// Answers position requests on masterTF with the world position of the above-head anchor.

@@ -1,7 +1,4 @@
-using Extension;
 using UnityEngine;
-using Syvedor.Util;
-using ZMC;
 
 /// <summary>
 /// Sends sound cues to masterTF: Idle at start if alive, Atk and the impact and finish cues from

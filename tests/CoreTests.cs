@@ -1,0 +1,44 @@
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class CoreTests
+{
+    [Fact]
+    public void EvtAndEventManagerShareOneRegistryAndThePayloadRule()
+    {
+        object got = "unset";
+        EventManager.registerIfNotRegister("Test_Shared", o => got = o);
+
+        Evt.Ins.Fire("Test_Shared", 1, 2);
+        Assert.Equal(new object[] { 1, 2 }, (object[])got);
+        Evt.Ins.Fire("Test_Shared", 7);
+        Assert.Equal(7, got);
+        Evt.Ins.Fire("Test_Shared");
+        Assert.Null(got);
+    }
+
+    [Fact]
+    public void AutoRegisteredListenerGoesWithItsOwner()
+    {
+        var owner = new GameObject("owner");
+        int calls = 0;
+        Evt.Ins.AutoRegister("Test_Owner", o => calls++, owner);
+        EventManager.fire("Test_Owner");
+        Object.Destroy(owner);
+        EngineLoop.Frame();
+        EventManager.fire("Test_Owner");
+        Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void SaveCounterSurvivesJsonEncrypted()
+    {
+        ACValue2 counter = ACValue2.Create(4242);
+        string json = JsonConvert.SerializeObject(counter);
+        Assert.DoesNotContain("4242", json);
+        Assert.Equal(4242, JsonConvert.DeserializeObject<ACValue2>(json).Get<int>());
+    }
+}
