@@ -67,7 +67,10 @@ public partial class MainCharLogic
 		Vector3 point = (Vector3)data[3];
 		Action onFinish = data[4] as Action;
 
-		if (GameUtil.Ins.GetCfg<MineCfg>(targetID) == null)
+		// The target's own save may carry its MineCfg; the ObjID's config otherwise.
+		BaseSave targetBS = masterTF != null ? LandView.Ins.GetBaseSaveOnLand(masterTF.gameObject) : null;
+		MineCfg mineCfg = targetBS != null ? GameUtil.Ins.GetCfg<MineCfg>(targetBS) : GameUtil.Ins.GetCfg<MineCfg>(targetID);
+		if (mineCfg == null)
 		{
 			// The loot clip's own length decides how long it takes.
 			Loot(0, onFinish);
