@@ -42,8 +42,9 @@ public class BuildInspectorPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One button per variation of objID; the current one cannot be pressed again. A press calls
-	/// onSelect with that variation.
+	/// One button per variation of objID, led by Original (the plain structure, which LandBuilder
+	/// uses for any structure that has variations but which the config does not list); the current
+	/// one cannot be pressed again. A press calls onSelect with that variation.
 	/// </summary>
 	public void ShowVariations (ObjID objID, BuildVarID current, System.Action<BuildVarID> onSelect)
 	{
@@ -52,8 +53,12 @@ public class BuildInspectorPanel : MonoBehaviour
 		if (cfg == null || cfg.listBuildVarID == null || cfg.listBuildVarID.Count == 0) {
 			return;
 		}
+		List<BuildVarID> listVarID = new List<BuildVarID> (cfg.listBuildVarID);
+		if (!listVarID.Contains (BuildVarID.Original)) {
+			listVarID.Insert (0, BuildVarID.Original);
+		}
 		variationContainer.gameObject.SetActive (true);
-		foreach (BuildVarID varID in cfg.listBuildVarID) {
+		foreach (BuildVarID varID in listVarID) {
 			GameObject item = Instantiate (sampleVariation);
 			item.SetActive (true);
 			Utils.SetParent (item.transform, variationContainer);

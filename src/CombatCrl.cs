@@ -544,6 +544,8 @@ public class CombatCrl : MonoBehaviour
 
 		foreach (Transform victimMTF in listVictimMTF)
 		{
+			if (!IsZombieAtkable(victimMTF))
+				continue;
 			if (victimMTF == LandCrl.Ins.mainCharTF)
 			{
 				SurvialStatSave playerStat = PlayerSave.Ins.GetMainPlayerSurvialStat();

@@ -32,7 +32,7 @@ public class GPGHandler : AutoGenManagers<GPGHandler>
 
 	/// <summary>
 	/// Connects without any dialog, and only for a player who connected once before. Whether it
-	/// connects or not, the server is told to hold no data and the callback runs at once, so the
+	/// connects or not, the server is told to hold no data and the callback runs a frame later (as a sign-in answers), so the
 	/// boot always goes on.
 	/// </summary>
 	public void SilentConnect(Action onComplete)
@@ -42,7 +42,7 @@ public class GPGHandler : AutoGenManagers<GPGHandler>
 		Evt.Ins.Fire(GameEvent.UpdateUI_ConnectionStatus.ToString(), isConnected);
 		if (onComplete != null)
 		{
-			onComplete();
+			StartCoroutine(Utils.WaitFor(0f, onComplete));
 		}
 	}
 

@@ -249,7 +249,7 @@ public class PlayerDataVersion1 : PlayerData
 [Serializable]
 public class PlayerDataVersion2 : PlayerDataVersion1
 {
-  public PlayerDataVersion2() { }
+  public PlayerDataVersion2() { version = 2; }
 
   /// <summary>
   /// Upgrades in place and returns this object; prevPlayerData is not used.

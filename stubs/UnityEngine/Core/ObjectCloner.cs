@@ -137,6 +137,8 @@ namespace UnityEngine
                     bool stub = f.DeclaringType.Assembly == s_StubAssembly;
                     if (stub)
                     {
+                        if (f.IsDefined(typeof(NonSerializedAttribute), false))
+                            continue;
                         if (IsCoreType(f.DeclaringType) && s_Skip.Contains(f.Name))
                             continue;
                     }

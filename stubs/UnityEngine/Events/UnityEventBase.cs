@@ -6,7 +6,8 @@ namespace UnityEngine.Events
 {
     public abstract class UnityEventBase
     {
-        // Plain list of delegates; Instantiate copies it and re-binds delegates aimed at copied objects.
+        // Runtime listeners (AddListener): as in Unity, Instantiate does not copy them, only inspector-set ones.
+        [NonSerialized]
         List<Delegate> m_Listeners = new List<Delegate>();
 
         internal void AddDelegate(Delegate call)

@@ -1,0 +1,47 @@
+using System.IO;
+using Xunit;
+
+public class BootTests
+{
+    static string NewPrefs()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "boot-" + Path.GetRandomFileName() + ".json");
+        File.Delete(path);
+        return path;
+    }
+
+    [Fact]
+    public void FirstStartReachesHomeAndSecondStartTheWorldMapWithTheSameSave()
+    {
+        string prefs = NewPrefs();
+        Host.Offline = false;
+        Host.Start(prefs);
+        Assert.Equal("PlayerHome", Host.Run("scene").Trim());
+        Host.Run("tap btnInventory");
+        string screen = Host.Run("screen");
+        Assert.Contains("coinAmount \"9\"", screen);
+        Assert.Contains("hungerValue \"100\"", screen);
+        Assert.Contains("Icon <SurvivorGiftBox>", screen);
+        string save = Host.Run("save");
+        Assert.Contains("\"version\": 2", save);
+        Host.Run("quit");
+
+        Host.Start(prefs);
+        Assert.Equal("WorldMap", Host.Run("scene").Trim());
+        Assert.Contains("SurvivorGiftBox", Host.Run("save"));
+    }
+
+    [Fact]
+    public void OfflineStartShowsTheRetryDialog()
+    {
+        Host.Offline = true;
+        try
+        {
+            Host.Start(NewPrefs());
+            string screen = Host.Run("screen");
+            Assert.Contains("DialogConfirm", screen);
+            Assert.Equal("StartUp", Host.Run("scene").Trim());
+        }
+        finally { Host.Offline = false; }
+    }
+}
