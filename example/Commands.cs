@@ -1,4 +1,4 @@
-// Host: the typed commands a player gives (see HOST.md): tap, drag, key, move, look, type, wait, screen,
+// Host: the typed commands a player gives (see HOST.md): tap, drag, key, move, look, type, set, wait, screen,
 // save, scene, quit. Objects are named by their name or by an a/b/c path (the last parts of the hierarchy
 // path); the active objects are searched first (the newest first, so a dialog on top wins), then inactive ones.
 using System;
@@ -17,6 +17,12 @@ public static class Commands
     static bool stickHeld;
     static Vector2 stickCenter;
 
+    /// <summary>A new start begins with the stick let go.</summary>
+    public static void Reset()
+    {
+        stickHeld = false;
+    }
+
     public static string Execute(string line)
     {
         string[] parts = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -27,8 +33,12 @@ public static class Commands
         {
             case "tap":
             {
-                GameObject go = FindOrThrow(Rest(parts, 1));
-                bool reached = EventSystem.Tap(go);
+                // `tap <name> <x> <y>` taps the object at that screen position (the build view's top-view touch area).
+                float x = 0f, y = 0f;
+                bool at = parts.Length >= 4 && float.TryParse(parts[parts.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                    & float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                GameObject go = FindOrThrow(at ? string.Join(" ", parts, 1, parts.Length - 3) : Rest(parts, 1));
+                bool reached = at ? EventSystem.Tap(go, new Vector2(x, y)) : EventSystem.Tap(go);
                 EngineLoop.RunFrames(FramesAfterInput);
                 return reached ? "tapped " + PathOf(go) : "tap reached no handler on " + PathOf(go);
             }
@@ -63,6 +73,14 @@ public static class Commands
                 bool ok = EventSystem.Type(go, text);
                 EngineLoop.RunFrames(FramesAfterInput);
                 return ok ? "typed into " + PathOf(go) : "no usable InputField on " + PathOf(go);
+            }
+            case "set":
+            {
+                if (parts.Length < 3) throw new ArgumentException("usage: set <dropdown or slider> <option or value>");
+                GameObject go = FindOrThrow(parts[1]);
+                string done = Set(go, Rest(parts, 2));
+                EngineLoop.RunFrames(FramesAfterInput);
+                return done;
             }
             case "wait":
             {
@@ -142,6 +160,27 @@ public static class Commands
         return found;
     }
 
+    /// <summary>`set`: picks the option with that text from a dropdown's list, or drags a slider to that value,
+    /// as the player's finger would; the widget raises its onValueChanged.</summary>
+    static string Set(GameObject go, string what)
+    {
+        UnityEngine.UI.Dropdown dd = go.GetComponent<UnityEngine.UI.Dropdown>();
+        if (dd != null && dd.isActiveAndEnabled && dd.IsInteractable())
+        {
+            int i = dd.options.FindIndex(o => o.text == what);
+            if (i < 0) return "no option \"" + what + "\" on " + PathOf(go);
+            dd.value = i;
+            return "picked \"" + what + "\" on " + PathOf(go);
+        }
+        UnityEngine.UI.Slider slider = go.GetComponent<UnityEngine.UI.Slider>();
+        if (slider != null && slider.isActiveAndEnabled && slider.IsInteractable())
+        {
+            slider.value = float.Parse(what, CultureInfo.InvariantCulture);
+            return "slid " + PathOf(go) + " to " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
+        }
+        return "no usable dropdown or slider on " + PathOf(go);
+    }
+
     static string Rest(string[] parts, int from)
     {
         if (parts.Length <= from) throw new ArgumentException("missing argument");
@@ -178,14 +217,30 @@ public static class Commands
         return inactive;
     }
 
+    /// <summary>A path part in quotes ("Tree") matches the object that shows that text itself or in a child,
+    /// as a player picks a button by its label.</summary>
     static bool Matches(Transform t, string[] want)
     {
         for (int i = want.Length - 1; i >= 0; i--)
         {
-            if (t == null || t.name != want[i]) return false;
+            if (t == null || !PartMatches(t, want[i])) return false;
             t = t.parent;
         }
         return true;
+    }
+
+    /// <summary>A path part "#N" matches the parent's N-th child (from 0), as a player picks the N-th slot of a grid.</summary>
+    static bool PartMatches(Transform t, string part)
+    {
+        int index;
+        if (part.Length > 1 && part[0] == '#' && int.TryParse(part.Substring(1), out index))
+            return t.parent != null && t.GetSiblingIndex() == index;
+        if (part.Length < 2 || part[0] != '"' || part[part.Length - 1] != '"')
+            return t.name == part;
+        string label = part.Substring(1, part.Length - 2);
+        foreach (UnityEngine.UI.Text text in t.GetComponentsInChildren<UnityEngine.UI.Text>(true))
+            if (text.text == label) return true;
+        return false;
     }
 
     public static string PathOf(GameObject go)

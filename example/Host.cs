@@ -18,6 +18,10 @@ public static class Host
     public static string StartOutput = string.Empty;
     /// <summary>Upper bound of simulated seconds Start runs while waiting for the boot to settle.</summary>
     public static float BootTimeout = 120f;
+    /// <summary>The scene the start loads: "StartUp" as a player starts, or another as the editor's play button would.</summary>
+    public static string FirstScene = CydaFen.Const.SCENENAME_BOOTSTRAP;
+    /// <summary>When set, each start seeds UnityEngine.Random with it, so the land's random layout repeats (tests).</summary>
+    public static int? Seed;
 
     static bool quit;
     static StringWriter log = new StringWriter();
@@ -34,6 +38,8 @@ public static class Host
     {
         EngineLoop.Reset();
         ResetGameStatics();
+        Commands.Reset();
+        if (Seed.HasValue) UnityEngine.Random.InitState(Seed.Value);
         quit = false;
         log = new StringWriter();
         UnityEngine.Debug.Out = log;
@@ -41,6 +47,8 @@ public static class Host
         Application.internetReachability = Offline ? NetworkReachability.NotReachable
                                                    : NetworkReachability.ReachableViaLocalAreaNetwork;
         LocalServices.Start();
+        AudioSource.PlayStarted -= LogSound;
+        AudioSource.PlayStarted += LogSound;
         Wire.NameLayers();
 
         Data.Register();
@@ -58,7 +66,7 @@ public static class Host
         SceneManager.Register(CydaFen.Const.SCENENAME_CONFIG, ConfigScene.Build);
         MapScene.Register();
 
-        SceneManager.LoadScene(CydaFen.Const.SCENENAME_BOOTSTRAP);
+        SceneManager.LoadScene(FirstScene);
         RunUntilIdle(BootTimeout);
         StartOutput = TakeLog();
     }
@@ -107,6 +115,12 @@ public static class Host
         if (output.Length > 0 && !output.EndsWith("\n"))
             output += "\n";
         return output + TakeLog();
+    }
+
+    /// <summary>Nothing is heard: each clip a source starts is written to the log ("sound music: bg", "muted" when so).</summary>
+    static void LogSound(AudioSource source, AudioClip clip)
+    {
+        UnityEngine.Debug.Log("sound " + source.gameObject.name + ": " + clip.name + (source.mute ? " (muted)" : string.Empty));
     }
 
     internal static void RequestQuit()

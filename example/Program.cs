@@ -8,10 +8,11 @@ public static class Program
     {
         bool offline = false;
         string script = null;
-        foreach (string a in args)
+        for (int i = 0; i < args.Length; i++)
         {
-            if (a == "--offline") offline = true;
-            else script = a;
+            if (args[i] == "--offline") offline = true;
+            else if (args[i] == "--scene" && i + 1 < args.Length) Host.FirstScene = args[++i];
+            else script = args[i];
         }
         string prefs = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS_PATH");
         if (string.IsNullOrEmpty(prefs)) prefs = "playerprefs.json";

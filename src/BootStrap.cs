@@ -12,15 +12,20 @@ public class BootStrap : MonoBehaviour
     public Transform loadingTF;
 
     /// <summary>
-    /// Static, so it survives scene reloads; once set, any later BootStrap instance returns early
-    /// from Awake and stays in the scene.
+    /// Static, so it survives scene reloads; once set, any later BootStrap instance creates no
+    /// resources again, and the waiting one (StartUp, reloaded when the config scene finishes) only
+    /// starts the game.
     /// </summary>
     static bool isBootUp = false;
 
     private void Awake()
     {
         if (isBootUp)
+        {
+            if (isWaitForLoadingScene)
+                GlobalController.Ins.Begin(CydaFen.Const.SCENENAME_BOOTSTRAP);
             return;
+        }
 
         if (!isWaitForLoadingScene)
         {

@@ -9,4 +9,10 @@ public class ContainerData
     public string SupplyCrate { get; set; }
     public string MilitaryCrate { get; set; }
     public string EliteCrate { get; set; }
+    public string Walker { get; set; }
+    public string Skinner { get; set; }
+    public string Boomer { get; set; }
+    public string Creeper { get; set; }
+    public string Witcher { get; set; }
+    public string Deer { get; set; }
 }

@@ -26,6 +26,7 @@ public class Deer : LandObjCrl {
 
 	public void PerformDie(bool playDieSound = true){
 		animator.SetTriggerReset ("Die");
+		this.EnablePlayerInteract_(true);
 		if (playDieSound) {
 			Evt.Ins.Fire (GameEvent.OnDeerDie.ToString (), null);
 		}

@@ -4,7 +4,7 @@ using TagFrenzy;
 /// <summary>
 /// References to the persistent UI: the master canvas, the curtain shown behind dialogs and the
 /// first UI layer (views such as the world map are put there). Fields left empty in the scene are
-/// filled by Cache, which the boot calls once the persistent objects exist.
+/// filled by Cache, on Start (the persistent objects are all created by then) and again at boot.
 /// </summary>
 public class GlobalEnv : MonoBehaviour
 {
@@ -35,6 +35,11 @@ public class GlobalEnv : MonoBehaviour
     void Awake()
     {
         ins = this;
+    }
+
+    void Start()
+    {
+        Cache();
     }
 
     /// <summary>

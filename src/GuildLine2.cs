@@ -32,8 +32,6 @@ public class GuildLine2 : MonoBehaviour {
 		img.material = selfMat;
 
 		started = true;
-		// The enumerator is created once here; EnableGuildLineMove stops and restarts this same
-		// instance.
 		routineUpdateGuilLineMovePoint = ReupdateGuildLineMovePoint ();
 	}
 
@@ -88,7 +86,7 @@ public class GuildLine2 : MonoBehaviour {
 			// update guildLines end point
 			smoothUpdateEndPoint = false;
 			if (!smooth) {
-				StartCoroutine (routineUpdateGuilLineMovePoint);
+				StartCoroutine (routineUpdateGuilLineMovePoint = ReupdateGuildLineMovePoint ());
 			} else {
 				this.smoothUpdateEndPoint = true;
 			}

@@ -206,6 +206,7 @@ public class LandBuilder : MonoBehaviour {
 	}
 
 	public void OnChangeBuild ( CydaFen.ObjID objID ) {
+		CancelEditMode ();
 		isInBuildMode = true;
 		Vector2Int posFound = structTemp.cornerCell;
 		CydaFen.Orientation modifiedOri = structTemp.orientation;
@@ -254,6 +255,8 @@ public class LandBuilder : MonoBehaviour {
 			OnTap ( structTemp.cornerCell );
 		} else {
 			Crl<Notice>.Ins.ShowNotice ( "Not enough space to build" , false );
+			OnTapDelete ();
+			return;
 		}
 
 		var buildVarCfg = GameUtil.Ins.GetCfg<BuildVariationCfg> ( objID );
@@ -724,7 +727,8 @@ public class LandBuilder : MonoBehaviour {
 			if ( cornerCell == CydaFen.Const.nullVec2 ) {
 				LandCrl.Ins.HideGreenCell ();
 				Crl<Notice>.Ins.ShowNotice ( "Not enough space to build" , false );
-				Destroy ( structTemp.gameobj );
+				OnTapDelete ();
+				return;
 			}
 
 
@@ -1109,6 +1113,17 @@ public class LandBuilder : MonoBehaviour {
 		if ( editGameObj != null ) {
 			SetGameObjectWithShader ( editGameObj , shaderDiffuse , Color.white );
 			editGameObj = null;
+		}
+		if ( isInEditMode ) {
+			// The structure being edited goes back to where its save has it, with its layers and cells.
+			isInEditMode = false;
+			var bs = LandView.Ins.GetBaseSaveOnLand ( editStruct.gameobj );
+			editStruct.gameobj.transform.position = SavePropUtil.Ins.GetPosition ( bs );
+			editStruct.gameobj.transform.eulerAngles = SavePropUtil.Ins.GetRotation ( bs );
+			CreateNewStrucTemplate ( editStruct , bs , editStruct.gameobj );
+			Utils.LoadGameObjLayer ( editStruct.prevGOLayerInfo );
+			LandCrl.Ins.AddOccupiedCells ( LandCellCrl.Ins.GetCells ( GetSize ( editStruct.objID , editStruct.orientation ) , editStruct.cornerCell ) );
+			LandCrl.Ins.ShowOccupiedCells ();
 		}
 	}
 

@@ -11,6 +11,7 @@ public class ProductionCrl : MonoBehaviour
 {
     public static ProductionCrl Ins;
     private BaseSave productBS; // Keep it always sync with CURRENT INSPECTING context.
+    private BaseSave inspectingBS; // The station whose view is open; the stations' polls move productBS.
     private Recipe usingRecipe;
 
     private void Awake()
@@ -118,6 +119,7 @@ public class ProductionCrl : MonoBehaviour
 
     private void OnSwapDragableItem(object obj)
     {
+        productBS = inspectingBS;
         object[] objs = (object[])obj;
         DragableItem aDrag = objs[0] as DragableItem;
         DragableItem bDrag = objs[1] as DragableItem;
@@ -627,11 +629,11 @@ public class ProductionCrl : MonoBehaviour
     // Called before animation played. Purpose to differentiate the gameobject currently being dragged
     internal void SetInteractingBS(BaseSave interactingBS)
     {
-        productBS = interactingBS;
+        productBS = inspectingBS = interactingBS;
     }
 
     internal void RemoveInteractingBS()
     {
-        productBS = null;
+        productBS = inspectingBS = null;
     }
 }

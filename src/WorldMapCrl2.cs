@@ -64,6 +64,8 @@ public class WorldMapCrl2 : MonoBehaviour
 			RectTransform content = worldMapScrollRect.content;
 			worldMapScrollRect.horizontalNormalizedPosition = apos.x / content.sizeDelta.x;
 			worldMapScrollRect.verticalNormalizedPosition = apos.y / content.sizeDelta.y;
+		} else {
+			ShowGuildLineForPlayer(jour.departureMapID, jour.arriveMapID, jour.depatureTime, jour.arriveTime, !jour.isWalking);
 		}
 
 		btnEnter.SetAction(delegate (object w) {
@@ -101,9 +103,9 @@ public class WorldMapCrl2 : MonoBehaviour
 			SetRemainingWalkTime(-1);
 
 			// The new arrival time is counted from now using run speed for the remaining distance.
-			// UpdateJourney stores the current cached time as depatureTime.
+			// The departure time stays, so the avatar goes on from where it is.
 			UpdateJourney(jour, jour.departureMapID, jour.arriveMapID, jour.depatureTime, cachedTime + timeCost, false);
-			playerTravelGuidLine.EnableGuildLineMove(cachedTime, jour.arriveTime, true);
+			playerTravelGuidLine.EnableGuildLineMove(jour.depatureTime, jour.arriveTime, true);
 			// The walk arrival push set in PlayerWalkTo no longer matches, so it is cancelled.
 			AutoGenManagers<PushNotfCrl>.Ins.CancelArriveToMapPush(true);
 
@@ -540,12 +542,8 @@ public class WorldMapCrl2 : MonoBehaviour
 		return fromOffset;
 	}
 
-	/// <summary>
-	/// depatureTime always comes from the cached net time, whatever departureTime is passed.
-	/// Elapsed fractions are therefore measured from the latest update.
-	/// </summary>
 	void UpdateJourney(PlayerJourney jour, CydaFen.ObjID departureMapID, CydaFen.ObjID arriveMapID, long departureTime, long arriveTime, bool isWalking) {
-		jour.depatureTime = GameUtil.Ins.GetCachedNetTime();
+		jour.depatureTime = departureTime;
 		jour.arriveTime = arriveTime;
 		jour.departureMapID = departureMapID;
 		jour.arriveMapID = arriveMapID;

@@ -249,6 +249,7 @@ public class ZAI : MonoBehaviour
         if (!list.Contains(curTargetTF))
         {
             curTargetTF = null;
+            targetInRange = false;
         }
     }
 

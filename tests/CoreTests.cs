@@ -6,6 +6,13 @@ using Xunit;
 
 public class CoreTests
 {
+    /// <summary>Every start in the tests lays the land out the same way.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void SeedTheHost()
+    {
+        Host.Seed = 20261213;
+    }
+
     [Fact]
     public void EvtAndEventManagerShareOneRegistryAndThePayloadRule()
     {

@@ -85,6 +85,8 @@ public static class Characters
             foreach (string harvest in new[] { "PickUp", "Mining", "ChopTree" })
                 anim.AddClip(harvest, 1.2f, Ev("OnImpact", "Harvest", 0.6f), Ev("OnFinish", harvest, 1.15f));
             anim.AddClip("Loot", 1.5f, Ev("OnFinish", "Loot", 1.45f));
+            // PerformMove's Interrupt leaves a harvest or loot for the locomotion pose before its events come.
+            anim.AddClip("Interrupt", 0.1f);
             anim.AddClip("MeleeAtk", 0.8f, Ev("OnImpact", "MeleeAtk", 0.35f), Ev("OnFinish", "MeleeAtk", 0.75f));
             anim.AddClip("Shoot", 0.2f, Ev("OnEnter", "Shoot", 0f));
             anim.AddClip("Die", 1.5f, Ev("OnFinish", "Die", 1.45f));
@@ -155,10 +157,16 @@ public static class Characters
             agent.speed = 1.5f;
             agent.stoppingDistance = 1f;
             go.AddComponent<AgentLinkMover>();
+            // Kinematic, so structures (no body of their own) enter the attack range and bound triggers.
+            Rigidbody rb = go.AddComponent<Rigidbody>();
+            rb.isKinematic = true;
+            rb.useGravity = false;
             go.AddComponent<LandObjCrl>();
-            Interactable2 inter2 = go.AddComponent<Interactable2>();
-            inter2.colliderForInteract = new Collider[] { InteractBox(m, zLayer, body) };
-            inter2.interactType = InteractionType.Storage;
+            // LandObjCrl switches Interactable (ZombieAvatar turns it on at death): the body is looted
+            // from the Container sheet's column for this zombie.
+            Interactable interact = go.AddComponent<Interactable>();
+            interact.interactType = InteractionType.Loot;
+            interact.col = body;
             LandObjects.Model(m, "Model").transform.localScale = new Vector3(0.6f, 1.8f, 0.6f);
 
             GameObject head = Wire.Child(m, "Head", typeof(BoxCollider));
@@ -202,8 +210,10 @@ public static class Characters
             GameObject atk = Wire.Child(m, "AtkBound", typeof(BoxCollider));
             BoxCollider atkCol = atk.GetComponent<BoxCollider>();
             atkCol.isTrigger = true;
-            atkCol.size = new Vector3(1f, 1.5f, 1.2f);
-            atkCol.center = new Vector3(0f, 0.9f, 0.8f);
+            // Reaches past the attack range (below) on every side the zombie faces, so whatever
+            // brought the zombie to swing is inside the swing.
+            atkCol.size = new Vector3(1.2f, 1.5f, 2f);
+            atkCol.center = new Vector3(0f, 0.9f, 1f);
             atkCol.enabled = false;
             ZombieAtkBound bound = atk.AddComponent<ZombieAtkBound>();
             bound.masterTF = m;
@@ -212,7 +222,7 @@ public static class Characters
             GameObject range = Wire.Child(m, "AtkRange", typeof(SphereCollider));
             SphereCollider rangeCol = range.GetComponent<SphereCollider>();
             rangeCol.isTrigger = true;
-            rangeCol.radius = 1.2f;
+            rangeCol.radius = 1f;
             range.layer = LayerMask.NameToLayer(Const.LAYERNAME_IGNORE_RAYCAST);
             TriggerEventFire fire = range.AddComponent<TriggerEventFire>();
             fire.evtReceiver = m;
@@ -229,7 +239,7 @@ public static class Characters
     }
 
     /// <summary>"WildLife/Deer": Deer and DeerAI on the master (layer WildLife) with the agent it flees on, its line of
-    /// sign, the Animator with Run/Eat/Die, and the carcass interaction (Storage once dead).</summary>
+    /// sign, the Animator with Run/Eat/Die, and the carcass interaction (Loot once dead).</summary>
     static void Deer()
     {
         Wire.Prefab("WildLife/Deer", go =>
@@ -243,7 +253,7 @@ public static class Characters
             LandObjects.Model(go.transform, "Model").transform.localScale = new Vector3(0.6f, 1.3f, 1.4f);
             Interactable2 inter2 = go.AddComponent<Interactable2>();
             inter2.colliderForInteract = new Collider[] { InteractBox(go.transform, go.layer, body) };
-            inter2.interactType = InteractionType.Storage;
+            inter2.interactType = InteractionType.Loot;
 
             Animator anim = go.AddComponent<Animator>();
             anim.AddClip("Run", 1f);

@@ -23,6 +23,16 @@ public static class Dialogs
             d.soundToggle = Toggle(root.transform, "soundToggle");
             d.musicToggle = Toggle(root.transform, "musicToggle");
             d.graphicToggle = Toggle(root.transform, "graphicToggle");
+            // The language list in LanguageID order (the dialog casts the index), showing the chosen one.
+            d.languageDropDown = Wire.Child(root.transform, "languageDropDown", typeof(Dropdown)).GetComponent<Dropdown>();
+            d.languageDropDown.captionText = Wire.Child(d.languageDropDown.transform, "Label", typeof(Text)).GetComponent<Text>();
+            foreach (CydaFen.LanguageID id in Enum.GetValues(typeof(CydaFen.LanguageID)))
+                d.languageDropDown.options.Add(new Dropdown.OptionData(id.ToString()));
+            d.languageDropDown.captionText.text = CydaFen.LanguageID.English.ToString();
+            // Look sensitivity from a slow 0.2x to a fast 3x (the save's default is 1x).
+            d.sliderSensitive = Wire.Child(root.transform, "sliderSensitive", typeof(Slider)).GetComponent<Slider>();
+            d.sliderSensitive.minValue = 0.2f;
+            d.sliderSensitive.maxValue = 3f;
             Wire.Fill(d);
         });
         Wire.Prefab("Dialogs/DialogContainer", root =>
@@ -42,8 +52,10 @@ public static class Dialogs
             Ui(root);
             DialogKeepItem d = root.AddComponent<DialogKeepItem>();
             GameObject sample = IconAmount(root.transform, "sampleItem", typeof(Button));
-            Wire.Child(sample.transform, "DurationBar", typeof(Slider));
+            // The template and its duration bar stay hidden; Start shows the copies and the bars of items that wear.
+            Wire.Child(sample.transform, "DurationBar", typeof(Slider)).SetActive(false);
             Wire.Child(sample.transform, "HL").SetActive(false);
+            sample.SetActive(false);
             d.sampleItem = sample;
             Wire.Fill(d);
         });

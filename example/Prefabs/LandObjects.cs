@@ -64,6 +64,8 @@ public static class LandObjects
             cv.greenCellMat = Mat(new Color(0f, 1f, 0f, 0.5f));
         });
         Wire.Prefab("Fx/SelectCircle", go => Model(go.transform, "Circle"));
+        // The tint shader Damagable swaps in on a damaged structure.
+        Resources.Register("Shader/Diffuse_ColorTint", Shader.Find("Diffuse_ColorTint"));
     }
 
     /// <summary>A land object prefab: the LandObjCrl subclass on the master with its inspector fields, the

@@ -38,6 +38,12 @@ public static class Managers
         list.Add(Manager<StorageCrl>());
         list.Add(Manager<StoreCrl>());
         list.Add(Manager<AchievementCrl>());
+        // Mission and achievement counting and the claim badges the AchievementView asks for (AskForNotification).
+        list.Add(Manager<MissionCrl>());
+        // The music track by scene, shop, build mode and health; persistent, so it hears the first OnSceneLoaded.
+        list.Add(Manager<EmotionCrl>());
+        // The fence posts; persistent (it drops its nodes when home loads again), so it hears the home's OnSceneLoaded.
+        list.Add(Manager<WallBuilder>());
         list.Add(Manager<CharacterStat>());
         list.Add(Wire.Prefab("Managers/SDKBoxHandler", root => BuildStore(root)));
         list.Add(Manager<UnityAd>());
@@ -149,8 +155,17 @@ public static class Managers
         Notice notice = View<Notice>(c);
         notice.txtNotice = Txt(notice.transform, "txtNotice");
 
+        // The developer panel: its toggle works only where Cheater.globalCheatOn is set in the code.
+        Cheater cheater = View<Cheater>(c, true);
+        cheater.cheatTF = Ui(cheater.transform, "cheatTF", false).transform;
+        foreach (string name in new[] { "btnClearServerData", "btnZombieAtkNow", "btnAdd1Lv", "btnResetTutorial", "btnCheatCost", "btnGetTime" })
+            typeof(Cheater).GetField(name).SetValue(cheater, Ui(cheater.cheatTF, name, true, typeof(Button)).GetComponent<Button>());
+        Wire.Fill(cheater);
+
         SoundPlayer sound = View<SoundPlayer>(c, true);
         sound.music = Wire.Child(sound.transform, "music", typeof(AudioSource)).GetComponent<AudioSource>();
+        // The music source loops its track (PlayMusic leaves looping to the source).
+        sound.music.loop = true;
         sound.sound = Wire.Child(sound.transform, "sound", typeof(AudioSource)).GetComponent<AudioSource>();
         Wire.Fill(sound);
 
@@ -182,6 +197,9 @@ public static class Managers
         v.btnAtk = Ui(t, "btnAtk", true, typeof(Image)).AddComponent<HoldDownableButton>();
         v.btnInteract = Btn(t, "btnInteract");
         v.txtInteract = v.btnInteract.transform.Find("Text").GetComponent<Text>();
+        // What the player can interact with (as HLCrl highlights): not the triggers, such as a zombie's attack bound.
+        v.interactLayer = LayerMask.GetMask(CydaFen.Const.LAYERNAME_PLAYER_INTERACT, CydaFen.Const.LAYERNAME_OBJPICK,
+            CydaFen.Const.LAYERNAME_ZOMBIE, CydaFen.Const.LAYERNAME_WILDLIFE);
         GameObject rows = Ui(t, "HarvestRows");
         v.harvestItemSample = IconAmount(rows.transform, "harvestItemSample");
         Wire.Fill(v);
@@ -194,6 +212,10 @@ public static class Managers
         v.itemContainer = Ui(v.transform, "itemContainer").transform;
         v.coinAmount = Txt(v.transform, "coinAmount");
         Wire.Fill(v);
+        // Use, split and delete start off: they act on the selected cell, and nothing is selected yet.
+        v.btnUse.button.interactable = false;
+        v.btnSplit.button.interactable = false;
+        v.btnDelete.button.interactable = false;
     }
 
     static void BuildCharacterView(Transform b)
@@ -393,8 +415,8 @@ public static class Managers
         {
             MButton tabBtn = Btn(v.verticalList, tab);
             tabBtn.transform.Find("Text").GetComponent<Text>().text = tab;
-            Ui(tabBtn.transform, "HL", false, typeof(Image));
-            Ui(tabBtn.transform, "Notification", false, typeof(Image));
+            Mark(tabBtn.transform, "HL");
+            Mark(tabBtn.transform, "Notification");
         }
         v.contentContainer = Ui(t, "contentContainer").transform;
         for (int page = 0; page < 3; page++)
@@ -410,7 +432,7 @@ public static class Managers
             }
             Txt(desc.transform, "Progress");
             Btn(row.transform, "btnClaim");
-            Ui(row.transform, "Complete", false, typeof(Image));
+            Mark(row.transform, "Complete");
             Ui(row.transform, "Slider", true, typeof(Slider));
             Transform reward = Ui(row.transform, "Reward").transform;
             IconAmount(reward, "RewardItem");
@@ -418,11 +440,18 @@ public static class Managers
             {
                 Transform stars = Ui(row.transform, "Stars").transform;
                 for (int i = 1; i <= 3; i++)
-                    Ui(Ui(stars, "Star" + i).transform, "On", false, typeof(Image));
+                    Mark(Ui(stars, "Star" + i).transform, "On");
                 IconAmount(row.transform, "ItemReward");
             }
         }
         Wire.Fill(v);
+    }
+
+    /// <summary>An inactive marker image (highlight, badge, complete stamp, lit star) with a placeholder sprite
+    /// named after it, so the screen shows it when the game turns it on.</summary>
+    static void Mark(Transform parent, string name)
+    {
+        Ui(parent, name, false, typeof(Image)).GetComponent<Image>().sprite = Wire.BlankSprite(name);
     }
 }
 

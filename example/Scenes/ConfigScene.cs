@@ -13,6 +13,10 @@ public static class ConfigScene
         List<GameObject> roots = new List<GameObject>();
 
         PlayerHomeScene.Root("ConfigSceneCrl", roots).AddComponent<ConfigSceneCrl>();
+        // Started directly (the editor's play button), this scene's own BootStrap creates the persistent
+        // objects without starting the game; entered from the game, they exist already.
+        BootStrap boot = PlayerHomeScene.Root("BootStrap", roots).AddComponent<BootStrap>();
+        boot.resToCreate = new List<Object>(Managers.Prefabs);
 
         GameObject canvas = PlayerHomeScene.Root("ConfigCanvas", roots);
         canvas.AddComponent<RectTransform>();
@@ -29,7 +33,13 @@ public static class ConfigScene
     {
         if (Resources.Load("ConfigScene/MenuItem") != null)
             return;
-        Item<ConfigMenuItem>("MenuItem");
+        Wire.Prefab("ConfigScene/MenuItem", go =>
+        {
+            go.AddComponent<RectTransform>();
+            ConfigMenuItem item = go.AddComponent<ConfigMenuItem>();
+            item.btn = go.AddComponent<Button>();
+            Wire.Fill(item);
+        });
         Item<PrimativeInput>("PrimativeInput");
         Item<EnumInput>("EnumInput");
         Item<ListInput>("ListInput");

@@ -38,7 +38,6 @@ public static class PlayerHomeScene
         GameObject home = Root("HomeControllers", roots);
         home.AddComponent<ZombieAtkBaseCrl>();
         home.AddComponent<SavePlayerFromQuit>();
-        home.AddComponent<TutorialCrl>();
         if (UnityEngine.Object.FindObjectOfType<WallBuilder>() == null)
             home.AddComponent<WallBuilder>();
 
@@ -102,10 +101,20 @@ public static class PlayerHomeScene
             hl.layerMask = LayerMask.GetMask(CydaFen.Const.LAYERNAME_PLAYER_INTERACT, CydaFen.Const.LAYERNAME_OBJPICK,
                 CydaFen.Const.LAYERNAME_ZOMBIE, CydaFen.Const.LAYERNAME_WILDLIFE);
         }
+        // The floating texts over a hit victim ("Steal Attack", "Break skull"): one sample, a TextMesh.
+        BBText3DCrl bbText = combat.AddComponent<BBText3DCrl>();
+        using (new AssetScope())
+        {
+            BBText3D sample = new GameObject("BBText3D").AddComponent<BBText3D>();
+            sample.textMesh = sample.gameObject.AddComponent<TextMesh>();
+            bbText.listSample = new List<SampleText3D> { new SampleText3D { name = "Default", sample = sample } };
+        }
 
         // Edge dust and fog (finds the player through AskForMainPlayerTF).
         GameObject dust = Root("Dust", roots);
         Wire.Add<DustCrl>(dust);
+        // The tutorials of any land: near a mine or a zombie, a worn tool, the blueprints, leaving, the glossary.
+        Root("Tutorial", roots).AddComponent<TutorialCrl>();
         // The player's action sounds (eat, drink, heal, walk, run, deer death).
         Wire.Add<SoundHandler>(Root("SoundHandler", roots));
 

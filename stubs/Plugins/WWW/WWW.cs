@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.WWW (Unity engine): a GET request made on a background task with HttpClient
 // (through the process's proxy setting to the local replacement, see LocalServices); a coroutine yielding it
-// waits until it is done.
+// waits until it is done. The simulated clock runs far ahead of real time, so the frame that polls it waits
+// for the reply (up to 10 s of real time) instead of letting simulated seconds pass meanwhile.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -12,6 +13,7 @@ namespace UnityEngine
     {
         readonly string requestUrl;
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
+        readonly Task fetch;
         volatile bool done;
         string responseText = string.Empty;
         string responseError;
@@ -22,7 +24,7 @@ namespace UnityEngine
             // The host normally starts the local replacement first; starting it here too keeps the
             // request from ever leaving the machine.
             LocalServices.Start();
-            Task.Run(Fetch);
+            fetch = Task.Run(Fetch);
         }
 
         async Task Fetch()
@@ -50,7 +52,14 @@ namespace UnityEngine
         /// <summary>null on success, else what went wrong.</summary>
         public string error { get { return done ? responseError : null; } }
 
-        public override bool keepWaiting { get { return !done; } }
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (!done) fetch.Wait(TimeSpan.FromSeconds(10));
+                return !done;
+            }
+        }
 
         public void Dispose()
         {

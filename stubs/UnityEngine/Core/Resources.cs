@@ -94,17 +94,20 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
+            // The scene's objects first, then the assets' (Unity leaves the order open).
             List<Object> result = new List<Object>();
-            foreach (GameObject go in GameObject.s_All.ToArray())
-            {
-                if (go.m_Destroyed)
-                    continue;
-                if (type.IsInstanceOfType(go))
-                    result.Add(go);
-                foreach (Component c in go.m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                        result.Add(c);
-            }
+            GameObject[] all = GameObject.s_All.ToArray();
+            for (int pass = 0; pass < 2; pass++)
+                foreach (GameObject go in all)
+                {
+                    if (go.m_Destroyed || go.IsAsset != (pass == 1))
+                        continue;
+                    if (type.IsInstanceOfType(go))
+                        result.Add(go);
+                    foreach (Component c in go.m_Components)
+                        if (!c.m_Destroyed && type.IsInstanceOfType(c))
+                            result.Add(c);
+                }
             foreach (Object o in s_All)
                 if (!Object.IsNull(o) && !(o is GameObject) && type.IsInstanceOfType(o) && !result.Contains(o))
                     result.Add(o);

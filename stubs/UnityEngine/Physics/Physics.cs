@@ -193,7 +193,7 @@ namespace UnityEngine
         }
 
         // Finds the trigger pairs overlapping now and sends OnTriggerEnter for the new ones and
-        // OnTriggerExit for the ones that stopped (moved apart, disabled, deactivated or destroyed).
+        // OnTriggerExit for the ones that stopped (moved apart, disabled or deactivated; not destroyed).
         // As in Unity, a pair counts only when at least one side has a Rigidbody, and colliders of the
         // same body or the same object never pair.
         static void UpdateTriggers(Collider[] live, Rigidbody[] bodies)
@@ -273,6 +273,9 @@ namespace UnityEngine
 
             foreach (ColliderPair p in ended)
             {
+                // As in Unity, a destroyed collider sends and gets no exit.
+                if (p.a == null || p.b == null)
+                    continue;
                 Send(p.a, "OnTriggerExit", p.b);
                 Send(p.b, "OnTriggerExit", p.a);
             }

@@ -1,0 +1,281 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using CydaFen;
+
+/// <summary>Build mode at home (J8), finalize (J9), repair and salvage (J10), through the HUD, the blueprint
+/// list, the build view's buttons and taps on its top view.</summary>
+public class BuildTests
+{
+    static string Start()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "build-" + Path.GetRandomFileName() + ".json");
+        File.Delete(prefs);
+        Host.Start(prefs);
+        return prefs;
+    }
+
+    static void Give(ObjID id, int amount)
+    {
+        InventoryCrl.Ins.AddToInventory(GameUtil.Ins.CreateEmptyBS(id), amount);
+    }
+
+    /// <summary>The structures saved on the home land.</summary>
+    static List<BaseSave> Land(ObjID id)
+    {
+        return PlayerSave.Ins.GetMapSave(ObjID.PlayerHome).listBaseSave.FindAll(bs => bs.objID == id);
+    }
+
+    static GameObject Placed(BaseSave bs)
+    {
+        return LandView.Ins.GetGOOnLand(bs);
+    }
+
+    /// <summary>Taps the build view's top view where it shows the ground point (the camera glides there first).</summary>
+    static string TapTopView(Vector3 ground)
+    {
+        Host.Run("wait 1");
+        Vector3 s = LandBuilder.Ins.topViewCam.WorldToScreenPoint(ground);
+        return Host.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap touchArea {0} {1}", s.x, s.y));
+    }
+
+    static void GiveCampFires(int n)
+    {
+        Give(ObjID.PineLog, 5 * n);
+        Give(ObjID.LimeStone, 5 * n);
+        Give(ObjID.PlantFiber, n);
+    }
+
+    /// <summary>The centre of the first free cell from p on, going +x (trees and rocks take cells too).</summary>
+    static Vector3 Free(Vector3 p)
+    {
+        while (LandCrl.Ins.GetListOccupiedCells().Contains(LandBuilder.Ins.GetCellCoord(p)))
+            p.x += 1f;
+        return p;
+    }
+
+    static int Posts()
+    {
+        return Resources.FindObjectsOfTypeAll<GameObject>().Count(g => g.scene.IsValid() && g.name.StartsWith("ScrapMetalWall_Column"));
+    }
+
+    /// <summary>The player stands dist in front (-z) of the object and looks down at it.</summary>
+    static void StandBefore(GameObject go, float dist, float lookDown)
+    {
+        Transform player = LandCrl.Ins.mainCharTF;
+        player.position = go.transform.position - new Vector3(0f, 0f, dist);
+        player.rotation = Quaternion.identity;
+        Host.Run("look 0 " + (-lookDown));
+        Host.Run("wait 1");
+    }
+
+    [Fact]
+    public void BlueprintListPlacesStructuresForTheirMaterialsUntilTheLimit()
+    {
+        Start();
+        GiveCampFires(3);
+        Host.Run("tap btnBluePrint");
+        Assert.Contains("Name \"Camp Fire\"", Host.Run("screen"));
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Assert.Contains("btnConfirm [button]", Host.Run("screen"));
+
+        Host.Run("tap btnConfirm");
+        Host.Run("tap btnConfirm");
+        List<BaseSave> fires = Land(ObjID.CampFire);
+        Assert.Equal(2, fires.Count);
+        Assert.NotEqual(SavePropUtil.Ins.GetPosition(fires[0]), SavePropUtil.Ins.GetPosition(fires[1]));
+        Assert.Equal(5, InventoryCrl.Ins.GetCountFor(ObjID.PineLog));
+        Assert.Equal(1, InventoryCrl.Ins.GetCountFor(ObjID.PlantFiber));
+
+        // CampFire's limit is 2: the third is refused and costs nothing.
+        Host.Run("tap btnConfirm");
+        Assert.Contains("Buil limit have been reached", Host.Run("screen"));
+        Assert.Equal(2, Land(ObjID.CampFire).Count);
+        Assert.Equal(5, InventoryCrl.Ins.GetCountFor(ObjID.PineLog));
+    }
+
+    [Fact]
+    public void PlacedStructureIsMovedRotatedAndDeletedAndKeepsItsFlip()
+    {
+        Start();
+        GiveCampFires(1);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Host.Run("tap btnFlip");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        BaseSave fire = Land(ObjID.CampFire).Single();
+        Vector3 from = SavePropUtil.Ins.GetPosition(fire);
+        Assert.Equal(-1f, Placed(fire).transform.localScale.z);
+
+        Host.Run("tap btnModifyHome");
+        TapTopView(from);
+        Assert.Contains("btnRotate [button]", Host.Run("screen"));
+        Vector3 to = Free(from + new Vector3(3f, 0f, 4f));
+        TapTopView(to);
+        Host.Run("tap btnRotate");
+        Host.Run("tap btnConfirm");
+        Assert.Equal(to, SavePropUtil.Ins.GetPosition(fire));
+        Assert.Equal(0f, SavePropUtil.Ins.GetRotation(fire).y);
+        Assert.Equal(to, Placed(fire).transform.position);
+        Assert.Equal(-1f, Placed(fire).transform.localScale.z);
+
+        TapTopView(to);
+        Host.Run("tap btnDelete");
+        Assert.Contains("Are you sure want to remove this structure ?", Host.Run("screen"));
+        Host.Run("tap btnYes");
+        Assert.Empty(Land(ObjID.CampFire));
+    }
+
+    [Fact]
+    public void WallsShareTheirPostsAndTheLandIsTheSameAfterARestart()
+    {
+        string prefs = Start();
+        PlayerSave.Ins.AddBluePrint(ObjID.ScrapMetalWall);
+        Give(ObjID.PinePlank, 30);
+        Give(ObjID.IronBar, 60);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Scrap metal wall\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        // Three pieces in a row stand on four posts: each inner corner has one.
+        Assert.Equal(3, Land(ObjID.ScrapMetalWall).Count);
+        Assert.Equal(4, Posts());
+        string before = string.Join(";", Land(ObjID.ScrapMetalWall).Select(bs => SavePropUtil.Ins.GetPosition(bs) + "" + SavePropUtil.Ins.GetRotation(bs)));
+        Host.Run("quit");
+
+        Host.Start(prefs);
+        Host.Run("tap PlayerHome");
+        Host.Run("tap btnEnter");
+        Host.Run("wait 5");
+        Assert.Equal("PlayerHome", Host.Run("scene").Trim());
+        Assert.Equal(before, string.Join(";", Land(ObjID.ScrapMetalWall).Select(bs => SavePropUtil.Ins.GetPosition(bs) + "" + SavePropUtil.Ins.GetRotation(bs))));
+        foreach (BaseSave bs in Land(ObjID.ScrapMetalWall))
+            Assert.Equal(SavePropUtil.Ins.GetPosition(bs), Placed(bs).transform.position);
+        Assert.Equal(4, Posts());
+    }
+
+    [Fact]
+    public void FinalizeTurnsTheWorkshopIntoTheBench()
+    {
+        Start();
+        PlayerSave.Ins.AddBluePrint(ObjID.GunSmithBenchWorkShop);
+        Give(ObjID.PinePlank, 15);
+        Give(ObjID.IronBar, 20);
+        Give(ObjID.Bolts, 20);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Gunsmith bench workshop\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        BaseSave shop = Land(ObjID.GunSmithBenchWorkShop).Single();
+        StandBefore(Placed(shop), 3f, 60f);
+        Give(ObjID.IronBar, 30);
+        Give(ObjID.Bolts, 25);
+        Give(ObjID.ScrapMetal, 12);
+        Give(ObjID.PinePlank, 30);
+        Host.Run("tap btnInteract");
+        Assert.Contains("Amount \"<color=red>0</color>/30\"", Host.Run("screen"));
+        // Inventory cells 1..7 hold IronBar 20+10, Bolts 20+5, ScrapMetal 12, PinePlank 20+10.
+        int cell = 0;
+        foreach (string to in new[] { "top", "top", "left", "left", "right", "bot", "bot" })
+            Host.Run("drag itemContainer/#" + (++cell) + " " + to + "/sampleItem(Clone)");
+        Assert.Contains("btnFinalize [button]", Host.Run("screen"));
+        Host.Run("tap btnFinalize");
+        Assert.Empty(Land(ObjID.GunSmithBenchWorkShop));
+        BaseSave bench = Land(ObjID.GunSmithBench).Single();
+        Assert.Equal(SavePropUtil.Ins.GetPosition(shop), Placed(bench).transform.position);
+        Assert.Equal(0, InventoryCrl.Ins.GetCountFor(ObjID.IronBar));
+    }
+
+    [Fact]
+    public void DamagedStructureIsRepairedAndItsRubbleSalvaged()
+    {
+        Start();
+        GiveCampFires(2);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        BaseSave fire = Land(ObjID.CampFire).Single();
+        SavePropUtil.Ins.SetHP(fire, 40);
+        StandBefore(Placed(fire), 1.5f, 180f);
+        Assert.Contains("Text \"Repair\"", Host.Run("screen"));
+        Host.Run("tap btnInteract");
+        Host.Run("wait 3");
+        // 60% lost: 3 of 5 logs and stones, at least 1 fibre.
+        Assert.Equal(100, SavePropUtil.Ins.GetHP(fire));
+        Assert.Equal(2, InventoryCrl.Ins.GetCountFor(ObjID.PineLog));
+        Assert.Equal(0, InventoryCrl.Ins.GetCountFor(ObjID.PlantFiber));
+
+        // A zombie's last blow leaves rubble (as CombatCrl does at 0 HP).
+        SavePropUtil.Ins.SetHP(fire, 0);
+        LandCrl.Ins.ReplaceLandObj(fire, GameUtil.Ins.GetCfg<ZombieAtkableCfg>(fire).rubbleID);
+        Host.Run("wait 1");
+        Assert.Contains("Text \"Salvage\"", Host.Run("screen"));
+        Host.Run("tap btnInteract");
+        Host.Run("wait 3");
+        Assert.Empty(Land(ObjID.Rubble1x1));
+        Assert.True(InventoryCrl.Ins.GetCountFor(ObjID.PineLog) > 2);
+    }
+
+    [Fact]
+    public void PressingAStructureWhileEditingAPlacedOneLeavesThatOneInPlace()
+    {
+        Start();
+        GiveCampFires(2);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap btnDelete");
+        BaseSave fire = Land(ObjID.CampFire).Single();
+        Vector3 at = SavePropUtil.Ins.GetPosition(fire);
+        TapTopView(at);
+        TapTopView(Free(at + new Vector3(-4f, 0f, 3f)));
+        Host.Run("tap structurePanel/sampleStructure(Clone)");
+        Host.Run("tap btnConfirm");
+        // The edited one is back where its save has it; the new one stands elsewhere.
+        Assert.Equal(at, Placed(fire).transform.position);
+        Assert.Equal(2, Land(ObjID.CampFire).Count);
+        Assert.NotEqual(at, SavePropUtil.Ins.GetPosition(Land(ObjID.CampFire)[1]));
+    }
+
+    [Fact]
+    public void WithNoSpaceLeftNothingIsBuiltOnTakenCells()
+    {
+        Start();
+        PlayerSave.Ins.AddBluePrint(ObjID.SmallWareHouse);
+        Give(ObjID.PineLog, 9);
+        Give(ObjID.PlantFiber, 15);
+        // Every cell with even x and z is taken, so no 2x2 fits except around one free such cell (with
+        // nothing of the land's own beside it).
+        List<Vector2Int> taken = new List<Vector2Int>();
+        Vector2Int hole = new Vector2Int(10, 10);
+        while (LandCrl.Ins.GetListOccupiedCells().Exists(c => Mathf.Abs(c.x - hole.x) <= 1 && Mathf.Abs(c.y - hole.y) <= 1))
+            hole += new Vector2Int(2, 0);
+        for (int x = -30; x < 30; x += 2)
+            for (int z = -30; z < 30; z += 2)
+                if (x != hole.x || z != hole.y)
+                    taken.Add(new Vector2Int(x, z));
+        LandCrl.Ins.AddOccupiedCells(taken);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Small trunk\"");
+        Host.Run("tap btnConfirm");
+        Assert.Contains("Not enough space to build", Host.Run("screen"));
+        Host.Run("tap btnConfirm");
+        Assert.Single(Land(ObjID.SmallWareHouse));
+
+        // Nowhere at all: the blueprint leaves no ghost that a tap and confirm could build.
+        Host.Run("tap BuildView/btnClose");
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Small trunk\"");
+        Assert.Contains("Not enough space to build", Host.Run("screen"));
+        TapTopView(LandCrl.Ins.mainCharTF.position);
+        Host.Run("tap btnConfirm");
+        Assert.Single(Land(ObjID.SmallWareHouse));
+        Assert.Equal(6, InventoryCrl.Ins.GetCountFor(ObjID.PineLog));
+    }
+}
