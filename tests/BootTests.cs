@@ -3,17 +3,10 @@ using Xunit;
 
 public class BootTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "boot-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     [Fact]
     public void FirstStartReachesHomeAndSecondStartTheWorldMapWithTheSameSave()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Offline = false;
         Host.Start(prefs);
         Assert.Equal("PlayerHome", Host.Run("scene").Trim());
@@ -37,7 +30,7 @@ public class BootTests
         Host.Offline = true;
         try
         {
-            Host.Start(NewPrefs());
+            Host.Start(TempPrefs.New());
             string screen = Host.Run("screen");
             Assert.Contains("DialogConfirm", screen);
             Assert.Equal("StartUp", Host.Run("scene").Trim());

@@ -11,8 +11,7 @@ public class BuildTests
 {
     static string Start()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "build-" + Path.GetRandomFileName() + ".json");
-        File.Delete(prefs);
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         return prefs;
     }

@@ -7,13 +7,6 @@ using CydaFen;
 /// <summary>Combat with zombies (J11), horde attacks on the home (J12), hunger and thirst (J13) and the deer (J25).</summary>
 public class CombatTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "combat-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     static Transform Player { get { return LandCrl.Ins.mainCharTF; } }
     static SurvialStatSave Stat { get { return PlayerSave.Ins.GetMainPlayerSurvialStat(); } }
     static int Exp { get { return Stat.exp.Get<int>(); } }
@@ -78,7 +71,7 @@ public class CombatTests
     [Fact]
     public void ZombieWalksToThePlayerAndHitsThenDiesToMeleeForExpAndLoot()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         ToCountrySide();
         Equip(ObjID.StoneSpear);
         LandObjCrl zombie = Nearest(ObjID.Skinner);
@@ -111,7 +104,7 @@ public class CombatTests
     [Fact]
     public void DeerFleesAndIsHuntedWithAGunForItsCarcass()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         ToCountrySide();
         Equip(ObjID.Glock);
         LandObjCrl deer = Nearest(ObjID.Deer);
@@ -142,7 +135,7 @@ public class CombatTests
     [Fact]
     public void HungerAndThirstFallThenStarvingKillsAndKeptItemsComeHomeForCoins()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         Host.Run("wait 30");
         Assert.True(Stat.GetHunger() < 100 && Stat.GetThirst() < 100);
 
@@ -170,7 +163,7 @@ public class CombatTests
     [Fact]
     public void HordeArrivingWhileThePlayerComesHomeDamagesStructures()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         BuildBase();
         int full = BaseHP();
         PlayerSave.Ins.SetZombieHordArriveTime(GameUtil.Ins.GetCachedNetTime() + 10);   // setup: the horde is due
@@ -190,7 +183,7 @@ public class CombatTests
     [Fact]
     public void MissedHordeDamagesStructuresWhenThePlayerComesHome()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         BuildBase();
         ToWorldMap();
         // setup: the horde came and went while the player was away; the world map counts it on its next second.

@@ -4,17 +4,10 @@ using Xunit;
 
 public class ConfigTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "config-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     [Fact]
     public void EditedConfigIsSavedComesBackAndFinishGoesOnIntoTheGame()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.FirstScene = "ConfigScene";
         try
         {
@@ -42,7 +35,7 @@ public class ConfigTests
     [Fact]
     public void CheatPanelStaysHiddenWhileCheatsAreOffInTheCode()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         Host.Run("tap btnCheat");
         string screen = Host.Run("screen");
         Assert.Contains("btnCheat [button off]", screen);

@@ -10,9 +10,7 @@ public class HarvestTests
 {
     static void Start()
     {
-        string path = Path.Combine(Path.GetTempPath(), "harvest-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        Host.Start(path);
+        Host.Start(TempPrefs.New());
         Host.Run("look 0 -160");
     }
 

@@ -6,13 +6,6 @@ using Xunit;
 
 public class InventoryTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "inv-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     /// <summary>The inventory grid's cells as the screen shows them, in order: each cell's lines joined.</summary>
     static List<string> Cells()
     {
@@ -41,7 +34,7 @@ public class InventoryTests
     [Fact]
     public void GiftBoxItemsAreMovedSwappedSplitDeletedAndRenamedIntoTheSave()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         Host.Run("tap btnInventory");
         Assert.Contains("Icon <SurvivorGiftBox>", Cells()[0]);
@@ -94,7 +87,7 @@ public class InventoryTests
     [Fact]
     public void SlotRulesKeepItemsOutOfWrongSlotsAndABackpackOpensItsCells()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         OpenGiftBox();
         Host.Run("drag itemContainer/#1 hat");                 // a log is no hat
         Assert.Contains("Icon <PineLog>", Cells()[1]);
@@ -131,7 +124,7 @@ public class InventoryTests
     [Fact]
     public void HungerAndThirstFallOverTimeAndFoodAndDrinkRefillThem()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         Host.Run("wait 100");                                   // 0.08 a second each
         Host.Run("tap btnInventory");
@@ -161,7 +154,7 @@ public class InventoryTests
     [Fact]
     public void ExpFromAHarvestRaisesTheLevelAndAddsASkillPoint()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         SurvialStatSave stat = PlayerSave.Ins.GetMainPlayerSurvialStat();
         stat.AddExp(95);                                        // level 2 starts at 100 (PlayerExp)
@@ -186,7 +179,7 @@ public class InventoryTests
     [Fact]
     public void AStuckPlayerGetsAGiftBoxAtHomeUpToTheCap()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         Assert.Equal(1, PlayerSave.Ins.GetRewardGiftBoxCount().Get<int>());
         for (int round = 0; round < 2; round++)
         {

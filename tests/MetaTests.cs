@@ -4,13 +4,6 @@ using Xunit;
 // Missions, achievements, tutorials, settings, language and music, driven through the host's typed commands.
 public class MetaTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "meta-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     static string Run(params string[] commands)
     {
         string output = string.Empty;
@@ -31,7 +24,7 @@ public class MetaTests
     /// <summary>A second start, which goes to the world map (its HUD holds the settings button).</summary>
     static string StartOnWorldMap()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         Host.Run("quit");
         Host.Start(prefs);
@@ -61,7 +54,7 @@ public class MetaTests
     [Fact]
     public void DrinkingTenWatersCompletesTheDailyMissionWhoseClaimGivesItsItems()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         DrinkTenWaters();
         string screen = Run("tap btnAchievement", "tap Missions", "screen");
         Assert.Contains("Notification <Notification>", screen);
@@ -81,7 +74,7 @@ public class MetaTests
     [Fact]
     public void AClaimedMissionIsOfferedAgainOnANewDay()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         DrinkTenWaters();
         Run("tap btnAchievement", "tap Missions", "tap MissionPage/ItemContainer/\"Drinking water\"/btnClaim");
@@ -100,7 +93,7 @@ public class MetaTests
     [Fact]
     public void AReachedAchievementTierIsClaimedForCoinsAndAStar()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         PlayerSave.Ins.GetPlayerAchievement(CydaFen.AchievementID.UseAnyFood).IncreaseCount(10);
         string screen = Run("tap btnAchievement", "screen");
         string row = Row(screen, "Consume any food");
@@ -121,7 +114,7 @@ public class MetaTests
     [Fact]
     public void ClaimingEveryTierLeavesTheAchievementComplete()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         PlayerSave.Ins.GetPlayerAchievement(CydaFen.AchievementID.UseAnyFood).IncreaseCount(100);
         Run("tap btnAchievement");
         for (int i = 0; i < 3; i++)
@@ -138,7 +131,7 @@ public class MetaTests
     [Fact]
     public void ANewPlayerSeesTheFirstTutorialNearARockAndNotAgainAfterClosingIt()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         StandNextTo(CydaFen.ObjID.Rock, 1f);
         string screen = Run("wait 1", "screen");
@@ -206,7 +199,7 @@ public class MetaTests
     [Fact]
     public void TheMusicFollowsTheSceneAndTheShop()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         Assert.Contains("sound music: windyAmbient", Host.StartOutput);
         Assert.Contains("sound music: worldMapAmbient", Run("tap btnWorldMap", "wait 6"));
         Assert.Contains("sound music: windyAmbient", Run("tap DialogTutorial(Clone)/btnClose", "tap btnEnter", "wait 6"));

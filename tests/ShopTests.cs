@@ -7,18 +7,11 @@ using CydaFen;
 
 public class ShopTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "shop-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     /// <summary>A first start (PlayerHome, 9 coins), the shop opened from the HUD.</summary>
     static string OpenShop(string prefs = null)
     {
         Sdkbox.IAP.SetNextPurchasePaidForTest(false);
-        Host.Start(prefs ?? NewPrefs());
+        Host.Start(prefs ?? TempPrefs.New());
         Host.Run("tap btnShop");
         Host.Run("wait 1");
         return Host.Run("screen");
@@ -87,7 +80,7 @@ public class ShopTests
     [Fact]
     public void PaidFirstPayGoesToTheInboxAndIsSoldOutAfterwards()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         OpenShop(prefs);
         Host.Run("tap FirstPay");
         Sdkbox.IAP.SetNextPurchasePaidForTest(true);
@@ -132,7 +125,7 @@ public class ShopTests
     /// <summary>A later start (WorldMap) with this much stamina and this many videos watched today.</summary>
     static void StartOnWorldMap(int stamina, int watchedToday, int day)
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         Host.Run("quit");
         Host.Start(prefs);

@@ -8,11 +8,6 @@ using CydaFen;
 /// (placed on the home land as LandCrl places a new one), looks down at it and taps the HUD's interact button.</summary>
 public class StorageTests
 {
-    static string NewPrefs()
-    {
-        return Path.Combine(Path.GetTempPath(), "storage-" + Path.GetRandomFileName() + ".json");
-    }
-
     static void Give(ObjID id, int amount)
     {
         InventoryCrl.Ins.AddToInventory(GameUtil.Ins.CreateEmptyBS(id), amount);
@@ -81,7 +76,7 @@ public class StorageTests
     [Fact]
     public void ChestTakesItemsInAndOutAndCrateLootGoesToTheInventoryByDragAndTakeAll()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         Give(ObjID.PineLog, 5);
         Open(ObjID.SmallWareHouse, 2f, "Storage");
@@ -156,7 +151,7 @@ public class StorageTests
     [Fact]
     public void CampfireCooksRawMeatWithLogsAfterTheRecipesTimeAlsoWhileTheGameIsClosed()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         BaseSave fire = LightCampfire(3, 3);
         Host.Run("wait 115");
@@ -182,7 +177,7 @@ public class StorageTests
     [Fact]
     public void RecipesDialogListsTheCampfireRecipesAndSkipPaysCoinsToFinishAtOnce()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         BaseSave fire = LightCampfire(1, 2);
         Host.Run("tap btnRecipe");
@@ -210,7 +205,7 @@ public class StorageTests
     [Fact]
     public void DragIntoTheOpenStationWorksAfterAnotherStationsCheck()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         Give(ObjID.RawMeat, 2);
         BaseSave open = Open(ObjID.CampFire, 1.5f, "Production");
         Place(ObjID.CampFire, 1.5f, 5f);
@@ -222,7 +217,7 @@ public class StorageTests
     [Fact]
     public void StationRefusesItemsInTheWrongSlotAndSkipWithoutEnoughCoins()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         Give(ObjID.PineLog, 1);
         Give(ObjID.RawMeat, 1);
         BaseSave fire = Open(ObjID.CampFire, 1.5f, "Production");

@@ -7,13 +7,6 @@ using CydaFen;
 /// <summary>World map travel through WorldMapCrl2 (J14), the vehicle refuel (J15) and the arrival push (J23).</summary>
 public class TravelTests
 {
-    static string NewPrefs()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "travel-" + Path.GetRandomFileName() + ".json");
-        File.Delete(path);
-        return path;
-    }
-
     /// <summary>From the first start's home to the world map, closing the tutorial it shows.</summary>
     static void ToWorldMap()
     {
@@ -36,7 +29,7 @@ public class TravelTests
     [Fact]
     public void WalkArrivesAfterItsTimeAcrossARestartAndTheLocationIsEnteredAndLeft()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         ToWorldMap();
         float dst = Dst(ObjID.PlayerHome, ObjID.CountrySide);
@@ -83,7 +76,7 @@ public class TravelTests
     [Fact]
     public void SpeedUpAfterARestartPaysTheRemainingShareKeepsTheAvatarGoingAndCancelsThePush()
     {
-        string prefs = NewPrefs();
+        string prefs = TempPrefs.New();
         Host.Start(prefs);
         ToWorldMap();
         float dst = Dst(ObjID.PlayerHome, ObjID.CrashSite);
@@ -118,7 +111,7 @@ public class TravelTests
     [Fact]
     public void RunCostsStaminaAndIsRefusedWithoutEnough()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         ToWorldMap();
         float dst = Dst(ObjID.PlayerHome, ObjID.CountrySide);
         int cost = (int)(dst * Config.energyCostPerUnit);
@@ -143,7 +136,7 @@ public class TravelTests
     [Fact]
     public void ChopperIsRefuelledFromTheInventoryAndDrivingSpendsTheFuel()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         BaseSave chopper = GameUtil.Ins.CreateEmptyBS(ObjID.Chopper);
         GameObject go = LandView.Ins.CreateGO(chopper);
         go.transform.position = LandCrl.Ins.mainCharTF.position + new Vector3(0f, 0f, 1.5f);
@@ -182,7 +175,7 @@ public class TravelTests
     [Fact]
     public void HordeLineMovesAgainAfterTheHordeHasArrived()
     {
-        Host.Start(NewPrefs());
+        Host.Start(TempPrefs.New());
         ToWorldMap();
         PlayerSave.Ins.SetZombieHordArriveTime(Now() + 2);
         Host.Run("wait 4");

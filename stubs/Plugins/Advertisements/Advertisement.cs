@@ -13,9 +13,6 @@ namespace UnityEngine.Advertisements
         /// Finished and Skipped come after the video has played; Failed comes on the next frame.</summary>
         public static ShowResult ResultForTest = ShowResult.Finished;
 
-        /// <summary>Stand-in only: true while an ad is playing.</summary>
-        public static bool IsPlayingForTest { get { return AdPlayer.Playing; } }
-
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Action<ShowResult> cb = showOptions != null ? showOptions.resultCallback : null;

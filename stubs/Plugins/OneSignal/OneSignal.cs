@@ -19,11 +19,10 @@ public static class OneSignal
     public class Builder
     {
         internal string appId;
-        internal Action<OSNotificationOpenedResult> opened;
 
+        // No notification is ever opened on this machine, so the handler is never called.
         public Builder HandleNotificationOpened(Action<OSNotificationOpenedResult> handler)
         {
-            opened = handler;
             return this;
         }
 
@@ -32,7 +31,6 @@ public static class OneSignal
             lock (sync)
             {
                 OneSignal.appId = appId;
-                openedHandler = opened;
                 if (userId.Length == 0) userId = Guid.NewGuid().ToString();
             }
         }
@@ -53,7 +51,6 @@ public static class OneSignal
     static readonly object sync = new object();
     static string appId;
     static string userId = string.Empty;
-    static Action<OSNotificationOpenedResult> openedHandler;
     static readonly List<ScheduledNotification> pending = new List<ScheduledNotification>();
     static readonly HashSet<string> sent = new HashSet<string>();
 

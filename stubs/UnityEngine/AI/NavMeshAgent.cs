@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AI.NavMeshAgent (Unity engine): there is no navigation mesh; the agent walks
 // in a straight line to its destination at its speed each frame, stops within stoppingDistance, and
-// turns to face where it walks when updateRotation is on. The world is all walkable and there are no
+// turns to face where it walks. The world is all walkable and there are no
 // off-mesh links.
 using System;
 
@@ -11,7 +11,6 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float stoppingDistance;
         public float baseOffset;
-        public bool updateRotation = true;
         public bool autoTraverseOffMeshLink = true;
 
         Vector3 target;
@@ -26,13 +25,6 @@ namespace UnityEngine.AI
             get { return target; }
             set { SetDestination(value); }
         }
-
-        /// <summary>Enabled on an active object (the whole world counts as navigation mesh).</summary>
-        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
-
-        public bool hasPath { get { return moving; } }
-        public bool pathPending { get { return false; } }
-        public float remainingDistance { get { return remaining; } }
 
         public bool isStopped
         {
@@ -116,12 +108,9 @@ namespace UnityEngine.AI
             wantedVelocity = dir * speed;
             currentVelocity = dt > 0f ? dir * (step / dt) : Vector3.zero;
             remaining = dist - step;
-            if (updateRotation)
-            {
-                Vector3 flat = new Vector3(dir.x, 0f, dir.z);
-                if (flat.sqrMagnitude > 1e-8f)
-                    transform.rotation = Quaternion.LookRotation(flat);
-            }
+            Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+            if (flat.sqrMagnitude > 1e-8f)
+                transform.rotation = Quaternion.LookRotation(flat);
             if (remaining <= stopAt)
             {
                 moving = false;

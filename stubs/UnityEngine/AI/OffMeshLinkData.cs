@@ -6,7 +6,5 @@ namespace UnityEngine.AI
     {
         public Vector3 startPos;
         public Vector3 endPos;
-        public bool valid;
-        public bool activated;
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.AnimationClip (Unity engine): clips are art, so a clip is only its length,
-// whether it loops and its events, handed over by the host (see Animator.AddClip).
+// Stand-in for UnityEngine.AnimationClip (Unity engine): clips are art, so a clip is only its length
+// and its events, handed over by the host (see Animator.AddClip); it plays once.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,9 +10,6 @@ namespace UnityEngine
 
         /// <summary>Seconds (settable in the stand-in).</summary>
         public float length { get; set; }
-
-        /// <summary>Whether the clip starts over when it ends (settable in the stand-in).</summary>
-        public bool isLooping { get; set; }
 
         public AnimationEvent[] events
         {

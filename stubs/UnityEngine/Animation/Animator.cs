@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator (Unity engine): keeps its parameters and layer weights; poses nothing.
 // Clips are art, so the host hands each clip over with the stand-in-only AddClip: a clip starts when a
-// trigger of its name is set, a bool of its name turns true, or Play/CrossFade names it; while it plays
+// trigger of its name is set, a bool of its name turns true, or Play names it; while it plays
 // (simulated time times speed, on each Update) every event whose time passes is sent, as in Unity, to the
 // scripts on the Animator's GameObject with its argument. There is no root motion (deltaPosition is zero),
 // and OnAnimatorMove is sent to those scripts every frame.
@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public bool applyRootMotion;
 
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, int> ints = new Dictionary<string, int>();
@@ -73,31 +72,7 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { floats[name] = value; }
 
-        /// <summary>Moves the value toward the target, reaching most of the way in about dampTime seconds.</summary>
-        public void SetFloat(string name, float value, float dampTime, float deltaTime)
-        {
-            if (dampTime <= 0f)
-            {
-                floats[name] = value;
-                return;
-            }
-            float cur = GetFloat(name);
-            floats[name] = cur + (value - cur) * Math.Min(1f, deltaTime / dampTime);
-        }
-
-        public float GetFloat(string name)
-        {
-            float v;
-            return floats.TryGetValue(name, out v) ? v : 0f;
-        }
-
         public void SetInteger(string name, int value) { ints[name] = value; }
-
-        public int GetInteger(string name)
-        {
-            int v;
-            return ints.TryGetValue(name, out v) ? v : 0;
-        }
 
         public void SetBool(string name, bool value)
         {
@@ -126,14 +101,6 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            float w;
-            if (layerWeights.TryGetValue(layerIndex, out w))
-                return w;
-            return layerIndex == 0 ? 1f : 0f;
-        }
-
         // ------------------------------------------------------------ states
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -141,39 +108,10 @@ namespace UnityEngine
             StartState(stateName, layer, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
         }
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
-        {
-            Play(stateName, layer, normalizedTimeOffset);
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            Playing p;
-            if (!playing.TryGetValue(layerIndex, out p))
-                return new AnimatorStateInfo();
-            float len = p.state.clip.length;
-            return new AnimatorStateInfo(p.state.stateName, len, len > 0f ? p.time / len : 1f, p.state.clip.isLooping);
-        }
-
         // ------------------------------------------------------------ root motion (none)
 
         public Vector3 deltaPosition { get { return Vector3.zero; } }
-        public Quaternion deltaRotation { get { return Quaternion.identity; } }
-        public Vector3 rootPosition { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rootRotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-        /// <summary>Unity's name hash (CRC-32 of the UTF-8 text).</summary>
-        public static int StringToHash(string name)
-        {
-            uint crc = 0xFFFFFFFFu;
-            foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name ?? ""))
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++)
-                    crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
-            }
-            return unchecked((int)~crc);
-        }
 
         // ------------------------------------------------------------ playing
 
@@ -238,31 +176,21 @@ namespace UnityEngine
             List<AnimationEvent> events = new List<AnimationEvent>(clip.events);
             events.Sort((a, b) => a.time.CompareTo(b.time));
             p.time += dt;
-            for (int guard = 0; guard < 1000; guard++)
+            float until = Math.Min(p.time, length);
+            float from = p.sentUpTo;
+            foreach (AnimationEvent e in events)
             {
-                float until = Math.Min(p.time, length);
-                float from = p.sentUpTo;
-                foreach (AnimationEvent e in events)
+                if (e.time > from && e.time <= until)
                 {
-                    if (e.time > from && e.time <= until)
-                    {
-                        p.sentUpTo = e.time;
-                        CallOnScripts(e.functionName, e);
-                        if (this == null || !isActiveAndEnabled || !IsPlaying(layer, p))
-                            return;
-                    }
+                    p.sentUpTo = e.time;
+                    CallOnScripts(e.functionName, e);
+                    if (this == null || !isActiveAndEnabled || !IsPlaying(layer, p))
+                        return;
                 }
-                p.sentUpTo = until;
-                if (p.time < length)
-                    return;
-                if (!clip.isLooping || length <= 0f)
-                {
-                    playing.Remove(layer);
-                    return;
-                }
-                p.time -= length;
-                p.sentUpTo = -1e-4f;
             }
+            p.sentUpTo = until;
+            if (p.time >= length)
+                playing.Remove(layer);
         }
 
         bool IsPlaying(int layer, Playing p)

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         int m_Samples;
-        int m_Channels;
         int m_Frequency;
 
         AudioClip()
@@ -22,23 +21,12 @@ namespace UnityEngine
             get { return m_Samples; }
         }
 
-        public int channels
-        {
-            get { return m_Channels; }
-        }
-
-        public int frequency
-        {
-            get { return m_Frequency; }
-        }
-
         // As in Unity: lengthSamples per channel at `frequency` Hz; `stream` makes no difference here.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             var clip = new AudioClip();
             clip.name = name;
             clip.m_Samples = lengthSamples;
-            clip.m_Channels = channels;
             clip.m_Frequency = frequency;
             return clip;
         }

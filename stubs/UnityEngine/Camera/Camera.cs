@@ -10,8 +10,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public int cullingMask = -1;
         public float depth;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera", or null.</summary>
@@ -48,12 +46,6 @@ namespace UnityEngine
             }
             Vector3 onNear = ScreenToCameraLocal(position, nearClipPlane);
             return new Ray(transform.position + rot * onNear, (rot * onNear).normalized);
-        }
-
-        /// <summary>The world point at the screen point, position.z world units in front of the camera.</summary>
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return transform.position + transform.rotation * ScreenToCameraLocal(position, position.z);
         }
 
         /// <summary>Pixels of the world point on the screen; z is its distance along the camera's forward axis.</summary>

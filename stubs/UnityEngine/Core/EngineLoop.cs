@@ -40,12 +40,9 @@ namespace UnityEngine
             s_InFrame = true;
             try
             {
-                float unscaled = frameTime;
-                float dt = unscaled * Time.timeScale;
+                float dt = frameTime;
                 Time.s_FrameCount++;
-                Time.s_UnscaledDeltaTime = unscaled;
                 Time.s_DeltaTime = dt;
-                Time.s_UnscaledTime += unscaled;
                 Time.s_Time += dt;
 
                 RunPendingStarts();
@@ -69,7 +66,6 @@ namespace UnityEngine
                                 catch (Exception e) { Debug.LogException(e); }
                             }
                         }
-                        Scheduler.ResumeFixed();
                     }
                     finally
                     {
@@ -112,12 +108,6 @@ namespace UnityEngine
                 return;
             int n = (int)Math.Ceiling(seconds / frameTime - 1e-4);
             RunFrames(Math.Max(1, n));
-        }
-
-        // Stand-in only: sends OnApplicationPause(paused) to every running behaviour (the host's pause/resume).
-        public static void ApplicationPause(bool paused)
-        {
-            SendAll("OnApplicationPause", paused, true);
         }
 
         // Destroys everything (scene objects and assets), forgets registrations and resets the clock: for tests.
@@ -281,7 +271,7 @@ namespace UnityEngine
             object r = Messages.Call(c, "Start");
             IEnumerator routine = r as IEnumerator;
             if (routine != null && c is MonoBehaviour)
-                Scheduler.StartCoroutine((MonoBehaviour)c, routine, "Start");
+                Scheduler.StartCoroutine((MonoBehaviour)c, routine);
         }
 
         // Sends a message to every running component that has it (Start first where still due).

@@ -1,6 +1,5 @@
 // Stand-in machinery (no Unity counterpart): finds and calls message methods (Awake, Update, SendMessage targets...) by reflection, cached per type.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -103,16 +102,6 @@ namespace UnityEngine
                 any |= found;
             }
             return any;
-        }
-
-        // For StartCoroutine(string): calls the method and returns the IEnumerator it gives.
-        internal static IEnumerator CallForEnumerator(MonoBehaviour target, string name, object arg)
-        {
-            bool found;
-            object r = Call(target, name, arg, out found);
-            if (!found)
-                Debug.LogError("Coroutine '" + name + "' couldn't be started!");
-            return r as IEnumerator;
         }
     }
 }

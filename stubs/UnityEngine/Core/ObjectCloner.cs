@@ -90,7 +90,6 @@ namespace UnityEngine
             GameObject dst = new GameObject(src.name, asset, SceneManagement.SceneManager.ActiveHandle, src.m_Transform.GetType());
             dst.tag = src.tag;
             dst.layer = src.layer;
-            dst.hideFlags = src.hideFlags;
             dst.m_ActiveSelf = src.m_ActiveSelf;
             map[src] = dst;
             map[src.m_Transform] = dst.m_Transform;

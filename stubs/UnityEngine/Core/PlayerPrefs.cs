@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -126,28 +125,11 @@ namespace UnityEngine
             Write();
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static int GetInt(string key, int defaultValue)
         {
             EnsureLoaded();
             int v;
             return s_Ints.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            EnsureLoaded();
-            float v;
-            return s_Floats.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static string GetString(string key)
@@ -162,31 +144,12 @@ namespace UnityEngine
             return s_Strings.TryGetValue(key, out v) ? v : defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            EnsureLoaded();
-            return s_Ints.ContainsKey(key) || s_Floats.ContainsKey(key) || s_Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            EnsureLoaded();
-            RemoveKey(key);
-            Write();
-        }
-
         public static void DeleteAll()
         {
             EnsureLoaded();
             s_Ints.Clear();
             s_Floats.Clear();
             s_Strings.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
-            EnsureLoaded();
             Write();
         }
     }

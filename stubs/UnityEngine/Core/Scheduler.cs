@@ -11,14 +11,12 @@ namespace UnityEngine
         const int WaitFrame = 0;
         const int WaitTime = 1;
         const int WaitEndOfFrame = 2;
-        const int WaitFixed = 3;
         const int WaitCoroutine = 4;
         const int WaitAsync = 5;
         const int WaitCustom = 6;
 
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-        static int s_FixedSerial;
 
         sealed class InvokeEntry
         {
@@ -40,12 +38,11 @@ namespace UnityEngine
             }
             s_Coroutines.Clear();
             s_Invokes.Clear();
-            s_FixedSerial = 0;
         }
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -61,7 +58,6 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.m_Owner = owner;
             co.m_Routine = routine;
-            co.m_MethodName = methodName;
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
@@ -127,12 +123,7 @@ namespace UnityEngine
                         co.m_WaitFrame = NextFrameTarget();
                         return;
                     }
-                    if (y is WaitForFixedUpdate)
-                    {
-                        co.m_WaitKind = WaitFixed;
-                        co.m_WaitFrame = s_FixedSerial;
-                        return;
-                    }
+
                     if (y is Coroutine)
                     {
                         co.m_WaitKind = WaitCoroutine;
@@ -205,7 +196,7 @@ namespace UnityEngine
             {
                 if (co.m_Stopped || co.m_Running)
                     continue;
-                if (co.m_WaitKind == WaitEndOfFrame || co.m_WaitKind == WaitFixed)
+                if (co.m_WaitKind == WaitEndOfFrame)
                     continue;
                 if (Ready(co) && !co.m_Stopped)
                     Step(co);
@@ -223,15 +214,6 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Stopped);
         }
 
-        internal static void ResumeFixed()
-        {
-            s_FixedSerial++;
-            foreach (Coroutine co in s_Coroutines.ToArray())
-            {
-                if (!co.m_Stopped && !co.m_Running && co.m_WaitKind == WaitFixed && co.m_WaitFrame < s_FixedSerial)
-                    Step(co);
-            }
-        }
 
         internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
         {
@@ -245,13 +227,6 @@ namespace UnityEngine
                 return;
             foreach (Coroutine co in s_Coroutines)
                 if (ReferenceEquals(co.m_Owner, owner) && ReferenceEquals(co.m_Routine, routine))
-                    Finish(co);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in s_Coroutines)
-                if (ReferenceEquals(co.m_Owner, owner) && co.m_MethodName == methodName)
                     Finish(co);
         }
 
@@ -288,14 +263,6 @@ namespace UnityEngine
                 if (ReferenceEquals(e.owner, owner) && (methodName == null || e.name == methodName))
                     e.cancelled = true;
             s_Invokes.RemoveAll(e => e.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (methodName == null || e.name == methodName))
-                    return true;
-            return false;
         }
 
         // Cancels everything a destroyed behaviour had running.

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.TextAsset (Unity engine): a text file asset (the host builds it from a file's contents).
-using System.Text;
-
 namespace UnityEngine
 {
     public class TextAsset : Object
@@ -17,8 +15,6 @@ namespace UnityEngine
         }
 
         public string text { get { return m_Text; } }
-
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
 
         public override string ToString()
         {

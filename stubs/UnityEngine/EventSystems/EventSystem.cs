@@ -85,9 +85,7 @@ namespace UnityEngine.EventSystems
             e.pressPosition = position;
             e.eligibleForClick = true;
             e.dragging = false;
-            e.useDragThreshold = true;
-            e.clickCount = 1;
-            e.clickTime = Time.unscaledTime;
+
             s_Pressed = true;
             Input.SetMousePosition(new Vector3(position.x, position.y, 0f));
 
@@ -96,7 +94,6 @@ namespace UnityEngine.EventSystems
             if (pressed == null)
                 pressed = GetEventHandler<IPointerClickHandler>(over);
             e.pointerPress = pressed;
-            e.rawPointerPress = over;
             e.pointerDrag = GetEventHandler<IDragHandler>(over);
         }
 
@@ -112,11 +109,8 @@ namespace UnityEngine.EventSystems
             EnterAndExit(e, over);
             if (!s_Pressed || e.pointerDrag == null || e.delta.sqrMagnitude == 0f)
                 return;
-            if (!e.dragging && (!e.useDragThreshold || (e.pressPosition - position).sqrMagnitude >= DragThreshold * DragThreshold))
-            {
-                Execute<IBeginDragHandler>(e.pointerDrag, e, (h, d) => h.OnBeginDrag(d));
+            if (!e.dragging && (e.pressPosition - position).sqrMagnitude >= DragThreshold * DragThreshold)
                 e.dragging = true;
-            }
             if (e.dragging)
             {
                 // Once dragging, a pressed object that is not the dragged one is released and can no longer be clicked.
@@ -125,7 +119,6 @@ namespace UnityEngine.EventSystems
                     Execute<IPointerUpHandler>(e.pointerPress, e, (h, d) => h.OnPointerUp(d));
                     e.eligibleForClick = false;
                     e.pointerPress = null;
-                    e.rawPointerPress = null;
                 }
                 Execute<IDragHandler>(e.pointerDrag, e, (h, d) => h.OnDrag(d));
             }
@@ -148,9 +141,7 @@ namespace UnityEngine.EventSystems
                 Execute<IPointerClickHandler>(e.pointerPress, e, (h, d) => h.OnPointerClick(d));
             e.eligibleForClick = false;
             e.pointerPress = null;
-            e.rawPointerPress = null;
-            if (e.pointerDrag != null && e.dragging)
-                Execute<IEndDragHandler>(e.pointerDrag, e, (h, d) => h.OnEndDrag(d));
+
             e.dragging = false;
             e.pointerDrag = null;
             s_Pressed = false;
@@ -252,8 +243,6 @@ namespace UnityEngine.EventSystems
         {
             if (newEnter == null || e.pointerEnter == null)
             {
-                foreach (GameObject h in s_Hovered.ToArray())
-                    Execute<IPointerExitHandler>(h, e, (x, d) => x.OnPointerExit(d));
                 s_Hovered.Clear();
                 if (newEnter == null)
                 {
@@ -267,10 +256,7 @@ namespace UnityEngine.EventSystems
             if (e.pointerEnter != null)
             {
                 for (Transform t = e.pointerEnter.transform; t != null && t != common; t = t.parent)
-                {
-                    Execute<IPointerExitHandler>(t.gameObject, e, (x, d) => x.OnPointerExit(d));
                     s_Hovered.Remove(t.gameObject);
-                }
             }
             e.pointerEnter = newEnter;
             for (Transform t = newEnter.transform; t != null && t != common; t = t.parent)

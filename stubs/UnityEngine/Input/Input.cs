@@ -77,24 +77,6 @@ namespace UnityEngine
             s_MousePosition = position;
         }
 
-        // Press (true) or release (false) a mouse button (0 left, 1 right, 2 middle).
-        public static void SetMouseButton(int button, bool down)
-        {
-            Check();
-            if (button < 0 || button >= 3 || s_MouseHeld[button] == down)
-                return;
-            s_MouseHeld[button] = down;
-            if (down)
-                s_MouseDownFrame[button] = NextFrame();
-        }
-
-        // The fingers now on the screen (none clears them).
-        public static void SetTouches(params Touch[] touches)
-        {
-            Check();
-            s_Touches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
-        }
-
         // Releases everything without Up events (also done by itself when the clock is reset by EngineLoop.Reset).
         public static void ResetInputState()
         {

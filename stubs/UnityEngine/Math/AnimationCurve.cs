@@ -26,43 +26,6 @@ namespace UnityEngine
         public int length { get { return m_Keys.Count; } }
         public Keyframe this[int index] { get { return m_Keys[index]; } }
 
-        // Adds a key with tangents following its neighbours; returns its index, or -1 if a key already has that time.
-        public int AddKey(float time, float value)
-        {
-            int index = AddKey(new Keyframe(time, value));
-            if (index < 0) return index;
-            float slope = 0f;
-            bool hasPrev = index > 0, hasNext = index < m_Keys.Count - 1;
-            if (hasPrev && hasNext)
-            {
-                Keyframe p = m_Keys[index - 1], n = m_Keys[index + 1];
-                slope = ((value - p.value) / (time - p.time) + (n.value - value) / (n.time - time)) * 0.5f;
-            }
-            else if (hasPrev)
-            {
-                Keyframe p = m_Keys[index - 1];
-                slope = (value - p.value) / (time - p.time);
-            }
-            else if (hasNext)
-            {
-                Keyframe n = m_Keys[index + 1];
-                slope = (n.value - value) / (n.time - time);
-            }
-            m_Keys[index] = new Keyframe(time, value, slope, slope);
-            return index;
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-            if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
-            m_Keys.Insert(i, key);
-            return i;
-        }
-
-        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-
         public float Evaluate(float time)
         {
             int count = m_Keys.Count;
@@ -84,17 +47,6 @@ namespace UnityEngine
             float h01 = -2f * s3 + 3f * s2;
             float h11 = s3 - s2;
             return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
     }
 }

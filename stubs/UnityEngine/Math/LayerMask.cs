@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.LayerMask (Unity engine): a 32-bit layer bit mask plus the layer name table.
 // Stand-in only: LayerMask.SetLayerName lets the host name the user layers 8..31 (there is no tag manager).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -39,12 +38,6 @@ namespace UnityEngine
             if (layer < 8 || layer > 31)
                 throw new ArgumentOutOfRangeException("layer", "Only user layers 8..31 can be named.");
             layerNames[layer] = string.IsNullOrEmpty(name) ? null : name;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer > 31) return "";
-            return layerNames[layer] ?? "";
         }
 
         // Index of the named layer, or -1.

@@ -28,10 +28,6 @@ namespace UnityEngine
         public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-        public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-        public bool GetSide(Vector3 point) { return GetDistanceToPoint(point) > 0f; }
-        public Vector3 ClosestPointOnPlane(Vector3 point) { return point - m_Normal * GetDistanceToPoint(point); }
-
         // Distance along the ray to the plane. Returns true only when the ray hits the plane in front of its
         // origin; a hit behind the origin gives a negative 'enter' and false; a parallel ray gives 0 and false.
         public bool Raycast(Ray ray, out float enter)

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class MeshCollider : Collider
     {
-        public bool convex;
         /// <summary>Stand-in only: the local box the mesh would fill.</summary>
         public Vector3 center = Vector3.zero;
         /// <summary>Stand-in only: the local box the mesh would fill.</summary>

@@ -21,6 +21,5 @@ namespace UnityEngine
         public Vector3 normal { get { return hitNormal; } set { hitNormal = value; } }
         public float distance { get { return hitDistance; } set { hitDistance = value; } }
         public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
-        public Rigidbody rigidbody { get { return hitCollider != null ? hitCollider.attachedRigidbody : null; } }
     }
 }

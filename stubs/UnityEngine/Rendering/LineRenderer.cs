@@ -5,18 +5,6 @@ namespace UnityEngine
     {
         Vector3[] m_Positions = new Vector3[2];
 
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set
-            {
-                var next = new Vector3[value < 0 ? 0 : value];
-                for (int i = 0; i < next.Length && i < m_Positions.Length; i++)
-                    next[i] = m_Positions[i];
-                m_Positions = next;
-            }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             if (index < 0 || index >= m_Positions.Length)

@@ -54,15 +54,6 @@ namespace UnityEngine
             m_Colors[name] = value;
         }
 
-        // An unset _Color reads as white (the shaders' default tint); other unset colors as clear black.
-        public Color GetColor(string name)
-        {
-            Color c;
-            if (m_Colors.TryGetValue(name, out c))
-                return c;
-            return name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f);
-        }
-
         public void SetTexture(string name, Texture value)
         {
             m_Textures[name] = value;
@@ -79,21 +70,9 @@ namespace UnityEngine
             m_Offsets[name] = value;
         }
 
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 v;
-            return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero;
-        }
-
         public void SetTextureScale(string name, Vector2 value)
         {
             m_Scales[name] = value;
-        }
-
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 v;
-            return m_Scales.TryGetValue(name, out v) ? v : new Vector2(1f, 1f);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer (Unity engine): holds the materials (with Unity's per-renderer instancing on .material), enabled, and bounds from a settable local box.
+// Stand-in for UnityEngine.Renderer (Unity engine): holds the materials (with Unity's per-renderer instancing on .material), enabled, and bounds (an empty box at its position: there is no mesh).
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -7,7 +7,6 @@ namespace UnityEngine
 
         bool m_Enabled = true;
         Material[] m_Materials = new Material[0];
-        Bounds m_LocalBounds;
 
         public bool enabled
         {
@@ -57,32 +56,10 @@ namespace UnityEngine
             set { sharedMaterials = value; }
         }
 
-        // Stand-in: the renderer's extent around its own origin, in local space (Unity derives it from the mesh;
-        // the host sets it, default an empty box at the origin).
-        public Bounds localBounds
-        {
-            get { return m_LocalBounds; }
-            set { m_LocalBounds = value; }
-        }
-
-        // World-space box around localBounds as placed by the transform.
+        // There is no mesh: an empty box at the transform's position.
         public Bounds bounds
         {
-            get
-            {
-                Vector3 c = m_LocalBounds.center;
-                Vector3 e = m_LocalBounds.extents;
-                Bounds b = new Bounds(transform.TransformPoint(c), Vector3.zero);
-                for (int i = 0; i < 8; i++)
-                {
-                    Vector3 corner = new Vector3(
-                        c.x + ((i & 1) == 0 ? -e.x : e.x),
-                        c.y + ((i & 2) == 0 ? -e.y : e.y),
-                        c.z + ((i & 4) == 0 ? -e.z : e.z));
-                    b.Encapsulate(transform.TransformPoint(corner));
-                }
-                return b;
-            }
+            get { return new Bounds(transform.position, Vector3.zero); }
         }
 
         Material Instanced(Material m)

@@ -3,17 +3,11 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        Texture2D m_Texture;
         Rect m_Rect;
         Vector2 m_Pivot;
 
         Sprite()
         {
-        }
-
-        public Texture2D texture
-        {
-            get { return m_Texture; }
         }
 
         public Rect rect
@@ -31,7 +25,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             var s = new Sprite();
-            s.m_Texture = texture;
             s.m_Rect = rect;
             s.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
             s.name = "";

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Graphic (Unity engine): base of the drawn UI elements; holds color, material and raycastTarget (nothing is drawn).
+// Stand-in for UnityEngine.UI.Graphic (Unity engine): base of the drawn UI elements; holds color and material (nothing is drawn).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -9,7 +9,6 @@ namespace UnityEngine.UI
 
         Color m_Color = Color.white;
         Material m_Material;
-        bool m_RaycastTarget = true;
 
         public virtual Color color
         {
@@ -22,12 +21,6 @@ namespace UnityEngine.UI
         {
             get { return m_Material != null ? m_Material : defaultGraphicMaterial; }
             set { m_Material = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
 
         public RectTransform rectTransform

@@ -27,8 +27,6 @@ namespace UnityEngine.UI
                         continue;
                     if (!group.interactable)
                         return false;
-                    if (group.ignoreParentGroups)
-                        return true;
                 }
             }
             return true;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Slider (Unity engine): a value kept within minValue..maxValue (whole numbers if asked); each change raises onValueChanged.
+// Stand-in for UnityEngine.UI.Slider (Unity engine): a value kept within minValue..maxValue; each change raises onValueChanged.
 using System;
 using UnityEngine.Events;
 
@@ -13,7 +13,6 @@ namespace UnityEngine.UI
 
         float m_MinValue = 0f;
         float m_MaxValue = 1f;
-        bool m_WholeNumbers;
         float m_Value;
         SliderEvent m_OnValueChanged = new SliderEvent();
 
@@ -35,23 +34,15 @@ namespace UnityEngine.UI
             set { m_MaxValue = value; Set(m_Value); }
         }
 
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value); }
-        }
-
         public virtual float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value); }
         }
 
         void Set(float input)
         {
             float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers)
-                v = Mathf.Round(v);
             if (v == m_Value)
                 return;
             m_Value = v;

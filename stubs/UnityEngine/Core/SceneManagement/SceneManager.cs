@@ -11,8 +11,6 @@ namespace UnityEngine.SceneManagement
         sealed class SceneInfo
         {
             public string name;
-            public int buildIndex;
-            public bool loaded;
         }
 
         sealed class PendingLoad
@@ -38,8 +36,8 @@ namespace UnityEngine.SceneManagement
         static void InitScenes()
         {
             s_Scenes.Clear();
-            s_Scenes[1] = new SceneInfo { name = "", buildIndex = -1, loaded = true };
-            s_Scenes[DontDestroyOnLoadHandle] = new SceneInfo { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
+            s_Scenes[1] = new SceneInfo { name = "" };
+            s_Scenes[DontDestroyOnLoadHandle] = new SceneInfo { name = "DontDestroyOnLoad" };
             s_NextHandle = 2;
             s_ActiveHandle = 1;
             s_BuildingHandle = 0;
@@ -61,8 +59,6 @@ namespace UnityEngine.SceneManagement
             s_Builders.Add(new KeyValuePair<string, Action>(sceneName, build));
         }
 
-        public static int sceneCountInBuildSettings { get { return s_Builders.Count; } }
-
         // Where new GameObjects go: the scene being built, else the active scene.
         internal static int ActiveHandle { get { return s_BuildingHandle != 0 ? s_BuildingHandle : s_ActiveHandle; } }
 
@@ -77,17 +73,6 @@ namespace UnityEngine.SceneManagement
             return s_Scenes.TryGetValue(handle, out info) ? info.name : null;
         }
 
-        internal static int BuildIndexOf(int handle)
-        {
-            SceneInfo info;
-            return s_Scenes.TryGetValue(handle, out info) ? info.buildIndex : -1;
-        }
-
-        internal static bool IsLoaded(int handle)
-        {
-            SceneInfo info;
-            return s_Scenes.TryGetValue(handle, out info) && info.loaded;
-        }
 
         public static Scene GetActiveScene()
         {
@@ -100,11 +85,6 @@ namespace UnityEngine.SceneManagement
                 if (s_Builders[i].Key == name)
                     return i;
             return -1;
-        }
-
-        static string NameAt(int index)
-        {
-            return index >= 0 && index < s_Builders.Count ? s_Builders[index].Key : null;
         }
 
         public static void LoadScene(string sceneName)
@@ -120,22 +100,6 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             s_Pending.Add(new PendingLoad { name = sceneName, mode = mode, frame = Time.frameCount });
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            string name = NameAt(sceneBuildIndex);
-            if (name == null)
-            {
-                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded.");
-                return;
-            }
-            LoadScene(name, mode);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -155,22 +119,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            string name = NameAt(sceneBuildIndex);
-            if (name == null)
-            {
-                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded.");
-                return null;
-            }
-            return LoadSceneAsync(name, mode);
-        }
-
         // End of frame: the loads asked for so far (an async one only on a later frame than it was asked in).
         internal static void ProcessPendingLoads()
         {
@@ -183,11 +131,6 @@ namespace UnityEngine.SceneManagement
                 {
                     if (Time.frameCount <= p.frame)
                         break;
-                    if (!p.op.allowSceneActivation)
-                    {
-                        p.op.progress = 0.9f;
-                        break;
-                    }
                 }
                 s_Pending.Remove(p);
                 DoLoad(p.name, p.mode);
@@ -208,12 +151,9 @@ namespace UnityEngine.SceneManagement
                     if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_IsAsset && go.m_SceneHandle != DontDestroyOnLoadHandle)
                         EngineLoop.DestroyNow(go);
                 }
-                foreach (KeyValuePair<int, SceneInfo> s in s_Scenes)
-                    if (s.Key != DontDestroyOnLoadHandle)
-                        s.Value.loaded = false;
             }
             int handle = s_NextHandle++;
-            s_Scenes[handle] = new SceneInfo { name = name, buildIndex = index, loaded = true };
+            s_Scenes[handle] = new SceneInfo { name = name };
             if (mode == LoadSceneMode.Single)
             {
                 s_ActiveHandle = handle;
