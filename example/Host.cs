@@ -141,12 +141,11 @@ public static class Host
                 if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.IsLiteral)
                     f.SetValue(null, null);
         }
-        foreach (string view in new[] { "BasicView", "BluePrintView", "BuildView", "ChangeSceneCrl", "CharacterView",
-                     "DragView", "InventoryView", "Notice", "ProductionView", "SoundPlayer", "StorageView", "StoreView" })
+        foreach (Type vt in typeof(BootStrap).Assembly.GetTypes())
         {
-            Type vt = typeof(BootStrap).Assembly.GetType(view);
-            if (vt == null) continue;
-            FieldInfo ins = typeof(Crl<>).MakeGenericType(vt).GetField("ins", BindingFlags.Static | BindingFlags.NonPublic);
+            if (vt.ContainsGenericParameters || vt.BaseType == null || !vt.BaseType.IsGenericType
+                || vt.BaseType.GetGenericTypeDefinition() != typeof(Crl<>)) continue;
+            FieldInfo ins = vt.BaseType.GetField("ins", BindingFlags.Static | BindingFlags.NonPublic);
             if (ins != null) ins.SetValue(null, null);
         }
     }

@@ -10,25 +10,8 @@ using CydaFen;
 /// interact buttons and the menu buttons, each sending its Input_ event; it also shows the
 /// resources just gained or spent.
 /// </summary>
-public class TPSView : MonoBehaviour
+public class TPSView : Crl<TPSView>
 {
-	/// <summary>
-	/// Found by name under the first MasterCanvas-tagged object, so it is reachable while hidden.
-	/// </summary>
-	static TPSView ins;
-	public static TPSView Ins
-	{
-		get
-		{
-			if (ins == null)
-			{
-				var masters = TagFrenzy.MultiTag.FindGameObjectsWithTags(TagFrenzy.Tags.MasterCanvas);
-				ins = Utils.FindDeepChild(masters[0].transform, "TPSView").GetComponent<TPSView>();
-			}
-			return ins;
-		}
-	}
-
 	// Move stick: the offset from where the finger went down, divided by joyStickRadius (pixels)
 	// and kept within length 1, is the Input_JoyStick value.
 	public HoldDownableButton joyStick;
