@@ -4,20 +4,25 @@ using UnityEngine.UI;
 using CydaFen;
 
 /// <summary>
-/// The player's learned structure blueprints, one button each, copied from a hidden template row.
-/// Pressing one starts building it through GlobalController.OnPressBuild, which checks the
-/// materials and hides this view. Item blueprints are not listed, since they are not built on the
-/// land. Away from home (no LandBuilder in the scene) the buttons are shown but cannot be pressed.
-/// The close button fires Input_CloseBluePrintView, and GlobalController hides the view.
+/// Every blueprint of the Config, structures and items, one button each, copied from a hidden
+/// template row. A learned structure starts building through GlobalController.OnPressBuild, which
+/// checks the materials and hides this view; a learned item is crafted through
+/// GlobalController.OnPressCraft; a blueprint not yet learned shows the level and skill points it
+/// asks and is learned through GlobalController.OnPressLearn. Away from home (no LandBuilder in the
+/// scene) structures cannot be pressed. The close button fires Input_CloseBluePrintView, and
+/// GlobalController hides the view.
 /// </summary>
 public class BluePrintView : Crl<BluePrintView>
 {
 	/// <summary>
-	/// Template row: an MButton on its root and children "Icon" (Image) and "Name" (Text). The
-	/// rows are made beside it, under its parent.
+	/// Template row: an MButton on its root and children "Icon" (Image), "Name" (Text) and
+	/// "Require" (Text, the level and skill points an unlearned blueprint asks). The rows are made
+	/// beside it, under its parent.
 	/// </summary>
 	public GameObject sampleItem;
 	public MButton btnClose;
+	/// <summary>The player's skill points.</summary>
+	public Text txtSkillPoint;
 
 	private List<GameObject> listItem = new List<GameObject> ();
 
@@ -29,6 +34,7 @@ public class BluePrintView : Crl<BluePrintView>
 		});
 		// A blueprint learned or removed while the list is open shows at once.
 		Evt.Ins.AutoRegister (GameEvent.OnUpdateListBluePrint.ToString (), OnUpdateListBluePrint, gameObject);
+		Evt.Ins.AutoRegister (GameEvent.OnUpdateSkillPoint.ToString (), OnUpdateListBluePrint, gameObject);
 	}
 
 	public void Show ()
@@ -51,7 +57,7 @@ public class BluePrintView : Crl<BluePrintView>
 	}
 
 	/// <summary>
-	/// Rows are rebuilt from the save each time, in the order the blueprints were learned.
+	/// Rows are rebuilt from the Config and the save each time.
 	/// </summary>
 	private void UpdateListBluePrint ()
 	{
@@ -62,11 +68,12 @@ public class BluePrintView : Crl<BluePrintView>
 		listItem.Clear ();
 
 		bool canBuild = LandBuilder.Ins != null;
-		foreach (ObjID objID in PlayerSave.Ins.GetListBluePrints ()) {
-			BluePrintCfg bpCfg = GameUtil.Ins.GetCfg<BluePrintCfg> (objID);
-			if (bpCfg == null || bpCfg.category != BluePrintCategory.Structure) {
-				continue;
-			}
+		List<ObjID> listLearned = PlayerSave.Ins.GetListBluePrints ();
+		txtSkillPoint.text = PlayerSave.Ins.GetSkillPoint ().ToString ();
+		foreach (KeyValuePair<ObjID, BluePrintCfg> pair in Config.GetListConfig<BluePrintCfg> ()) {
+			ObjID objID = pair.Key;
+			BluePrintCfg bpCfg = pair.Value;
+			bool learned = listLearned.Contains (objID);
 
 			GameObject item = Instantiate (sampleItem);
 			item.SetActive (true);
@@ -75,12 +82,20 @@ public class BluePrintView : Crl<BluePrintView>
 
 			Utils.FindDeepChild (item.transform, "Icon").GetComponent<Image> ().sprite = Mapping.Ins.GetBluePrintSpriteFrom (objID);
 			Utils.FindDeepChild (item.transform, "Name").GetComponent<Text> ().text = GetName (objID);
+			Utils.FindDeepChild (item.transform, "Require").GetComponent<Text> ().text = learned ? string.Empty
+				: string.Format ("Lv {0}  SP {1}", bpCfg.GetLvReqToUnlock (), bpCfg.GetSPRequired ());
 
 			MButton btn = item.GetComponent<MButton> ();
-			btn.button.interactable = canBuild;
+			btn.button.interactable = canBuild || !learned || bpCfg.category != BluePrintCategory.Structure;
 			ObjID bpID = objID;
 			btn.SetAction ((object w) => {
-				GlobalController.Ins.OnPressBuild (bpID);
+				if (!learned) {
+					GlobalController.Ins.OnPressLearn (bpID);
+				} else if (bpCfg.category == BluePrintCategory.Structure) {
+					GlobalController.Ins.OnPressBuild (bpID);
+				} else {
+					GlobalController.Ins.OnPressCraft (bpID);
+				}
 			});
 		}
 	}

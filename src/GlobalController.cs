@@ -991,6 +991,53 @@ public class GlobalController : MonoBehaviour
         }
     }
 
+    /// <summary>A learned item blueprint: its build materials leave the inventory and one item goes in.</summary>
+    public void OnPressCraft(ObjID objID)
+    {
+        ResourcePack[] materials = Config.Get<DetailInfoCfg>(objID).listBuildMaterials.ToArray();
+        List<ResourcePack> listCrafted = new List<ResourcePack>() { new ResourcePack(objID, 1) };
+        if (!InventoryCrl.Ins.IsSufficient(materials))
+        {
+            Crl<Notice>.Ins.ShowNotice(Language.Ins.Get(Const.CSTR_INSUF_RESOURCES));
+            return;
+        }
+        if (!InventoryCrl.Ins.CanContainEnough(listCrafted))
+        {
+            Crl<Notice>.Ins.ShowNotice(Const.CSTR_INV_FULL);
+            return;
+        }
+        InventoryCrl.Ins.Minus(materials);
+        List<SlotSave> listSlot = new List<SlotSave>(InventoryCrl.Ins.listSlotEffected);
+        List<ResourcePack> listOverflow;
+        listSlot.AddRange(InventoryCrl.Ins.AddToInventory(listCrafted, out listOverflow));
+        foreach (var slot in listSlot)
+        {
+            Evt.Ins.Fire(GameEvent.OnUpdateSlotSave.ToString(), slot);
+        }
+        PlayerSave.Ins.ScheduleSave();
+    }
+
+    /// <summary>Learns a blueprint for skill points once the player's level reaches the one it asks.</summary>
+    public void OnPressLearn(ObjID objID)
+    {
+        BluePrintCfg bpCfg = Config.Get<BluePrintCfg>(objID);
+        int sp = PlayerSave.Ins.GetSkillPoint();
+        if (PlayerSave.Ins.GetMainPlayerSurvialStat().GetLevel() < bpCfg.GetLvReqToUnlock())
+        {
+            Crl<Notice>.Ins.ShowNotice(Language.Ins.GetFormat("Require level {0}", bpCfg.GetLvReqToUnlock().ToString()), false);
+            return;
+        }
+        if (sp < bpCfg.GetSPRequired())
+        {
+            Crl<Notice>.Ins.ShowNotice("Insufficient skill point");
+            return;
+        }
+        ACValue2 spSpent = PlayerSave.Ins.GetSPSpent();
+        spSpent.Set(spSpent.Get<int>() + bpCfg.GetSPRequired());
+        PlayerSave.Ins.SetSkillPoint(sp - bpCfg.GetSPRequired());
+        PlayerSave.Ins.AddBluePrint(objID);
+    }
+
     void CheckForZombieArrivalTime()
 	{
         long time = GameUtil.Ins.GetCachedNetTime();

@@ -96,6 +96,33 @@ public class BuildTests
     }
 
     [Fact]
+    public void ABlueprintIsLearnedForSkillPointsOnceItsLevelIsReachedAndThenBuilt()
+    {
+        Start();
+        int sp = PlayerSave.Ins.GetSkillPoint();
+        Host.Run("tap btnBluePrint");
+        Assert.Contains("Name \"Small trunk\"\n      Require \"Lv 2  SP 1\"", Host.Run("screen"));
+        Host.Run("tap BluePrintView/\"Small trunk\"");             // level 1: refused, nothing spent
+        Assert.Contains("txtNotice \"Require level 2\"", Host.Run("screen"));
+        Assert.DoesNotContain(ObjID.SmallWareHouse, PlayerSave.Ins.GetListBluePrints());
+        Assert.Equal(sp, PlayerSave.Ins.GetSkillPoint());
+
+        PlayerSave.Ins.GetMainPlayerSurvialStat().AddExp(100);    // level 2, one more point
+        Host.Run("wait 1");
+        Host.Run("tap BluePrintView/\"Small trunk\"");
+        Assert.Contains(ObjID.SmallWareHouse, PlayerSave.Ins.GetListBluePrints());
+        Assert.Equal(sp, PlayerSave.Ins.GetSkillPoint());
+        Assert.Equal(1, PlayerSave.Ins.GetSPSpent().Get<int>());
+        Assert.Contains("txtSkillPoint \"" + sp + "\"", Host.Run("screen"));
+
+        Give(ObjID.PineLog, 3);
+        Give(ObjID.PlantFiber, 5);
+        Host.Run("tap BluePrintView/\"Small trunk\"");
+        Host.Run("tap btnConfirm");
+        Assert.Single(Land(ObjID.SmallWareHouse));
+    }
+
+    [Fact]
     public void PlacedStructureIsMovedRotatedAndDeletedAndKeepsItsFlip()
     {
         Start();

@@ -113,6 +113,42 @@ public class HarvestTests
     }
 
     [Fact]
+    public void GiftBoxMaterialsCraftStoneToolsAndTheHatchetChops()
+    {
+        Start();
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Stone Hatchet\"");       // nothing to craft it from yet
+        Assert.Contains("txtNotice \"Insufficient resources\"", Host.Run("screen"));
+        Assert.Equal(0, Count(ObjID.StoneHatchet));
+        Host.Run("tap BluePrintView/btnClose");
+        Host.Run("tap btnInventory");
+        Host.Run("tap itemContainer/#0");
+        Host.Run("tap btnUse");
+        Host.Run("tap btnOpen");                                 // 20 logs, 20 limestone, a bat
+        Host.Run("tap InventoryView/btnClose");
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Stone Hatchet\"");
+        Host.Run("tap BluePrintView/\"Stone Pickaxe\"");
+        Assert.Equal(1, Count(ObjID.StoneHatchet));
+        Assert.Equal(1, Count(ObjID.StonePickaxe));
+        Assert.Equal(14, Count(ObjID.PineLog));
+        Assert.Equal(14, Count(ObjID.LimeStone));
+
+        Give(ObjID.WoodBat, 5);                                  // the last free cells
+        Host.Run("tap BluePrintView/\"Stone Spear\"");
+        Assert.Contains("txtNotice \"Inventory is full\"", Host.Run("screen"));
+        Assert.Equal(14, Count(ObjID.PineLog));
+        Assert.Equal(0, Count(ObjID.StoneSpear));
+
+        Host.Run("tap BluePrintView/btnClose");
+        LandObj tree = First(ObjID.Tree);
+        StandBefore(tree);
+        for (int i = 0; i < 6 && OnLand(tree.baseSave) && Interact(); i++) { }
+        Assert.False(OnLand(tree.baseSave));
+        Assert.True(Count(ObjID.PineLog) > 14);
+    }
+
+    [Fact]
     public void RocksSticksBushesFibreAndMinesGiveTheirDrops()
     {
         Start();

@@ -402,6 +402,7 @@ public static class Managers
         Wire.Add<MButton>(sample);
         Ui(sample.transform, "Icon", true, typeof(Image));
         Txt(sample.transform, "Name");
+        Txt(sample.transform, "Require");
         v.sampleItem = sample;
         Wire.Fill(v);
     }
