@@ -1,5 +1,5 @@
 // Host: the typed commands a player gives (see HOST.md): tap, drag, key, move, look, type, set, wait, screen,
-// save, scene, quit. Objects are named by their name or by an a/b/c path (the last parts of the hierarchy
+// save, scene, pause, quit. Objects are named by their name or by an a/b/c path (the last parts of the hierarchy
 // path); the active objects are searched first (the newest first, so a dialog on top wins), then inactive ones.
 using System;
 using System.Collections.Generic;
@@ -97,6 +97,12 @@ public static class Commands
             }
             case "scene":
                 return SceneManager.GetActiveScene().name;
+            case "pause":
+                // The phone sends the game to the background and brings it back: OnApplicationPause(true), then (false).
+                EngineLoop.SendPause(true);
+                EngineLoop.SendPause(false);
+                EngineLoop.RunFrames(FramesAfterInput);
+                return "paused and resumed";
             case "quit":
                 // The player closes the game: OnApplicationQuit reaches the game (PlayerSave writes the save).
                 Host.RequestQuit();

@@ -150,6 +150,12 @@ namespace UnityEngine
             SendAll("OnApplicationQuit", null, true);
         }
 
+        // The phone sends the app to the background (true) or brings it back (false): OnApplicationPause.
+        public static void SendPause(bool paused)
+        {
+            SendAll("OnApplicationPause", paused, true);
+        }
+
         // ---- registry ----
 
         internal static void RegisterComponent(Component c)
