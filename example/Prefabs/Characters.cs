@@ -126,7 +126,8 @@ public static class Characters
         });
     }
 
-    /// <summary>"Avatar/TPSCamera": the third-person camera (tagged MainCamera and TagFrenzy TPSCamera) with CameraShake.</summary>
+    /// <summary>"Avatar/TPSCamera": the third-person camera (tagged MainCamera and TagFrenzy TPSCamera) with CameraShake,
+    /// and BloomFxCrl with the bloom image effect the graphics setting switches.</summary>
     static void TPSCamera()
     {
         Wire.Prefab("Avatar/TPSCamera", go =>
@@ -135,6 +136,7 @@ public static class Characters
             Wire.Tag(go, TagFrenzy.Tags.TPSCamera);
             go.AddComponent<Camera>();
             go.AddComponent<CameraShake>();
+            go.AddComponent<BloomFxCrl>().bloomBehavior = go.AddComponent<UnityStandardAssets.ImageEffects.BloomOptimized>();
         });
     }
 
