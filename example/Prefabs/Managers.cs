@@ -456,19 +456,32 @@ public static class Managers
 }
 
 /// <summary>Host part of the store stand-in's setup: the catalogue of the plug-in lists the products the
-/// game sells (SaleCfg's product ids), read once the game has loaded its Config, before the store's first answer.</summary>
+/// game sells (SaleCfg's product ids), read once the game has loaded its Config, before the store's first answer.
+/// Started from the config editor, the game loads its Config only after Finish: the store waits until then.</summary>
 public class StoreCatalogue : MonoBehaviour
 {
+    Sdkbox.IAP iap;
+
     void Start()
     {
-        Sdkbox.IAP iap = GetComponent<Sdkbox.IAP>();
+        iap = GetComponent<Sdkbox.IAP>();
         if (iap == null || iap.products.Count > 0)
+        {
+            enabled = false;
             return;
+        }
+        Update();
+    }
+
+    void Update()
+    {
         SaleCfg sale = Config.Get<SaleCfg>(CydaFen.ObjID.Sale);
+        iap.enabled = sale != null;
         if (sale == null)
             return;
         foreach (SalePack pack in sale.GetAllSalePack())
             if (pack != null)
                 iap.products.Add(new Sdkbox.Product(pack.globalID, "0.99", "USD"));
+        enabled = false;
     }
 }

@@ -39,6 +39,9 @@ public static class ConfigScene
             ConfigMenuItem item = go.AddComponent<ConfigMenuItem>();
             item.btn = go.AddComponent<Button>();
             Wire.Fill(item);
+            // The check mark is off, with its picture, until ConfigSceneView marks a config the picked object has.
+            item.imgCheckMark.sprite = Wire.BlankSprite("CheckMark");
+            item.imgCheckMark.gameObject.SetActive(false);
         });
         Item<PrimativeInput>("PrimativeInput");
         Item<EnumInput>("EnumInput");
