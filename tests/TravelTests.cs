@@ -109,6 +109,23 @@ public class TravelTests
     }
 
     [Fact]
+    public void SpeedUpRightAfterARestartCancelsThePushTheServiceKeptWhileTheGameWasClosed()
+    {
+        string prefs = TempPrefs.New();
+        Host.Start(prefs);
+        ToWorldMap();
+        Host.Run("tap CrashSite");
+        Host.Run("tap btnWalk");
+        string pushId = PendingPush().id;
+        Host.Run("quit");
+
+        Host.Start(prefs);
+        Assert.DoesNotContain("Exception", Host.Run("tap btnSpeedUp"));
+        Assert.DoesNotContain(OneSignal.GetPendingNotificationsForTest(), n => n.id == pushId);
+        Assert.Empty(PlayerSave.Ins.GetPushNotfID());
+    }
+
+    [Fact]
     public void RunCostsStaminaAndIsRefusedWithoutEnough()
     {
         Host.Start(TempPrefs.New());

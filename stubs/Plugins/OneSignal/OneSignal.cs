@@ -1,10 +1,14 @@
 // Stand-in for OneSignal (OneSignal push plug-in): registers this device with a generated player id at
 // EndInit, and keeps the notifications PostNotification schedules (with their send_after) until they are
-// due or deleted through the local replacement of the REST service (LocalServices).
+// due or deleted through the local replacement of the REST service (LocalServices). As the service keeps
+// them while the game is closed, they are kept in a file beside the PlayerPrefs file (".onesignal.json"),
+// which each start's StartInit reads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Text.Json;
 
 public static class OneSignal
 {
@@ -53,11 +57,30 @@ public static class OneSignal
     static string userId = string.Empty;
     static readonly List<ScheduledNotification> pending = new List<ScheduledNotification>();
     static readonly HashSet<string> sent = new HashSet<string>();
+    static string storePath;
+
+    /// <summary>What the file holds: the service's pending notifications and the ids it has sent.</summary>
+    class Store
+    {
+        public List<ScheduledNotification> pending = new List<ScheduledNotification>();
+        public List<string> sent = new List<string>();
+    }
+
+    static readonly JsonSerializerOptions storeJson = new JsonSerializerOptions { IncludeFields = true };
 
     public static Builder StartInit(string appId)
     {
         // The game deletes notifications with its own web requests: make sure they reach the local replacement.
         UnityEngine.LocalServices.Start();
+        lock (sync)
+        {
+            storePath = Path.ChangeExtension(UnityEngine.PlayerPrefs.FilePath, ".onesignal.json");
+            Store store = File.Exists(storePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(storePath), storeJson) : new Store();
+            pending.Clear();
+            pending.AddRange(store.pending);
+            sent.Clear();
+            sent.UnionWith(store.sent);
+        }
         return new Builder { appId = appId };
     }
 
@@ -99,7 +122,11 @@ public static class OneSignal
                         error = "send_after is not a date: " + value;
                 }
             }
-            if (error == null) pending.Add(n);
+            if (error == null)
+            {
+                pending.Add(n);
+                Keep();
+            }
         }
         if (error != null)
         {
@@ -126,7 +153,11 @@ public static class OneSignal
         lock (sync)
         {
             DropDue();
-            if (pending.RemoveAll(n => n.id == id) > 0) return 200;
+            if (pending.RemoveAll(n => n.id == id) > 0)
+            {
+                Keep();
+                return 200;
+            }
             return sent.Contains(id) ? 400 : 404;
         }
     }
@@ -135,6 +166,13 @@ public static class OneSignal
     {
         DateTime now = DateTime.UtcNow;
         foreach (ScheduledNotification n in pending) if (n.sendAfterUtc <= now) sent.Add(n.id);
-        pending.RemoveAll(n => n.sendAfterUtc <= now);
+        if (pending.RemoveAll(n => n.sendAfterUtc <= now) > 0) Keep();
+    }
+
+    /// <summary>Writes the pending and sent notifications to the file the next start reads.</summary>
+    static void Keep()
+    {
+        if (storePath == null) return;
+        File.WriteAllText(storePath, JsonSerializer.Serialize(new Store { pending = pending, sent = new List<string>(sent) }, storeJson));
     }
 }
