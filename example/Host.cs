@@ -12,6 +12,8 @@ public static class Host
 {
     /// <summary>Start without internet reachability (GetInternetTime then shows its retry dialog).</summary>
     public static bool Offline;
+    /// <summary>Seconds the world's clock moves on at the start, as if the game had been closed that long.</summary>
+    public static float Away;
     /// <summary>Set when the game asked to quit or the `quit` command ran.</summary>
     public static bool Quit { get { return quit || EngineLoop.QuitRequested; } }
     /// <summary>What the Debug log wrote during Start.</summary>
@@ -46,6 +48,7 @@ public static class Host
         PlayerPrefs.FilePath = Path.GetFullPath(prefsPath);
         Application.internetReachability = Offline ? NetworkReachability.NotReachable
                                                    : NetworkReachability.ReachableViaLocalAreaNetwork;
+        WorldClock.Start(Away);
         LocalServices.Start();
         AudioSource.PlayStarted -= LogSound;
         AudioSource.PlayStarted += LogSound;
@@ -69,6 +72,7 @@ public static class Host
         SceneManager.LoadScene(FirstScene);
         RunUntilIdle(BootTimeout);
         StartOutput = TakeLog();
+        WorldClock.Keep();
     }
 
     /// <summary>Runs frames until the boot has settled: a play scene (not StartUp/Loading) has been the
@@ -112,6 +116,8 @@ public static class Host
         {
             output = "error: " + e.Message + "\n";
         }
+        // The world's clock moved on with the command's frames: kept for the next start.
+        WorldClock.Keep();
         if (output.Length > 0 && !output.EndsWith("\n"))
             output += "\n";
         return output + TakeLog();

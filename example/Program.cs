@@ -12,6 +12,7 @@ public static class Program
         {
             if (args[i] == "--offline") offline = true;
             else if (args[i] == "--scene" && i + 1 < args.Length) Host.FirstScene = args[++i];
+            else if (args[i] == "--away" && i + 1 < args.Length) Host.Away = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
             else script = args[i];
         }
         string prefs = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS_PATH");

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     /// <summary>Stand-in only (not Unity API). Start() opens the loopback server and points HTTP_PROXY /
     /// HTTPS_PROXY (and the .NET default proxies) at it; https WebRequests to the OneSignal API are mapped to
-    /// it as plain http. It answers: GET .../actualtime.cgi with this machine's time as
+    /// it as plain http. It answers: GET .../actualtime.cgi with the world's time (WorldClock) as
     /// &lt;timestamp time="microseconds since 1970 UTC"/&gt;; DELETE /api/v1/notifications/{id} by removing the
     /// notification from the OneSignal stand-in; anything else (including CONNECT tunnels) with an error.</summary>
     public static class LocalServices
@@ -127,7 +127,7 @@ namespace UnityEngine
 
             if (method == "GET" && path.EndsWith("/actualtime.cgi", StringComparison.Ordinal))
             {
-                long micro = (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / 10;
+                long micro = (WorldClock.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / 10;
                 Reply(stream, 200, "text/xml", "<timestamp time=\"" + micro + "\"/>");
                 return;
             }
