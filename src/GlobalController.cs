@@ -292,6 +292,7 @@ public class GlobalController : MonoBehaviour
         afterFinalizeGO.transform.position=beforeFinalizeGO.transform.position;
         afterFinalizeGO.transform.rotation=beforeFinalizeGO.transform.rotation;
         LandView.Ins.NotifyLandObjCrl(afterFinalizeGO,afterFinalizeBaseSave,true);
+        LandCrl.Ins.AddOccupiedCells(LandCrl.Ins.GetCells(afterFinalizeBaseSave));
         LandCrl.Ins.Delete(beforeFinalizeBaseSave);
         LandView.Ins.RemoveGOFromList(beforeFinalizeGO);
         Destroy(beforeFinalizeGO);

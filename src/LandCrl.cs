@@ -413,6 +413,7 @@ public class LandCrl : MonoBehaviour
         goNew.transform.position = go.transform.position;
         goNew.transform.rotation = go.transform.rotation;
         LandView.Ins.NotifyLandObjCrl(goNew, newBS);
+        AddOccupiedCells(GetCells(newBS));
 
         LandObjCrl landObjCrl = LandView.Ins.GetLandObjCrl(go);
         landObjCrl.RenderDestroyFx_();

@@ -222,6 +222,38 @@ public class BuildTests
     }
 
     [Fact]
+    public void NothingIsMovedOntoAFinalizedBuildingOrARubble()
+    {
+        Start();
+        PlayerSave.Ins.AddBluePrint(ObjID.GunSmithBenchWorkShop);
+        Give(ObjID.PinePlank, 15);
+        Give(ObjID.IronBar, 20);
+        Give(ObjID.Bolts, 20);
+        GiveCampFires(2);
+        foreach (string bp in new[] { "Gunsmith bench workshop", "Camp Fire", "Camp Fire" })
+        {
+            Host.Run("tap btnBluePrint");
+            Host.Run("tap BluePrintView/\"" + bp + "\"");
+            Host.Run("tap btnConfirm");
+            Host.Run("tap BuildView/btnClose");
+        }
+        BaseSave fire = Land(ObjID.CampFire)[0];
+        Vector3 at = SavePropUtil.Ins.GetPosition(fire);
+        // setup: the workshop is finalized (as FinalizeView's btnFinalize does) and the other fire is left rubble.
+        Evt.Ins.Fire(GameEvent.OnFinalizeComplete.ToString(), ObjID.GunSmithBench, Land(ObjID.GunSmithBenchWorkShop).Single());
+        LandCrl.Ins.ReplaceLandObj(Land(ObjID.CampFire)[1], ObjID.Rubble1x1);
+
+        Host.Run("tap btnModifyHome");
+        foreach (ObjID onto in new[] { ObjID.GunSmithBench, ObjID.Rubble1x1 })
+        {
+            TapTopView(at);
+            TapTopView(SavePropUtil.Ins.GetPosition(Land(onto).Single()));
+            Host.Run("tap btnConfirm");
+            Assert.Equal(at, SavePropUtil.Ins.GetPosition(fire));
+        }
+    }
+
+    [Fact]
     public void PressingAStructureWhileEditingAPlacedOneLeavesThatOneInPlace()
     {
         Start();
