@@ -497,7 +497,7 @@ public class PlayerSave : MonoBehaviour {
 		return plaData;
 	}
 
-	void SaveDataToDiskAndClound()
+	public void SaveDataToDiskAndClound()
     {
 		if (latestData == null)
 			return;

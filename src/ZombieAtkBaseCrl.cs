@@ -340,6 +340,7 @@ public class ZombieAtkBaseCrl : MonoBehaviour
         if (beingAtkAtBase)
         {
             OnPlayerFleeDefenseBase(null);
+            PlayerSave.Ins.SaveDataToDiskAndClound();
         }
     }
 
