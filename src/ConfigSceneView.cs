@@ -141,6 +141,7 @@ public class ConfigSceneView : MonoBehaviour {
 	public void OnClickDelete() {
 		ConfigSceneCrl.Ins.RemoveCfgProperty(selectedObjID, interactingCfgType);
 		Refresh();
+		ConfigSceneCrl.Ins.Export();
 	}
 
 	/// <summary>

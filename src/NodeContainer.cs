@@ -350,11 +350,14 @@ public class NodeContainer : MonoBehaviour
     void CreateListInput(Type typeOfList, object valueOfList, CfgNode node, FieldInfo fieldInfo = null)
     {
         IList iList = valueOfList as IList;
+        if (iList == null)
+        {
+            iList = Activator.CreateInstance(typeOfList) as IList;
+        }
         List<ListInputItem> listItem = new List<ListInputItem>();
 
         ListInput listInput = CreateList();
-        // The list input is not added to listInputFields here, so Validate never runs its validate
-        // action.
+        listInputFields.Add(listInput);
         Type itemType = GetItemTypeOfList(typeOfList);
 
         for (int i = 0; i < iList.Count; i++)
