@@ -110,7 +110,7 @@ public class TutorialCrl : MonoBehaviour {
 			if (mainPlayerTF == null)
 				return;
 
-			List<CydaFen.ObjID> mines = new List<CydaFen.ObjID>(){ CydaFen.ObjID.Rock, CydaFen.ObjID.PlantFiber, CydaFen.ObjID.WoodStick, CydaFen.ObjID.BerriesBush};
+			List<CydaFen.ObjID> mines = new List<CydaFen.ObjID>(){ CydaFen.ObjID.Rock, CydaFen.ObjID.PlantFiberBush, CydaFen.ObjID.WoodStick, CydaFen.ObjID.BerriesBush};
 			// Only these gatherable objects count toward the first harvesting tutorial.
 			List<Transform> listMines = Req.Ins.GetDefaut(CydaFen.GameEvent.AskForMineOnMap.ToString(), mines, null) as List<Transform>;
 			if (listMines == null)
