@@ -110,6 +110,10 @@ public partial class MainCharLogic : MonoBehaviour
 			lockOrientation = false;
 		}
 
+		if (curNavInput == Vector2.zero && navVec != Vector2.zero)
+			Evt.Ins.Fire(CydaFen.GameEvent.AvatarStartPerformMove.ToString(), !avatar.isWalk);
+		else if (curNavInput != Vector2.zero && navVec == Vector2.zero)
+			Evt.Ins.Fire(CydaFen.GameEvent.AvatarStartPerformStop.ToString(), !avatar.isWalk);
 		curNavInput = navVec;
 		moveDir = ToMoveDir(navVec);
 		avatar.SetMovementDir(new Vector2(navVec.x, navVec.y));
