@@ -34,7 +34,7 @@ public class BluePrintView : Crl<BluePrintView>
 		});
 		// A blueprint learned or removed while the list is open shows at once.
 		Evt.Ins.AutoRegister (GameEvent.OnUpdateListBluePrint.ToString (), OnUpdateListBluePrint, gameObject);
-		Evt.Ins.AutoRegister (GameEvent.OnUpdateSkillPoint.ToString (), OnUpdateListBluePrint, gameObject);
+		Evt.Ins.AutoRegister (GameEvent.OnUpdateSkillPoint.ToString (), OnUpdateSkillPoint, gameObject);
 	}
 
 	public void Show ()
@@ -54,6 +54,14 @@ public class BluePrintView : Crl<BluePrintView>
 			return;
 		}
 		UpdateListBluePrint ();
+	}
+
+	/// <summary>
+	/// The rows show what each blueprint asks, not what the player has: only the count changes.
+	/// </summary>
+	private void OnUpdateSkillPoint (object obj)
+	{
+		txtSkillPoint.text = obj.ToString ();
 	}
 
 	/// <summary>

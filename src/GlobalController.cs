@@ -1023,19 +1023,21 @@ public class GlobalController : MonoBehaviour
     {
         BluePrintCfg bpCfg = Config.Get<BluePrintCfg>(objID);
         int sp = PlayerSave.Ins.GetSkillPoint();
-        if (PlayerSave.Ins.GetMainPlayerSurvialStat().GetLevel() < bpCfg.GetLvReqToUnlock())
+        int lvReq = bpCfg.GetLvReqToUnlock();
+        int spReq = bpCfg.GetSPRequired();
+        if (PlayerSave.Ins.GetMainPlayerSurvialStat().GetLevel() < lvReq)
         {
-            Crl<Notice>.Ins.ShowNotice(Language.Ins.GetFormat("Require level {0}", bpCfg.GetLvReqToUnlock().ToString()), false);
+            Crl<Notice>.Ins.ShowNotice(Language.Ins.GetFormat("Require level {0}", lvReq.ToString()), false);
             return;
         }
-        if (sp < bpCfg.GetSPRequired())
+        if (sp < spReq)
         {
             Crl<Notice>.Ins.ShowNotice("Insufficient skill point");
             return;
         }
         ACValue2 spSpent = PlayerSave.Ins.GetSPSpent();
-        spSpent.Set(spSpent.Get<int>() + bpCfg.GetSPRequired());
-        PlayerSave.Ins.SetSkillPoint(sp - bpCfg.GetSPRequired());
+        spSpent.Set(spSpent.Get<int>() + spReq);
+        PlayerSave.Ins.SetSkillPoint(sp - spReq);
         PlayerSave.Ins.AddBluePrint(objID);
     }
 

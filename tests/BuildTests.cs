@@ -47,6 +47,15 @@ public class BuildTests
         Give(ObjID.PlantFiber, n);
     }
 
+    /// <summary>The Gunsmith bench workshop's blueprint and materials.</summary>
+    static void GiveWorkshop()
+    {
+        PlayerSave.Ins.AddBluePrint(ObjID.GunSmithBenchWorkShop);
+        Give(ObjID.PinePlank, 15);
+        Give(ObjID.IronBar, 20);
+        Give(ObjID.Bolts, 20);
+    }
+
     /// <summary>The centre of the first free cell from p on, going +x (trees and rocks take cells too).</summary>
     static Vector3 Free(Vector3 p)
     {
@@ -189,10 +198,7 @@ public class BuildTests
     public void FinalizeTurnsTheWorkshopIntoTheBench()
     {
         Start();
-        PlayerSave.Ins.AddBluePrint(ObjID.GunSmithBenchWorkShop);
-        Give(ObjID.PinePlank, 15);
-        Give(ObjID.IronBar, 20);
-        Give(ObjID.Bolts, 20);
+        GiveWorkshop();
         Host.Run("tap btnBluePrint");
         Host.Run("tap BluePrintView/\"Gunsmith bench workshop\"");
         Host.Run("tap btnConfirm");
@@ -252,10 +258,7 @@ public class BuildTests
     public void NothingIsMovedOntoAFinalizedBuildingOrARubble()
     {
         Start();
-        PlayerSave.Ins.AddBluePrint(ObjID.GunSmithBenchWorkShop);
-        Give(ObjID.PinePlank, 15);
-        Give(ObjID.IronBar, 20);
-        Give(ObjID.Bolts, 20);
+        GiveWorkshop();
         GiveCampFires(2);
         foreach (string bp in new[] { "Gunsmith bench workshop", "Camp Fire", "Camp Fire" })
         {
