@@ -99,7 +99,7 @@ public class WorldDrag : MonoBehaviour
 	private float CalBwdOffset (float offsetY, Vector3 dir)
 	{
 		// dir.y must be non-zero, which needs a camera that is not looking level.
-		float horizontal = offsetY * dir.x / dir.y;
+		float horizontal = offsetY * new Vector2(dir.x, dir.z).magnitude / dir.y;
 		return Mathf.Sqrt(horizontal * horizontal + offsetY * offsetY);
 	}
 
@@ -144,9 +144,8 @@ public class WorldDrag : MonoBehaviour
 		{
 			float dst;
 			Vector3 groundPos = GetAccuratePrjPos(camToCrl, Vector3.down, out dst);
-			// dst stays 0 when the downward ray hits nothing, so the camera is then placed minY
-			// above the origin.
-			if (dst < minY)
+			// dst stays 0 when the downward ray hits nothing; the camera then keeps its place.
+			if (dst > 0f && dst < minY)
 				camToCrl.transform.position = groundPos + Vector3.up * minY;
 		}
 	}

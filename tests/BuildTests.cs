@@ -165,6 +165,33 @@ public class BuildTests
     }
 
     [Fact]
+    public void TheTopViewZoomsInToMinYAboveTheGroundAndADragPastTheGroundKeepsTheCameraThere()
+    {
+        Start();
+        Host.Run("tap btnModifyHome");
+        Host.Run("wait 2");
+        WorldDrag drag = Crl<BuildView>.Ins.worldDrag;
+        Transform cam = LandBuilder.Ins.topViewCam.transform;
+        // Two fingers spread apart at the centre until the zoom stops 10 px short of its closest point, minY
+        // above the ground plane the build camera zooms toward.
+        Input.SetTouches(new Touch { position = new Vector2(540f, 360f), deltaPosition = new Vector2(-20f, 0f) },
+            new Touch { position = new Vector2(740f, 360f), deltaPosition = new Vector2(20f, 0f) });
+        Host.Run("wait 1");
+        Assert.InRange(cam.position.y - Mathf.Lerp(drag.maxY, drag.minY, 710f / 720f), -0.1f, 0.1f);
+        Input.SetTouches();
+        Host.Run("wait 2");
+
+        // With the height check on, a drag that takes the camera past the ground's edge leaves its height alone.
+        drag.enableCheckForCamOffset = true;
+        Vector3 before = cam.position;
+        GameObject area = GameObject.Find("touchArea");
+        UnityEngine.EventSystems.EventSystem.Drag(area, area, new Vector2(640f, 360f), new Vector2(4640f, 360f), 4);
+        Host.Run("wait 0.5");
+        Assert.True(cam.position.x < before.x - 60f);
+        Assert.Equal(before.y, cam.position.y);
+    }
+
+    [Fact]
     public void WallsShareTheirPostsAndTheLandIsTheSameAfterARestart()
     {
         string prefs = Start();

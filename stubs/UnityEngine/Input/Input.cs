@@ -77,6 +77,13 @@ namespace UnityEngine
             s_MousePosition = position;
         }
 
+        // The fingers on the screen until the next call (none: no touches).
+        public static void SetTouches(params Touch[] touches)
+        {
+            Check();
+            s_Touches = touches;
+        }
+
         // Releases everything without Up events (also done by itself when the clock is reset by EngineLoop.Reset).
         public static void ResetInputState()
         {
