@@ -296,10 +296,9 @@ public class WorldMapCrl : MonoBehaviour
 
     void UpdateJourney (PlayerJourney jour, CydaFen.ObjID departureMapID, CydaFen.ObjID arriveMapID, long departureTime, long arriveTime, bool isWalking)
     {
-        // The departure time is always taken from the network clock here; the departureTime
-        // argument is not read. RunTo and DriveTo restart the progress line from now, which
-        // matches the remaining-time arrival they pass in.
-        jour.depatureTime = GameUtil.Ins.GetCachedNetTime();
+        // RunTo and DriveTo pass a running journey's own departure time, so its progress does
+        // not start over from the departure map.
+        jour.depatureTime = departureTime;
         jour.arriveTime = arriveTime;
         jour.departureMapID = departureMapID;
         jour.arriveMapID = arriveMapID;
