@@ -58,10 +58,10 @@ public class GuildLine : MonoBehaviour
     private void Update()
     {
         acummOffsetX += flowSpeed * Time.deltaTime * (inverseFlow ? -1 : 1);
-        // Reset guard against runaway growth of the scrolling offset.
-        if (Mathf.Abs(acummOffsetX) >= float.MaxValue)
+        // The texture repeats every whole offset, so wrapping there keeps it small and precise.
+        if (Mathf.Abs(acummOffsetX) >= 1)
         {
-            acummOffsetX = 0;
+            acummOffsetX %= 1;
         }
         GetLineMaterial().SetTextureOffset("_MainTex", new Vector2(acummOffsetX, 0));
     }
@@ -70,8 +70,8 @@ public class GuildLine : MonoBehaviour
     {
         // update to maintain fix tiling on pixel per one unit
         float distance = Vector3.Distance(startPoint, endPoint);
-        // Truncated to whole repeats; with 0.05 a line under 20 units gets scale 0.
-        int unitRepeat = (int)(distance * tilingPerOneUnit);
+        // With 0.05 a line of 10 units repeats the texture half a time.
+        float unitRepeat = distance * tilingPerOneUnit;
 
         GetLineMaterial().SetTextureScale("_MainTex", new Vector2(unitRepeat, 1));
     }
