@@ -100,8 +100,8 @@ public class GuildLine2 : MonoBehaviour {
 
 		// Negative offset makes the texture scroll along the line at flowSpeed units per second.
 		acummOffsetX += (-flowSpeed) * Time.deltaTime;
-		if (Mathf.Abs (acummOffsetX) >= float.MaxValue) {
-			acummOffsetX = 0;
+		if (Mathf.Abs (acummOffsetX) >= 1) {
+			acummOffsetX %= 1;
 		}
 
 		selfMat.SetTextureOffset ("_MainTex", new Vector2 (acummOffsetX, 0));

@@ -232,6 +232,7 @@ public class WorldMapView:MonoBehaviour
 
     public void HideSpeedUp()
     {
+        updateSpeedUpBtn = false;
         btnSpeedUp.gameObject.SetActive(false);
     }
 
