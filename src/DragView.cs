@@ -104,8 +104,9 @@ public class DragView : Crl<DragView>
 			}
 		}
 		gameObject.SetActive(false);
-		// Swap fires with the last entered item; releasing over the source itself does nothing.
-		if (dragItem != hoverItem)
+		// Swap fires with the last entered item while the pointer is still over it; releasing over the
+		// source itself, or after moving off every item, does nothing.
+		if (dragItem != hoverItem && hoverItem != null && evtData.pointerEnter != null && evtData.pointerEnter.transform.IsChildOf(hoverItem.transform))
 		{
 			Evt.Ins.Fire(GameEvent.OnSwapDragableItem.ToString(), dragItem, hoverItem);
 		}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using CydaFen;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class InventoryTests
@@ -82,6 +83,24 @@ public class InventoryTests
         Assert.Contains("Icon <WoodBat>", screen.Split("mainWeapon <Cell>")[1]);
         Assert.Contains("atkValue \"20\"", screen);
         Assert.DoesNotContain("PineLog", screen);
+    }
+
+    /// <summary>The finger drags a stone over cell 5, moves off the cells and lets go there: nothing moves.</summary>
+    [Fact]
+    public void ADragLetGoOffTheCellsMovesNothing()
+    {
+        Host.Start(TempPrefs.New());
+        OpenGiftBox();
+        GameObject from = Commands.Find("itemContainer/#0"), over = Commands.Find("itemContainer/#5");
+        Vector2 a = from.transform.position, b = over.transform.position, off = b + new Vector2(0f, 2000f);
+        EventSystem.PointerDown(from, a);
+        EventSystem.PointerMove(from, a + new Vector2(20f, 0f));
+        EventSystem.PointerMove(over, b);
+        EventSystem.PointerMove(null, off);
+        EventSystem.PointerUp(null, off);
+        List<string> cells = Cells();
+        Assert.Contains("Icon <LimeStone>", cells[0]);
+        Assert.DoesNotContain("Icon", cells[5]);
     }
 
     [Fact]
