@@ -445,7 +445,7 @@ public class GlobalController : MonoBehaviour
     {
 		var bs=LandView.Ins.GetBaseSaveOnLand(masterTF.gameObject);
         List<ResourcePack> listReq=SpawnSettings.Ins.GetContainerRequirement(bs.objID);
-        if(listReq!=null&&listReq.Count>0)
+        if(listReq!=null&&listReq.Count>0&&!SavePropUtil.Ins.IsLootOpened(bs))
         {
             ResourcePack[] arrReq=listReq.ToArray();
             if(!InventoryCrl.Ins.IsSufficient(arrReq))
@@ -513,9 +513,9 @@ public class GlobalController : MonoBehaviour
         if (bs == null)
             return;
         MineCfg mineCfg = GameUtil.Ins.GetCfg<MineCfg>(bs);
-        var imItem = mineCfg.GetImMainDropList();
         if (mineCfg != null)
         {
+            var imItem = mineCfg.GetImMainDropList();
             if (!InventoryCrl.Ins.CanContainEnough(imItem))
             {
                 Crl<Notice>.Ins.ShowNotice(Const.CSTR_INV_FULL);
@@ -598,7 +598,7 @@ public class GlobalController : MonoBehaviour
         {
             
             slot.SetEmpty();
-            Evt.Ins.Fire(GameEvent.OnItemOutOfDuration.ToString(), slot.ContentSave,InventoryCrl.Ins.GetMainWeaponSlot(),InventoryCrl.Ins.GetSubSlot());
+            Evt.Ins.Fire(GameEvent.OnItemOutOfDuration.ToString(), itemBS,InventoryCrl.Ins.GetMainWeaponSlot(),InventoryCrl.Ins.GetSubSlot());
         }
         else
         {

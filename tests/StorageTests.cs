@@ -117,6 +117,22 @@ public class StorageTests
         Assert.Equal((ObjID.PineLog, 5), (kept.ContentSave.objID, kept.GetAmount()));
     }
 
+    /// <summary>An elite crate takes the ID card it needs at the first open only; it opens again without one.</summary>
+    [Fact]
+    public void ACrateThatNeedsAnItemTakesItOnlyAtTheFirstOpen()
+    {
+        Host.Start(TempPrefs.New());
+        Give(ObjID.IDCard, 1);
+        Open(ObjID.EliteCrate, 1.5f, "Loot");
+        Host.Run("wait 3"); // the loot animation
+        Assert.Equal(0, InventoryCrl.Ins.GetCountFor(ObjID.IDCard));
+        Host.Run("tap BasicView/btnClose");
+        Host.Run("tap btnInteract");
+        string screen = Host.Run("screen");
+        Assert.DoesNotContain("Need ID Card", screen);
+        Assert.Contains("storageName \"EliteCrate\"", screen);
+    }
+
     /// <summary>A new campfire's view with logs in its fuel slot and raw meat in its input (inventory slots 1, 2).</summary>
     static BaseSave LightCampfire(int logs, int meat)
     {
