@@ -216,6 +216,9 @@ public class InventoryCrl : MonoBehaviour
                     int dt = slotEmpty.GetAmount() - oldInvAmount;
                     remainCount -= dt;
                     this.listSlotEffected.Add(slotEmpty);
+                    // The next empty slot gets its own copy, so a change to one item's state
+                    // (a tool's wear) never changes another's.
+                    baseSave = new BaseSave(baseSave.objID) { dic = new Dictionary<string, object>(baseSave.dic) };
                 }
             }
         }
@@ -477,8 +480,12 @@ public class InventoryCrl : MonoBehaviour
         List<SlotSave> inventorySlot = GetListInvSlotsB();
         for (int i = 0; i < decreaseSize; i++)
         {
-            // Removal is always from the end and does not look at content, so items in the removed
-            // tail slots are lost.
+            // Removal is from the end and stops at a slot that still holds an item, so no item is
+            // lost; such slots stay until they are emptied and the size is checked again.
+            if (!inventorySlot[inventorySlot.Count - 1].IsEmpty())
+            {
+                break;
+            }
             inventorySlot.RemoveAt(inventorySlot.Count - 1);
         }
         PlayerSave.Ins.ScheduleSave();
@@ -780,8 +787,8 @@ public class InventoryCrl : MonoBehaviour
             List<SlotSave> slotSavesInvB = GetListInvSlotsB();
             int currentBSize = slotSavesInvB.Count;
             BackpackCfg config = Config.Get<BackpackCfg>(changeSlot.ContentSave.objID);
-            // Slot B is resized to exactly addSize of the equipped backpack; for example, with 6
-            // slots and addSize 4, the last 2 slots are removed from the end.
+            // Slot B is resized to addSize of the equipped backpack; for example, with 6 slots and
+            // addSize 4, the last 2 slots are removed from the end unless they still hold items.
             int limitSlot = config.addSlot;
            
             if (currentBSize < limitSlot)

@@ -190,6 +190,21 @@ public class HarvestTests
         Assert.Null(GameUtil.Ins.GetToolFromInventory(ToolType.Chopping));
     }
 
+    /// <summary>Two hatchets added at once are two items: a chop wears only the one in use.</summary>
+    [Fact]
+    public void AChopWearsOnlyTheHatchetInUse()
+    {
+        Start();
+        Give(ObjID.StoneHatchet, 2);
+        StandBefore(First(ObjID.Tree));
+        Interact();
+        float[] wear = InventoryCrl.Ins.GetAllActiveInventorySlots().Where(s => !s.IsEmpty() && s.ContentSave.objID == ObjID.StoneHatchet)
+            .Select(s => SavePropUtil.Ins.GetItemDuration(s.ContentSave)).ToArray();
+        Assert.Equal(2, wear.Length);
+        Assert.Equal(GameUtil.Ins.GetCfg<DurationCfg>(ObjID.StoneHatchet).maxDuration, wear.Max());
+        Assert.True(wear.Min() < wear.Max());
+    }
+
     /// <summary>Moving the stick mid-swing ends the harvest: the impact and the callback never come.</summary>
     [Fact]
     public void MovingDuringAChopCancelsIt()
