@@ -335,15 +335,15 @@ public class ProductionCrl : MonoBehaviour
         }
 
         List<SlotSave> sumInputChestSlot = SavePropUtil.Ins.GetListProductionInputSlot(productBS);
-        // Only the first input slot is examined: the loop breaks or returns on its first pass.
-        // Production stops when that slot is empty.
+        // Production stops when every input slot is empty.
         foreach (SlotSave each in sumInputChestSlot)
         {
             // Input slot is emply == no recipe to found
             if (!each.IsEmpty())
                 break;
 
-            return false;
+            if (each == sumInputChestSlot[sumInputChestSlot.Count - 1])
+                return false;
         }
 
         // Get relevant recipe and check for sufficiency
@@ -400,6 +400,7 @@ public class ProductionCrl : MonoBehaviour
         if (ifRcpChd)
         {
             SavePropUtil.Ins.SetProductionOutputAccumTime(productBS, 0);
+            timeAccumPrevious = 0;
         }
 
         ProductionCfg config = Config.Get<ProductionCfg>(productBS.objID);
@@ -449,12 +450,12 @@ public class ProductionCrl : MonoBehaviour
             }
             else
             {
-                // Time beyond the buffer burns whole units, and the remainder becomes the new
-                // buffer. Example: secondReal 17, buffer 3, 5s per unit: 14 left, 2 units burnt,
-                // buffer 4.
+                // Time beyond the buffer burns units, a partly burnt one too, and what is left of
+                // that one becomes the new buffer. Example: secondReal 17, buffer 3, 5s per unit:
+                // 14 left, 3 units taken, buffer 1.
                 int remainingFuel = secondReal - fuelBufferAmount;
-                int itemConsume = (int)(remainingFuel / oneFuelConsumeSec);
-                fuelBufferAmount = remainingFuel % oneFuelConsumeSec;
+                int itemConsume = (remainingFuel + oneFuelConsumeSec - 1) / oneFuelConsumeSec;
+                fuelBufferAmount = itemConsume * oneFuelConsumeSec - remainingFuel;
                 burningSlot.SetAmount(burningSlot.GetAmount() - itemConsume);
             }
             SavePropUtil.Ins.SetFuelBuffering(productBS, fuelBufferAmount);

@@ -271,7 +271,6 @@ public class ProductionView : Crl<ProductionView>
 
 			if (skipCoin == -1) {
 				btnSkip.gameObject.SetActive(false);
-				return;
 			} else {
 				int minutes = (int)(skipCoin / 60f);
 				int finalCoin = System.Math.Max(minutes * 2, 1);

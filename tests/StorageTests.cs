@@ -190,6 +190,24 @@ public class StorageTests
         Assert.Equal(1, Input(Saved(ObjID.CampFire)).GetAmount());
     }
 
+    /// <summary>Berries put in for the half-cooked meat start the tea's 120 s from nothing; time the game then
+    /// misses burns the second log out and on into the third, which is taken from the slot.</summary>
+    [Fact]
+    public void ANewRecipeStartsFromNothingAndMissedTimeTakesTheLogItBurns()
+    {
+        Host.Start(TempPrefs.New());
+        BaseSave fire = LightCampfire(3, 1);
+        Host.Run("wait 60");
+        Give(ObjID.Berry, 1);                                  // into the logs' emptied cell
+        Host.Run("drag itemContainer/#1 materialContainer/#0"); // the meat comes back out
+        Host.Run("wait 65");
+        Assert.True(Output(fire).IsEmpty());
+        SavePropUtil.Ins.SetLastTime(fire, GameUtil.Ins.GetCachedNetTime() - 130);
+        Host.Run("wait 2");                                    // the tea's 120 s outlast the second log's rest
+        Assert.Equal((ObjID.BerryTea, 1), (Output(fire).ContentSave.objID, Output(fire).GetAmount()));
+        Assert.True(SavePropUtil.Ins.GetProductionFuelSlot(fire).IsEmpty());
+    }
+
     [Fact]
     public void RecipesDialogListsTheCampfireRecipesAndSkipPaysCoinsToFinishAtOnce()
     {
