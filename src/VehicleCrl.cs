@@ -89,11 +89,13 @@ public class VehicleCrl : MonoBehaviour {
 		}
 
 		// Only fuel of the vehicle's type may be dropped into its slot. Dragging out of it is
-		// always allowed.
+		// allowed onto an empty slot or one whose item may go into the fuel slot in exchange.
 		if (VehicleView.Ins.ContainSlot (to)) {
 			if (!CanPlaceInFuelSlot (from)) {
 				return;
 			}
+		} else if (!to.IsEmpty () && !CanPlaceInFuelSlot (to)) {
+			return;
 		}
 
 		SlotCrl.Ins.Swap (from, to);
