@@ -117,6 +117,22 @@ public class StorageTests
         Assert.Equal((ObjID.PineLog, 5), (kept.ContentSave.objID, kept.GetAmount()));
     }
 
+    /// <summary>An elite crate takes the ID card it needs at the first open only; it opens again without one.</summary>
+    [Fact]
+    public void ACrateThatNeedsAnItemTakesItOnlyAtTheFirstOpen()
+    {
+        Host.Start(TempPrefs.New());
+        Give(ObjID.IDCard, 1);
+        Open(ObjID.EliteCrate, 1.5f, "Loot");
+        Host.Run("wait 3"); // the loot animation
+        Assert.Equal(0, InventoryCrl.Ins.GetCountFor(ObjID.IDCard));
+        Host.Run("tap BasicView/btnClose");
+        Host.Run("tap btnInteract");
+        string screen = Host.Run("screen");
+        Assert.DoesNotContain("Need ID Card", screen);
+        Assert.Contains("storageName \"EliteCrate\"", screen);
+    }
+
     /// <summary>A new campfire's view with logs in its fuel slot and raw meat in its input (inventory slots 1, 2).</summary>
     static BaseSave LightCampfire(int logs, int meat)
     {
@@ -172,6 +188,24 @@ public class StorageTests
         Host.Run("tap btnInteract");
         AssertOutput(Saved(ObjID.CampFire), 2);
         Assert.Equal(1, Input(Saved(ObjID.CampFire)).GetAmount());
+    }
+
+    /// <summary>Berries put in for the half-cooked meat start the tea's 120 s from nothing; time the game then
+    /// misses burns the second log out and on into the third, which is taken from the slot.</summary>
+    [Fact]
+    public void ANewRecipeStartsFromNothingAndMissedTimeTakesTheLogItBurns()
+    {
+        Host.Start(TempPrefs.New());
+        BaseSave fire = LightCampfire(3, 1);
+        Host.Run("wait 60");
+        Give(ObjID.Berry, 1);                                  // into the logs' emptied cell
+        Host.Run("drag itemContainer/#1 materialContainer/#0"); // the meat comes back out
+        Host.Run("wait 65");
+        Assert.True(Output(fire).IsEmpty());
+        SavePropUtil.Ins.SetLastTime(fire, GameUtil.Ins.GetCachedNetTime() - 130);
+        Host.Run("wait 2");                                    // the tea's 120 s outlast the second log's rest
+        Assert.Equal((ObjID.BerryTea, 1), (Output(fire).ContentSave.objID, Output(fire).GetAmount()));
+        Assert.True(SavePropUtil.Ins.GetProductionFuelSlot(fire).IsEmpty());
     }
 
     [Fact]
