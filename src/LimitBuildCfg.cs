@@ -10,8 +10,10 @@ using System.Collections.Generic;
 [JsonObject (MemberSerialization.OptIn)]
 public class Limit
 {
+    [JsonProperty]
     public int limitCount;
 
+    [JsonProperty]
     public CydaFen.ObjTag limitTag;
 
     [JsonConstructor]

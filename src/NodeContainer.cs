@@ -272,11 +272,15 @@ public class NodeContainer : MonoBehaviour
 
     /// <summary>
     /// Edits a copy of the entries as parallel key and value lists, and rebuilds the dictionary
-    /// only on Validate; a null value throws here.
+    /// only on Validate; a null value starts as a new empty dictionary.
     /// </summary>
     void CreateDicInput(Type dicType, object dicValue, CfgNode node, FieldInfo fieldInfo = null)
     {
         IDictionary iDic = dicValue as IDictionary;
+        if (iDic == null)
+        {
+            iDic = Activator.CreateInstance(dicType) as IDictionary;
+        }
         ICollection keys = iDic.Keys;
 
         List<DicItem> listDicItem = new List<DicItem>();
@@ -314,10 +318,10 @@ public class NodeContainer : MonoBehaviour
             DicItem item = CreateDicItem(listInput);
             listDicItem.Add(item);
 
-            // New keys are default instances; the Add in the validate action throws on a null key
-            // or on duplicate keys, e.g. two rows both left at 0.
-            object keyIns = Activator.CreateInstance(keyType);
-            object valueIns = Activator.CreateInstance(valueType);
+            // New keys are default instances (an empty string for string); the Add in the validate
+            // action throws on duplicate keys, e.g. two rows both left at 0.
+            object keyIns = keyType == typeof(string) ? string.Empty : Activator.CreateInstance(keyType);
+            object valueIns = valueType == typeof(string) ? string.Empty : Activator.CreateInstance(valueType);
             listKeyIns.Add(keyIns);
             listValIns.Add(valueIns);
 
@@ -376,9 +380,8 @@ public class NodeContainer : MonoBehaviour
             ListInputItem item = CreateItemList(listInput);
             listItem.Add(item);
 
-            // Needs a parameterless constructor; a string item type has none, so adding to such a
-            // list throws.
-            object newItemObj = Activator.CreateInstance(itemType);
+            // Needs a parameterless constructor; a string item starts empty, as it has none.
+            object newItemObj = itemType == typeof(string) ? string.Empty : Activator.CreateInstance(itemType);
             iList.Add(newItemObj);
 
             SetLogicForItemInList(item, listItem.Count - 1, itemType, newItemObj, iList, listItem);
@@ -474,9 +477,9 @@ public class NodeContainer : MonoBehaviour
 
             nodeContainer.btnOK.onClick.AddListener(() => {
                 nodeContainer.Validate();
-                // The sub-editor works on a boxed copy of a value type, so the result must be
-                // written back into the list; reference types were edited in place.
-                if (itemType.IsValueType)
+                // The sub-editor works on a boxed copy of a value type or replaces a string, so the
+                // result must be written back into the list; other reference types were edited in place.
+                if (itemType.IsValueType || itemType == typeof(string))
                 {
                     ilist[idx] = node.value;
                 }
@@ -515,7 +518,7 @@ public class NodeContainer : MonoBehaviour
 
             nodeContainer.btnOK.onClick.AddListener(() => {
                 nodeContainer.Validate();
-                if (listKeyIns[idx].GetType().IsValueType)
+                if (listKeyIns[idx].GetType().IsValueType || listKeyIns[idx] is string)
                 {
                     listKeyIns[idx] = node.value;
                 }
@@ -533,7 +536,7 @@ public class NodeContainer : MonoBehaviour
 
             nodeContainer.btnOK.onClick.AddListener(() => {
                 nodeContainer.Validate();
-                if (listValueIns[idx].GetType().IsValueType)
+                if (listValueIns[idx].GetType().IsValueType || listValueIns[idx] is string)
                 {
                     listValueIns[idx] = node.value;
                 }
@@ -544,11 +547,15 @@ public class NodeContainer : MonoBehaviour
 
         dicItem.btnRemove.onClick.RemoveAllListeners();
         dicItem.btnRemove.onClick.AddListener(() => {
-            // Unlike list items, the other rows are not renumbered, so their captured idx can
-            // point past the shortened lists.
+            // As with list items, the other rows are renumbered so their captured idx keeps
+            // matching the shortened lists.
             listDicItem.RemoveAt(idx);
             listKeyIns.RemoveAt(idx);
             listValueIns.RemoveAt(idx);
+            for (int i = 0; i < listDicItem.Count; i++)
+            {
+                SetLogicForDicItemInList(listDicItem[i], i, listKeyIns, listValueIns, listDicItem);
+            }
 
             Destroy(dicItem.gameObject);
         });

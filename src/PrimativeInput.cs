@@ -55,23 +55,27 @@ public class PrimativeInput : MonoBehaviour, IInputField
     }
 
     /// <summary>
-    /// Parse throws on empty or malformed text, e.g. "1.5" for an int; any other type returns null.
+    /// Empty or malformed text, e.g. "1.5" for an int, keeps the value the input was shown with;
+    /// any other type returns null.
     /// </summary>
     public object GetCoreData()
     {
         object retVal = null;
+        int intVal;
+        float floatVal;
+        long longVal;
 
         if (dataType == typeof(int))
         {
-            retVal = int.Parse(input.text);
+            retVal = int.TryParse(input.text, out intVal) ? intVal : parsingData;
         }
         else if (dataType == typeof(float))
         {
-            retVal = float.Parse(input.text);
+            retVal = float.TryParse(input.text, out floatVal) ? floatVal : parsingData;
         }
         else if (dataType == typeof(long))
         {
-            retVal = long.Parse(input.text);
+            retVal = long.TryParse(input.text, out longVal) ? longVal : parsingData;
         }
         else if (dataType == typeof(string))
         {

@@ -11,8 +11,11 @@ using Newtonsoft.Json;
 [JsonObject (MemberSerialization.OptIn)]
 public class SpawnInfo
 {
+    [JsonProperty]
     public int totalAmount;
+    [JsonProperty]
     public bool isFixSpawn;
+    [JsonProperty]
     public Dictionary<CydaFen.ObjID, float> dicPercent;
 
     [JsonConstructor]

@@ -9,9 +9,17 @@ using Newtonsoft.Json;
 [Serializable]
 [JsonObject (MemberSerialization.OptIn)]
 public class Tutorial {
+    [JsonProperty]
     public string tutID;
+    [JsonProperty]
     public string tutName;
+    [JsonProperty]
     public List<string> tutDescSteps;
+
+    [JsonConstructor]
+    public Tutorial () {
+
+    }
 
     public Tutorial (string tutID, string tutName, List<string> tutDescSteps) {
         this.tutID = tutID;
