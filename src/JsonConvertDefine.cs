@@ -38,9 +38,9 @@ public class Vector3Converter : JsonConverter
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
         Vector3 vector = Vector3.zero;
-        // Reads until the input runs out, not until the closing brace, so an object nested in a
-        // larger document may consume tokens after it.
-        while (reader.Read())
+        // Reads up to the vector's closing brace and leaves the reader on it, so the tokens after
+        // it are left to the larger document.
+        while (reader.Read() && reader.TokenType != JsonToken.EndObject)
         {
             // Assumes the current token is a property name. Each pass reads a name, then moves to
             // its value.
@@ -86,7 +86,7 @@ public class Vector2Converter : JsonConverter
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
         Vector2 vector = Vector2.zero;
-        while (reader.Read())
+        while (reader.Read() && reader.TokenType != JsonToken.EndObject)
         {
             string prop = (string)reader.Value;
             if (!reader.Read()) continue;

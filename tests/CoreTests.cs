@@ -48,4 +48,13 @@ public class CoreTests
         Assert.DoesNotContain("4242", json);
         Assert.Equal(4242, JsonConvert.DeserializeObject<ACValue2>(json).Get<int>());
     }
+
+    [Fact]
+    public void VectorsInAListReadBackEachInTurn()
+    {
+        var v3 = new System.Collections.Generic.List<Vector3> { new Vector3(1, 2, 3), new Vector3(4, 5, 6) };
+        var v2 = new System.Collections.Generic.List<Vector2> { new Vector2(1, 2), new Vector2(3, 4) };
+        Assert.Equal(v3, JsonConvert.DeserializeObject<System.Collections.Generic.List<Vector3>>(JsonConvert.SerializeObject(v3, new Vector3Converter()), new Vector3Converter()));
+        Assert.Equal(v2, JsonConvert.DeserializeObject<System.Collections.Generic.List<Vector2>>(JsonConvert.SerializeObject(v2, new Vector2Converter()), new Vector2Converter()));
+    }
 }
