@@ -168,12 +168,12 @@ public class ACValue
 
     bool valueChanged = true;
     /// <summary>
-    /// Decrypts only after a SetValue call and otherwise returns the cached object, which must
-    /// match T or the cast throws.
+    /// Decrypts only after a SetValue call or when the cached object was read as another type, so
+    /// an Int value read as float is parsed again; otherwise returns the cached object.
     /// </summary>
     public T GetUnsecureValue<T>()
     {
-        if (valueChanged)
+        if (valueChanged || !(cachedValue is T))
         {
             cachedValue = GetIntermediateObject<T>(TEA.Decrypt(encryptedValue));
             valueChanged = false;

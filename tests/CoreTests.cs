@@ -50,6 +50,16 @@ public class CoreTests
     }
 
     [Fact]
+    public void IntCounterReadTwiceAddsToAFloatOne()
+    {
+        EngineLoop.Frame();
+        ACValue three = ACValue.Create(3);
+        three.GetSecureValue<int>();
+        three.GetSecureValue<int>();
+        Assert.Equal(4.5f, (three + ACValue.Create(1.5f)).GetSecureValue<float>());
+    }
+
+    [Fact]
     public void VectorsInAListReadBackEachInTurn()
     {
         var v3 = new System.Collections.Generic.List<Vector3> { new Vector3(1, 2, 3), new Vector3(4, 5, 6) };
