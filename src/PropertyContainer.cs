@@ -78,7 +78,7 @@ public class PropertyContainer
         {
             return (T)(object)long.Parse(val.ToString());
         }
-        return (T)(object)val.ToString();
+        return (T)Convert.ChangeType(val.ToString(), tType);
     }
 
     /// <summary>
