@@ -118,8 +118,8 @@ public class CombatCrl : MonoBehaviour
 			int hunger = save.GetHunger();
 			int thirst = save.GetThirst();
 			// Starvation damage is only checked on ticks where hunger or thirst changed. A slow
-			// rate therefore drains HP less often than once per second.
-			if (hunger <= 0 || thirst <= 0)
+			// rate therefore drains HP less often than once per second. A dead player dies once.
+			if ((hunger <= 0 || thirst <= 0) && save.GetHP() > 0)
 			{
 				int last = save.GetHP();
 				last -= Config.hpLostPerSecByStarve;

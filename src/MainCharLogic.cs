@@ -234,7 +234,8 @@ public partial class MainCharLogic : MonoBehaviour
 			return;
 
 		isDead = true;
-		// A zero move keeps the body where it is, and isDead blocks any later input.
+		// The held stick's move is dropped, so the body stays where it is, and isDead blocks any later input.
+		moveDir = Vector3.zero;
 		avatar.UpdatePosition(Vector3.zero);
 		avatar.PerformDie(onDieFinal);
 	}

@@ -143,8 +143,16 @@ public class CombatTests
         Stat.SetHunger(1);
         Stat.SetThirst(1);
         Stat.SetHP(2);
-        Host.Run("wait 40");
+        int dies = 0;
+        Vector3 body = Vector3.zero;
+        Evt.Ins.AutoRegister(GameEvent.OnMainPlayerDie.ToString(), o => { dies++; body = Player.position; }, new GameObject("listener"));
+        Host.Run("wait 15");
+        Host.Run("move 0 1");   // he starves while walking
+        Host.Run("wait 25");
+        Host.Run("move 0 0");
         Assert.Equal(0, Stat.GetHP());
+        Assert.Equal(1, dies);
+        Assert.Equal(body, Player.position);
         string screen = Host.Run("screen");
         Assert.Contains("DialogKeepItem(Clone)", screen);
 
