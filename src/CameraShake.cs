@@ -28,13 +28,13 @@ public class CameraShake : MonoBehaviour
         GunShake();
     }
     int gunShakeID = -1;
-    float prevRotVal;
     public void GunShake()
     {
         // Cancelling a shake still in progress stops two recoils from overlapping. gunShakeID
         // itself is never assigned, so this check never passes.
         if (gunShakeID != -1) LeanTween.cancel(gunShakeID);
-        prevRotVal = 0;
+        // Each shake keeps its own last value, so overlapping shakes each give back their own kick.
+        float prevRotVal = 0;
         // Kicks the view up by the full amount at once, then the tween below feeds it back in
         // small steps until the net change is zero.
         Evt.Ins.Fire(CydaFen.GameEvent.Input_DragOrientation.ToString(), new Vector2(0, shakeDegree));

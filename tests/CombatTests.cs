@@ -132,6 +132,21 @@ public class CombatTests
         Assert.InRange(InventoryCrl.Ins.GetCountFor(ObjID.RawMeat) + InventoryCrl.Ins.GetCountFor(ObjID.AnimalHide), 2, 3);
     }
 
+    /// <summary>A rifle fires every 0.15 s, so a second shot's shake starts while the first one's still runs.</summary>
+    [Fact]
+    public void QuickRifleShotsLeaveTheAimWhereItWas()
+    {
+        Host.Start(TempPrefs.New());
+        Equip(ObjID.M4A1);
+        Transform aim = Player.GetComponent<MainCharAvatar>().camTarget;
+        Quaternion before = aim.localRotation;
+        Host.Run("tap btnAtk");
+        Host.Run("tap btnAtk");
+        Host.Run("wait 2");
+        Assert.Equal(190f, SavePropUtil.Ins.GetItemDuration(InventoryCrl.Ins.GetMainWeaponSlot().ContentSave));   // two shots
+        Assert.True(Quaternion.Angle(before, aim.localRotation) < 0.01f);
+    }
+
     [Fact]
     public void HungerAndThirstFallThenStarvingKillsAndKeptItemsComeHomeForCoins()
     {
