@@ -96,8 +96,10 @@ public class CharacterStat : MonoBehaviour
       cachedAmor = totalAmor;
       cachedMoveSpeed = totalMoveSpeed;
 
-      // The weapon slot wins over the sub slot; if both are empty, damage and attack speed keep
-      // their previous cached values.
+      // The weapon slot wins over the sub slot; with no weapon in either, damage and attack speed
+      // are back to 0, as before any weapon.
+      cachedDmg = 0;
+      cachedAtkSpd = 0f;
       if(weaponSlot.IsEmpty() == false) {
         WeaponCfg primaryCfg = GameUtil.Ins.GetCfg<WeaponCfg>(weaponSlot.ContentSave);
         cachedDmg = primaryCfg.dmg;

@@ -82,6 +82,8 @@ public class InventoryTests
         Assert.Contains("Icon <WoodBat>", screen.Split("mainWeapon <Cell>")[1]);
         Assert.Contains("atkValue \"20\"", screen);
         Assert.DoesNotContain("PineLog", screen);
+        Host.Run("drag mainWeapon itemContainer/#2");
+        Assert.Contains("atkValue \"0\"", Host.Run("screen"));
     }
 
     [Fact]
