@@ -80,9 +80,8 @@ public class AvatarHoldItem : MonoBehaviour {
                 // A mask of -1 (everything) means no layer override.
                 if (overrideLayer != -1)
                 {
-                    // The mask is passed as is, unlike the outfit code, which converts it with
-                    // GetLayerNumber first.
-                    Utils.SetLayerIncludingChild(oHoldItem, overrideLayer);
+                    // The mask is converted to its layer number, as the outfit code does.
+                    Utils.SetLayerIncludingChild(oHoldItem, Utils.GetLayerNumber(overrideLayer));
                 }
                 Evt.Ins.Fire(CydaFen.GameEvent.OnAvatarHoldingItem.ToString(), transform, oHoldItem, holdingItemBS);
             }
