@@ -25,12 +25,15 @@ public class Interactable2 : MonoBehaviour {
 	}
 
 	object EnableInteraction(object[] data){
+		bool wasEnabled = enableInteract;
 		enableInteract = (bool)data [0];
 
 		if (colliderForInteract != null) {
-			// The original layer is remembered so re-enabling can put the colliders back.
+			// The original layer is remembered (on the first of repeated disables, before the colliders
+			// are on Ground) so re-enabling can put the colliders back.
 			if (enableInteract == false) {
-				prevLayer = colliderForInteract != null ? colliderForInteract [0].gameObject.layer : gameObject.layer;
+				if (wasEnabled)
+					prevLayer = colliderForInteract.Length > 0 ? colliderForInteract [0].gameObject.layer : gameObject.layer;
 				int layerGround = LayerMask.NameToLayer ("Ground");
 				foreach(var o in colliderForInteract){
 					o.gameObject.layer = layerGround;
@@ -53,8 +56,11 @@ public class Interactable2 : MonoBehaviour {
 	}
 
 	void AdjustBoxCollider(){
+		// A refit still running stops, and the new one tracks the bounds for five seconds again.
+		if (updateBoundRoutine != null)
+			StopCoroutine(updateBoundRoutine);
 		updateBoundRoutine = this.UpdateColliderBound (1);
-		StopCoroutine(updateBoundRoutine);
+		corotineElapsedTime = 0;
 		StartCoroutine (updateBoundRoutine);
 	}
 
