@@ -184,8 +184,15 @@ public class EmotionCrl : MonoBehaviour
             if (!target.IsMainNode())
             {
                 // Pushing an overlay that is already playing restarts its timer instead of adding
-                // a duplicate.
+                // a duplicate; a newer overlay that it may interrupt stops, and its clip plays again.
                 Reset(target);
+                EmoteNode current = listEmoteNode[listEmoteNode.Count - 1];
+                if (current.CanBeInteruptBy(target))
+                {
+                    Stop(current);
+                    listEmoteNode.Remove(current);
+                    Crl<SoundPlayer>.Ins.PlayMusic(target.GetClip(), true);
+                }
             }
         }
         return target;
