@@ -128,10 +128,10 @@ public class HLCrl : MonoBehaviour
 	{
 		for(int i = 0; i < prevRS.Count; i++)
 		{
-			// A destroyed renderer stops the loop, so later entries are not restored.
+			// A destroyed renderer is skipped; the later entries are still restored.
 			if (prevRS[i] == null)
 			{
-				break;
+				continue;
 			}
 
 			prevRS[i].sharedMaterials = prevObjMats[i].ToArray();
