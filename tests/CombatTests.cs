@@ -132,6 +132,21 @@ public class CombatTests
         Assert.InRange(InventoryCrl.Ins.GetCountFor(ObjID.RawMeat) + InventoryCrl.Ins.GetCountFor(ObjID.AnimalHide), 2, 3);
     }
 
+    /// <summary>A rifle fires every 0.15 s, so a second shot's shake starts while the first one's still runs.</summary>
+    [Fact]
+    public void QuickRifleShotsLeaveTheAimWhereItWas()
+    {
+        Host.Start(TempPrefs.New());
+        Equip(ObjID.M4A1);
+        Transform aim = Player.GetComponent<MainCharAvatar>().camTarget;
+        Quaternion before = aim.localRotation;
+        Host.Run("tap btnAtk");
+        Host.Run("tap btnAtk");
+        Host.Run("wait 2");
+        Assert.Equal(190f, SavePropUtil.Ins.GetItemDuration(InventoryCrl.Ins.GetMainWeaponSlot().ContentSave));   // two shots
+        Assert.True(Quaternion.Angle(before, aim.localRotation) < 0.01f);
+    }
+
     [Fact]
     public void HungerAndThirstFallThenStarvingKillsAndKeptItemsComeHomeForCoins()
     {
@@ -143,8 +158,16 @@ public class CombatTests
         Stat.SetHunger(1);
         Stat.SetThirst(1);
         Stat.SetHP(2);
-        Host.Run("wait 40");
+        int dies = 0;
+        Vector3 body = Vector3.zero;
+        Evt.Ins.AutoRegister(GameEvent.OnMainPlayerDie.ToString(), o => { dies++; body = Player.position; }, new GameObject("listener"));
+        Host.Run("wait 15");
+        Host.Run("move 0 1");   // he starves while walking
+        Host.Run("wait 25");
+        Host.Run("move 0 0");
         Assert.Equal(0, Stat.GetHP());
+        Assert.Equal(1, dies);
+        Assert.Equal(body, Player.position);
         string screen = Host.Run("screen");
         Assert.Contains("DialogKeepItem(Clone)", screen);
 
