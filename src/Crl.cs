@@ -15,7 +15,8 @@ public class Crl<T> : MonoBehaviour
     {
         get
         {
-            if (ins == null)
+            // Cast to Object so a component destroyed with its scene counts as missing too.
+            if (ins as Object == null)
             {
                 var canvasGO = MultiTag.FindGameObjectsWithTags(Tags.MasterCanvas, TagMatch.Or)[0];
                 var path = typeof(T).Name;

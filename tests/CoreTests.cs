@@ -41,6 +41,19 @@ public class CoreTests
     }
 
     [Fact]
+    public void ControllerIsLookedUpAgainOnceItsObjectIsDestroyed()
+    {
+        Host.Start(TempPrefs.New());
+        Notice first = Crl<Notice>.Ins;
+        Object.Destroy(first.transform.root.gameObject);
+        EngineLoop.Frame();
+        Object.Instantiate(Resources.Load("Managers/MasterCanvas"));
+        EngineLoop.Frame();
+        Assert.True(Crl<Notice>.Ins != null);
+        Assert.NotSame(first, Crl<Notice>.Ins);
+    }
+
+    [Fact]
     public void SaveCounterSurvivesJsonEncrypted()
     {
         ACValue2 counter = ACValue2.Create(4242);
