@@ -52,10 +52,11 @@ public class EventManager {
 
         list.Add(listener);
         // A pooled payload is delivered one frame later to the first listener that registers after
-        // it, then discarded.
+        // it, then discarded; a later listener scheduled in the same frame finds it gone.
         if (eventPool.ContainsKey(eventType))
         {
             Invoker.invokeLaterFrame(()=> { 
+                if (!eventPool.ContainsKey(eventType)) return;
                 listener(eventPool[eventType]);
                 eventPool.Remove(eventType);
             });

@@ -28,6 +28,19 @@ public class CoreTests
     }
 
     [Fact]
+    public void PooledEventGoesOnlyToTheFirstOfTwoListenersRegisteredInOneFrame()
+    {
+        Host.Start(TempPrefs.New());
+        var got = new System.Collections.Generic.List<object>();
+        EventManager.fire("Test_Pooled", 5, true);
+        EventManager.registerIfNotRegister("Test_Pooled", o => got.Add("a" + o));
+        EventManager.registerIfNotRegister("Test_Pooled", o => got.Add("b" + o));
+        string log = Host.Run("wait 1");
+        Assert.Equal(new object[] { "a5" }, got);
+        Assert.DoesNotContain("Exception", log);
+    }
+
+    [Fact]
     public void AutoRegisteredListenerGoesWithItsOwner()
     {
         var owner = new GameObject("owner");
