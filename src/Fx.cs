@@ -126,7 +126,8 @@ public class Fx : MonoBehaviour
     }
 
     /// <summary>
-    /// Reuses cached effects per id. Each one goes back into its cache after sec seconds.
+    /// Reuses cached effects per id, creating one from "Fx/" + id when none is free. Each one goes
+    /// back into its cache after sec seconds.
     /// </summary>
     public GameObject RenderFx(string fxID, float sec)
     {
@@ -141,7 +142,8 @@ public class Fx : MonoBehaviour
         GameObject cachedFx = null;
         if (fxContainer.Count == 0)
         {
-
+            cachedFx = Instantiate(ResLoader.Ins.Load<Object>("Fx/" + fxID, true, string.Empty)) as GameObject;
+            cachedFx.transform.SetParent(transform);
         }
         else
         {

@@ -67,6 +67,17 @@ public class CoreTests
     }
 
     [Fact]
+    public void EffectIsCreatedOnFirstUseAndReusedAfterItsTime()
+    {
+        Host.Start(TempPrefs.New());
+        GameObject fx = Fx.Ins.RenderFx("BloodSpatch", 1);
+        Assert.True(fx.activeSelf);
+        Host.Run("wait 2");
+        Assert.False(fx.activeSelf);
+        Assert.Same(fx, Fx.Ins.RenderFx("BloodSpatch", 1));
+    }
+
+    [Fact]
     public void SaveCounterSurvivesJsonEncrypted()
     {
         ACValue2 counter = ACValue2.Create(4242);
