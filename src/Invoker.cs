@@ -47,9 +47,14 @@ public class Invoker : MonoBehaviour
         {
             return;
         }
-        List<ActionData> listToRemove = null;
-        foreach (var data in listActions)
+        // Runs over a copy, so a callback may Remove entries; one removed earlier in this frame is
+        // skipped.
+        foreach (var data in listActions.ToArray())
         {
+            if (!listActions.Contains(data))
+            {
+                continue;
+            }
             if (data.timeScaleEffected)
             {
                 // timeScaleEffected chooses scaled time. By default countdowns use unscaled time
@@ -63,22 +68,10 @@ public class Invoker : MonoBehaviour
 
             if (data.time <= 0)
             {
-                if (listToRemove == null)
-                {
-                    listToRemove = new List<ActionData>();
-                }
-
-                // Removed after the loop because the list cannot change while it is being
-                // enumerated. A callback that calls Remove on listActions would break the loop.
-                listToRemove.Add(data);
+                // Removed before its callback runs, so a callback that throws does not stay and fire
+                // again every frame.
+                listActions.Remove(data);
                 data.action(data.param);
-            }
-        }
-        if (listToRemove != null)
-        {
-            foreach (var item in listToRemove)
-            {
-                listActions.Remove(item);
             }
         }
 

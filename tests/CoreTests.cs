@@ -54,6 +54,24 @@ public class CoreTests
     }
 
     [Fact]
+    public void InvokerGoesOnWhenACallbackRemovesAnotherOrThrows()
+    {
+        Host.Start(TempPrefs.New());
+        int calls = 0;
+        System.Action<object> removed = o => calls += 100;
+        var remove = typeof(Invoker).GetMethod("Remove", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+        Invoker.invoke(o => { calls++; remove.Invoke(null, new object[] { removed }); }, 0.1f);
+        Invoker.invoke(removed, 0.1f);
+        string log = Host.Run("wait 1");
+        Assert.Equal(1, calls);
+        Assert.DoesNotContain("Exception", log);
+
+        Invoker.invoke(o => { calls++; throw new System.InvalidOperationException("callback fails"); }, 0.1f);
+        Host.Run("wait 1");
+        Assert.Equal(2, calls);
+    }
+
+    [Fact]
     public void ControllerIsLookedUpAgainOnceItsObjectIsDestroyed()
     {
         Host.Start(TempPrefs.New());
