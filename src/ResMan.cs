@@ -34,12 +34,17 @@ public class ResMan : AutoGenManagers<ResMan>
         if (!dicResMapping.TryGetValue(path, out resObj))
         {
             UnityEngine.Object obj = Resources.Load(path);
-            resObj = new ResObj(obj, belongToGroupName);
-            dicResMapping.Add(path, resObj);
+            // A missing asset is not cached, so the error shows on each call and UnLoad never meets it.
+            if (obj != null)
+            {
+                resObj = new ResObj(obj, belongToGroupName);
+                dicResMapping.Add(path, resObj);
+            }
         }
         if (resObj == null)
         {
             Debug.LogError($"Can not get res at path : {path}");
+            return null;
         }
         return resObj.obj;
     }

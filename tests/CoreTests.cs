@@ -96,6 +96,15 @@ public class CoreTests
     }
 
     [Fact]
+    public void MissingAssetIsReportedAndItsGroupStillUnloads()
+    {
+        Host.Start(TempPrefs.New());
+        Assert.Null(AutoGenManagers<ResMan>.Ins.LoadOrGet("Fx/NoSuchFx", "InGame"));
+        Assert.Contains("Can not get res at path : Fx/NoSuchFx", Host.TakeLog());
+        AutoGenManagers<ResMan>.Ins.UnLoad("InGame");
+    }
+
+    [Fact]
     public void SaveCounterSurvivesJsonEncrypted()
     {
         ACValue2 counter = ACValue2.Create(4242);
