@@ -25,8 +25,13 @@ public class Pool : MonoBehaviour
             poolContainer.SetParent(Ins.transform);
             poolContainer.name = "Pool Container";
         }
-        // Subscribed on every Awake, including duplicate instances, and never removed.
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (arg0, arg1) => OnLoadCallback(arg0, arg1);
+        // Subscribed on every Awake, including duplicate instances, and removed in OnDestroy.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnLoadCallback;
+    }
+
+    private void OnDestroy()
+    {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnLoadCallback;
     }
 
     void OnLoadCallback(UnityEngine.SceneManagement.Scene arg0, UnityEngine.SceneManagement.LoadSceneMode arg1)
@@ -172,9 +177,8 @@ public class Pool : MonoBehaviour
         }
         else
         {
-            // A pool that already exists is not refilled. The new objects go into a list that is
-            // not stored, so they stay in the container but are never tracked.
-            list = new List<GameObject>(num);
+            // A pool that already exists is refilled: its stored list takes the num new objects.
+            list.Capacity = list.Count + num;
         }
         for (int i = 0; i < num; i++)
         {

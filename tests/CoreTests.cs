@@ -105,6 +105,16 @@ public class CoreTests
     }
 
     [Fact]
+    public void SecondInitPoolAddsToTheSamePool()
+    {
+        Host.Start(TempPrefs.New());
+        Object res = Resources.Load("Fx/BloodSpatch");
+        Pool.initPool(res, 1);
+        Pool.initPool(res, 2);
+        Assert.Equal(3, Pool.Ins.dicPool[res].Count);
+    }
+
+    [Fact]
     public void SaveCounterSurvivesJsonEncrypted()
     {
         ACValue2 counter = ACValue2.Create(4242);
