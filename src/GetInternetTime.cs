@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Startup gate: fetches server time before activating the bootstrap object. Without a connection
-/// it shows a retry-or-quit dialog.
+/// Startup gate: fetches server time before activating the bootstrap object. Without a connection,
+/// or when the time request fails, it shows a retry-or-quit dialog.
 /// </summary>
 public class GetInternetTime : MonoBehaviour
 {
@@ -17,21 +17,22 @@ public class GetInternetTime : MonoBehaviour
 
     private void Start()
     {
+        // The dialog also shows when the time request fails, so its buttons are wired either way.
+        internetCon.btnYes.button.onClick.AddListener(() =>
+        {
+            // Retry does nothing while still offline, so the dialog stays up.
+            if (Utils.IsInternetReachable())
+            {
+                StartConnectSequence();
+                internetCon.gameObject.SetActive(false);
+            }
+        });
+        internetCon.btnNo.button.onClick.AddListener(() =>
+        {
+            Application.Quit();
+        });
         if (!Utils.IsInternetReachable())
         {
-            internetCon.btnYes.button.onClick.AddListener(() =>
-            {
-                // Retry does nothing while still offline, so the dialog stays up.
-                if (Utils.IsInternetReachable())
-                {
-                    StartConnectSequence();
-                    internetCon.gameObject.SetActive(false);
-                }
-            });
-            internetCon.btnNo.button.onClick.AddListener(() =>
-            {
-                Application.Quit();
-            });
             internetCon.gameObject.SetActive(true);
         }
         else
@@ -62,7 +63,14 @@ public class GetInternetTime : MonoBehaviour
             DateTime dateTime = DateTime.MinValue;
             string html = www.text;
             string time = Regex.Match(html, @"(?<=\btime="")[^""]*").Value;
-            var milliseconds = Convert.ToInt64(time) / 1000.0;
+            long micro;
+            // A failed request or an unexpected reply shows the retry dialog instead of ending here.
+            if (!long.TryParse(time, out micro))
+            {
+                internetCon.gameObject.SetActive(true);
+                yield break;
+            }
+            var milliseconds = micro / 1000.0;
             dateTime = new DateTime(1970, 1, 1).AddMilliseconds(milliseconds).ToLocalTime();
             cb(dateTime);
         }

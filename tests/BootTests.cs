@@ -37,4 +37,26 @@ public class BootTests
         }
         finally { Host.Offline = false; }
     }
+
+    [Fact]
+    public void FailedTimeRequestShowsTheRetryDialogAndRetryBoots()
+    {
+        string proxy = UnityEngine.LocalServices.Start();
+        float timeout = Host.BootTimeout;
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:1/");
+        Host.BootTimeout = 5;
+        try
+        {
+            Host.Start(TempPrefs.New());
+            Assert.Contains("DialogConfirm", Host.Run("screen"));
+        }
+        finally
+        {
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy(proxy);
+            Host.BootTimeout = timeout;
+        }
+        Host.Run("tap btnYes");
+        Host.Run("wait 10");
+        Assert.Equal("PlayerHome", Host.Run("scene").Trim());
+    }
 }
