@@ -261,14 +261,13 @@ public class GameUtil : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the daily count when the day of the year changes, then checks it against the daily
+    /// Resets the daily count when the day changes, then checks it against the daily
     /// cap.
     /// </summary>
     public bool ShowVideoAvailable()
     {
-        int curDay = Utils.GetCurrentDayOfYear();
-        // Only the day of the year is stored, so the count doesn't reset when the same day comes
-        // round in the next year.
+        // The year is stored with the day of the year, so the same day a year later counts as new.
+        int curDay = DateTime.Now.Year * 1000 + Utils.GetCurrentDayOfYear();
         int day = PlayerSave.Ins.GetVideoViewedDay().Get<int>();
         if (curDay != day)
         {

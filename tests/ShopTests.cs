@@ -138,7 +138,7 @@ public class ShopTests
     public void WatchedVideoGivesStaminaUntilTheDailyCap()
     {
         int cap = Config.maxVideoViewPerDay.Get<int>();
-        StartOnWorldMap(50, cap - 1, Utils.GetCurrentDayOfYear());
+        StartOnWorldMap(50, cap - 1, System.DateTime.Now.Year * 1000 + Utils.GetCurrentDayOfYear());
         Host.Run("tap Church");
         Host.Run("tap btnWatchVideo");
         Host.Run("wait 6");
