@@ -57,6 +57,7 @@ public class TestOneSignalAPI : MonoBehaviour {
             // Synchronous request, so the main thread blocks until the server replies.
             var response = request.GetResponse();
             log.text = "response : " + response.ToString();
+            response.Close();
         });
     }
 
