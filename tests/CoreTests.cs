@@ -28,6 +28,19 @@ public class CoreTests
     }
 
     [Fact]
+    public void PooledEventGoesOnlyToTheFirstOfTwoListenersRegisteredInOneFrame()
+    {
+        Host.Start(TempPrefs.New());
+        var got = new System.Collections.Generic.List<object>();
+        EventManager.fire("Test_Pooled", 5, true);
+        EventManager.registerIfNotRegister("Test_Pooled", o => got.Add("a" + o));
+        EventManager.registerIfNotRegister("Test_Pooled", o => got.Add("b" + o));
+        string log = Host.Run("wait 1");
+        Assert.Equal(new object[] { "a5" }, got);
+        Assert.DoesNotContain("Exception", log);
+    }
+
+    [Fact]
     public void AutoRegisteredListenerGoesWithItsOwner()
     {
         var owner = new GameObject("owner");
@@ -38,6 +51,67 @@ public class CoreTests
         EngineLoop.Frame();
         EventManager.fire("Test_Owner");
         Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void InvokerGoesOnWhenACallbackRemovesAnotherOrThrows()
+    {
+        Host.Start(TempPrefs.New());
+        int calls = 0;
+        System.Action<object> removed = o => calls += 100;
+        var remove = typeof(Invoker).GetMethod("Remove", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+        Invoker.invoke(o => { calls++; remove.Invoke(null, new object[] { removed }); }, 0.1f);
+        Invoker.invoke(removed, 0.1f);
+        string log = Host.Run("wait 1");
+        Assert.Equal(1, calls);
+        Assert.DoesNotContain("Exception", log);
+
+        Invoker.invoke(o => { calls++; throw new System.InvalidOperationException("callback fails"); }, 0.1f);
+        Host.Run("wait 1");
+        Assert.Equal(2, calls);
+    }
+
+    [Fact]
+    public void ControllerIsLookedUpAgainOnceItsObjectIsDestroyed()
+    {
+        Host.Start(TempPrefs.New());
+        Notice first = Crl<Notice>.Ins;
+        Object.Destroy(first.transform.root.gameObject);
+        EngineLoop.Frame();
+        Object.Instantiate(Resources.Load("Managers/MasterCanvas"));
+        EngineLoop.Frame();
+        Assert.True(Crl<Notice>.Ins != null);
+        Assert.NotSame(first, Crl<Notice>.Ins);
+    }
+
+    [Fact]
+    public void EffectIsCreatedOnFirstUseAndReusedAfterItsTime()
+    {
+        Host.Start(TempPrefs.New());
+        GameObject fx = Fx.Ins.RenderFx("BloodSpatch", 1);
+        Assert.True(fx.activeSelf);
+        Host.Run("wait 2");
+        Assert.False(fx.activeSelf);
+        Assert.Same(fx, Fx.Ins.RenderFx("BloodSpatch", 1));
+    }
+
+    [Fact]
+    public void MissingAssetIsReportedAndItsGroupStillUnloads()
+    {
+        Host.Start(TempPrefs.New());
+        Assert.Null(AutoGenManagers<ResMan>.Ins.LoadOrGet("Fx/NoSuchFx", "InGame"));
+        Assert.Contains("Can not get res at path : Fx/NoSuchFx", Host.TakeLog());
+        AutoGenManagers<ResMan>.Ins.UnLoad("InGame");
+    }
+
+    [Fact]
+    public void SecondInitPoolAddsToTheSamePool()
+    {
+        Host.Start(TempPrefs.New());
+        Object res = Resources.Load("Fx/BloodSpatch");
+        Pool.initPool(res, 1);
+        Pool.initPool(res, 2);
+        Assert.Equal(3, Pool.Ins.dicPool[res].Count);
     }
 
     [Fact]
