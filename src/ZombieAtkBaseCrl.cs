@@ -12,8 +12,8 @@ public class ZombieAtkBaseCrl : MonoBehaviour
 {
     int totalZombieAtkDmg;
     /// <summary>
-    /// Starts at -1 so a zombie death before any wave has started already meets the end-of-wave
-    /// check.
+    /// -1 until an online wave plans its count; a zombie death outside a wave ends nothing, as
+    /// EndOfZombieWave only ends a wave that is running.
     /// </summary>
     int totalZSpawnForCurWave = -1;
     int totalZDie;
@@ -68,6 +68,10 @@ public class ZombieAtkBaseCrl : MonoBehaviour
     /// </summary>
     void EndOfZombieWave()
     {
+        if (!beingAtkAtBase)
+        {
+            return;
+        }
         MapSave mirrorSaveMS = PlayerSave.Ins.GetMapSave(ObjID.PlayerHome);
         int totalBaseHP = 0;
         foreach (BaseSave bs in mirrorSaveMS.listBaseSave)
@@ -79,10 +83,10 @@ public class ZombieAtkBaseCrl : MonoBehaviour
                 totalBaseHP += hp;
             }
         }
-        // An empty or fully destroyed base lands here too, and this path returns before
-        // beingAtkAtBase is cleared.
+        // An empty or fully destroyed base lands here too; the wave is over all the same.
         if (totalBaseHP <= 0)
         {
+            beingAtkAtBase = false;
             PlayerSave.Ins.SetCurrentZombieWave(1);
             MDebug.Ins.Log("zombie wave lv reset to 1");
             return;
@@ -90,8 +94,7 @@ public class ZombieAtkBaseCrl : MonoBehaviour
 
         int curWaveLv = PlayerSave.Ins.GetCurrentZombieWave();
         int maxWaveLv = SpawnSettings.Ins.GetMaxZombieWaveLv();
-        // totalZHP is only set by ProcessOnlineZombieAtk, so this ratio is only meaningful after
-        // an online wave has started.
+        // totalZHP is set by ProcessOnlineZombieAtk, which started the wave that is ending here.
         float atkRateToMaxPotentialHP = (float)totalZombieAtkDmg / (float)totalZHP;
 
         //check next wave
@@ -141,12 +144,12 @@ public class ZombieAtkBaseCrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the per-wave counters before spawning. totalZombieAtkDmg is not reset here, so it
-    /// builds up across waves.
+    /// Resets the per-wave counters, the attack damage too, before spawning.
     /// </summary>
     void ProcessOnlineZombieAtk(object wasted)
     {
         beingAtkAtBase = true;
+        totalZombieAtkDmg = 0;
         listZToSpawn = SpawnSettings.Ins.GetListZToSpawn(PlayerSave.Ins.GetCurrentZombieWave());
         totalZSpawnForCurWave = listZToSpawn.Count;
         totalZDie = 0;
@@ -235,12 +238,13 @@ public class ZombieAtkBaseCrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps calling itself once a second. It stops when the list is empty or the player is off the
-    /// home map, and adds at most one zombie per tick while fewer than maxSpawnCount are alive.
+    /// Keeps calling itself once a second. It stops when the wave is over, the list is empty or the
+    /// player is off the home map, and adds at most one zombie per tick while fewer than
+    /// maxSpawnCount are alive.
     /// </summary>
     void Spawn()
     {
-        if (listZToSpawn != null && listZToSpawn.Count <= 0)
+        if (!beingAtkAtBase || listZToSpawn != null && listZToSpawn.Count <= 0)
         {
             return;
         }

@@ -180,6 +180,57 @@ public class CombatTests
         Assert.DoesNotContain("Exception", log);
     }
 
+    static int ZombiesUp()
+    {
+        return LandView.Ins.GetListLandObj().Count(lo => GameUtil.Ins.GetCfg<TagCfg>(lo.baseSave)?.IsTag(ObjTag.Zombie) == true && SavePropUtil.Ins.GetHP(lo.baseSave) > 0);
+    }
+
+    /// <summary>The horde of that wave level comes while the player comes home, to a base with nothing to
+    /// attack, and kills him; his rope makes the keep dialog wait.</summary>
+    static void HordeKillsThePlayer(int level)
+    {
+        Host.Start(TempPrefs.New());
+        InventoryCrl.Ins.AddToInventory(GameUtil.Ins.CreateEmptyBS(ObjID.Rope), 1);
+        PlayerSave.Ins.SetCurrentZombieWave(level);
+        PlayerSave.Ins.SetZombieHordArriveTime(GameUtil.Ins.GetCachedNetTime() + 10);   // setup: the horde is due
+        ToWorldMap();
+        Host.Run("tap btnEnter");
+        Host.Run("wait 12");
+        Stat.SetHP(1);
+        for (int i = 0; i < 12 && Stat.GetHP() > 0; i++)
+            Host.Run("wait 5");
+        Assert.Equal(0, Stat.GetHP());
+    }
+
+    /// <summary>Setup: a zombie takes a killing blow, as CombatCrl deals it.</summary>
+    static string KillZombie()
+    {
+        LandObj z = LandView.Ins.GetListLandObj().First(lo => GameUtil.Ins.GetCfg<TagCfg>(lo.baseSave)?.IsTag(ObjTag.Zombie) == true && SavePropUtil.Ins.GetHP(lo.baseSave) > 0);
+        SavePropUtil.Ins.SetHP(z.baseSave, 0);
+        Req.Ins.Notify(z.landObjCrl.gameObject, GameEvent.OnGetHit.ToString(), new object[] { Player, null, Vector3.zero });
+        return Host.Run("wait 3");
+    }
+
+    /// <summary>The player's death ends the wave once: the base is no longer under attack, and the wave's
+    /// zombies dying afterwards end nothing more.</summary>
+    [Fact]
+    public void PlayersDeathEndsTheHordeWaveOnce()
+    {
+        HordeKillsThePlayer(1);
+        Assert.Equal(false, Req.Ins.Get(GameEvent.AskForBaseBeingAtk.ToString()));
+        Assert.Equal(2, ZombiesUp());
+        string log = KillZombie() + KillZombie();
+        Assert.DoesNotContain("zombie wave lv reset", log);
+    }
+
+    [Fact]
+    public void NoZombieComesAfterTheHordeWaveEnded()
+    {
+        HordeKillsThePlayer(10);   // 16 zombies, 10 at a time
+        KillZombie();
+        Assert.Equal(9, ZombiesUp());
+    }
+
     [Fact]
     public void MissedHordeDamagesStructuresWhenThePlayerComesHome()
     {
