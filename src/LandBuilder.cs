@@ -82,9 +82,9 @@ public class LandBuilder : MonoBehaviour {
 		Plane p = new Plane ( Vector3.up , 0 );
 		float enter = 0.0f;
 		p.Raycast ( r , out enter );
-		// The hit point is computed from the camera position along the ray direction. If the ray
-		// misses the ground plane, enter stays 0 and this gives the point under the camera.
-		Vector3 inter = topViewCam.transform.position + r.direction * enter;
+		// The hit point is computed from the ray's origin along its direction. If the ray misses
+		// the ground plane, enter stays 0 and this gives the point under the ray's origin.
+		Vector3 inter = r.origin + r.direction * enter;
 		inter.y = 0.0f;
 		return inter;
 	}
@@ -768,6 +768,9 @@ public class LandBuilder : MonoBehaviour {
 		if ( isInEditMode ) {
 			SetGameObjectWithShader ( editStruct.gameobj , shaderDiffuse , Color.white );
 			Utils.LoadGameObjLayer ( editStruct.prevGOLayerInfo );
+			// It goes back to its saved spot and takes its cells again; the cells that shows are hidden.
+			CancelEditMode ();
+			LandCrl.Ins.HideAllCells ();
 		}
 	}
 
@@ -817,9 +820,9 @@ public class LandBuilder : MonoBehaviour {
 				return CydaFen.Const.nullVec2;
 			}
 			// Only the corner cell is tested for occupancy here. GetRotationThatFixAtCorner then
-			// validates the whole footprint and may accept a swapped orientation, which this
-			// method discards.
-			if ( !IsCellOccupied ( cell ) && GetRotationThatFixAtCorner ( objID , cell , curOri , out refOri ) ) {
+			// validates the whole footprint; a cell that fits only with a swapped orientation is
+			// passed over, as the piece keeps curOri.
+			if ( !IsCellOccupied ( cell ) && GetRotationThatFixAtCorner ( objID , cell , curOri , out refOri ) && refOri == curOri ) {
 				return cell;
 			}
 		}

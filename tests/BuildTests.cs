@@ -165,6 +165,46 @@ public class BuildTests
     }
 
     [Fact]
+    public void ATapNearACellsEdgeBuildsOnThatCell()
+    {
+        Start();
+        GiveCampFires(1);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Vector3 at = Free(LandCrl.Ins.mainCharTF.position + new Vector3(-6f, 0f, 6f));
+        at = LandBuilder.Ins.Get3DPosition(LandBuilder.Ins.GetCellCoord(at));
+        TapTopView(at + new Vector3(0f, 0f, -0.45f));
+        Host.Run("tap btnConfirm");
+        Assert.Equal(at, SavePropUtil.Ins.GetPosition(Land(ObjID.CampFire).Single()));
+    }
+
+    [Fact]
+    public void LeavingTheBuildViewWhileMovingAStructureLeavesItWhereItWasAndItsCellsTaken()
+    {
+        Start();
+        GiveCampFires(2);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        BaseSave fire = Land(ObjID.CampFire)[0], other = Land(ObjID.CampFire)[1];
+        Vector3 at = SavePropUtil.Ins.GetPosition(fire), otherAt = SavePropUtil.Ins.GetPosition(other);
+
+        Host.Run("tap btnModifyHome");
+        TapTopView(at);
+        TapTopView(Free(at + new Vector3(3f, 0f, 4f)));
+        Host.Run("tap BuildView/btnClose");
+        Assert.Equal(at, Placed(fire).transform.position);
+
+        Host.Run("tap btnModifyHome");
+        TapTopView(otherAt);
+        TapTopView(at);
+        Host.Run("tap btnConfirm");
+        Assert.Equal(otherAt, SavePropUtil.Ins.GetPosition(other));
+    }
+
+    [Fact]
     public void WallsShareTheirPostsAndTheLandIsTheSameAfterARestart()
     {
         string prefs = Start();
@@ -302,6 +342,49 @@ public class BuildTests
         Assert.Equal(at, Placed(fire).transform.position);
         Assert.Equal(2, Land(ObjID.CampFire).Count);
         Assert.NotEqual(at, SavePropUtil.Ins.GetPosition(Land(ObjID.CampFire)[1]));
+    }
+
+    /// <summary>A workbench built in line with the camp fire before it: the next suggestion in that line
+    /// passes over a cell where it would fit only turned, so the second one takes no taken cell.</summary>
+    [Fact]
+    public void TheNextPieceInLineSkipsACellItFitsOnlyTurned()
+    {
+        Start();
+        GiveCampFires(1);
+        PlayerSave.Ins.AddBluePrint(ObjID.WorkBench);
+        Give(ObjID.PinePlank, 30);
+        Give(ObjID.IronBar, 20);
+        Give(ObjID.StoneBrick, 8);
+        Give(ObjID.ScrapMetal, 8);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Camp Fire\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        Vector2Int fire = LandBuilder.Ins.GetCellCoord(SavePropUtil.Ins.GetPosition(Land(ObjID.CampFire).Single()));
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Workbench\"");
+
+        // setup: at the next corner in line (+z) the bench fits only turned; one cell of its own footprint is taken.
+        LandObjCrl ghost = Object.FindObjectsOfType<LandObjCrl>().Single(c => c.name.StartsWith("WorkBench"));
+        Orientation ori = LandBuilder.Ins.GetOrientation(ghost.transform.eulerAngles.y);
+        Vector2Int size = LandBuilder.Ins.GetSize(ObjID.WorkBench, ori);
+        Vector2Int turned = LandBuilder.Ins.GetSize(ObjID.WorkBench, LandBuilder.Ins.GetOppositeOrientation(ori));
+        Vector2Int at = fire, next = fire;
+        List<Vector2Int> needed = null;
+        for (int dz = 2; needed == null || !needed.TrueForAll(LandBuilder.Ins.IsCellValid); dz++)
+        {
+            at = fire + new Vector2Int(0, dz);
+            next = at + new Vector2Int(0, size.y);
+            needed = LandBuilder.Ins.GetCells(size, at).Concat(LandBuilder.Ins.GetCells(turned, next)).ToList();
+        }
+        List<Vector2Int> taken = LandBuilder.Ins.GetCells(size, next).Except(LandBuilder.Ins.GetCells(turned, next)).ToList();
+        LandCrl.Ins.AddOccupiedCells(taken);
+        TapTopView(LandBuilder.Ins.Get3DPosition(at));
+        Host.Run("tap btnConfirm");
+        Host.Run("tap btnConfirm");
+        List<BaseSave> benches = Land(ObjID.WorkBench);
+        Assert.Equal(2, benches.Count);
+        Assert.Empty(LandCrl.Ins.GetCells(benches[1]).Intersect(LandCrl.Ins.GetCells(benches[0]).Concat(taken)));
     }
 
     [Fact]
