@@ -580,7 +580,7 @@ public class WallBuilder : MonoBehaviour {
         if ( null != wallNode && wallNode.IsRotateLeft() ) {
           curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
         } else if ( null != wallNode && wallNode.IsRotateBot() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+          curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
         }
       }
 
@@ -727,7 +727,7 @@ public class WallBuilder : MonoBehaviour {
           if ( wallNode.IsRotateBot() ) {
             curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           } else if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           }
         }
       }
