@@ -1120,8 +1120,9 @@ public class Config
     /// <summary>
     /// The second argument is the rubble object left when the structure is destroyed, sized to
     /// match the structure. 2x2 structures leave Rubble2x2, 1x1 fences and walls and the CampFire
-    /// leave Rubble1x1, and the 2x1 TanningRack leaves Rubble1x2. WoodFence is the only entry whose
-    /// number is 1 instead of 2.
+    /// leave Rubble1x1, the 2x1 TanningRack and WorkBench leave Rubble1x2, and the 3x2 gunsmith
+    /// bench and its workshop leave Rubble2x3. WoodFence is the only entry whose number is 1
+    /// instead of 2.
     /// </summary>
     private static void InitNewConfigSystem_ZombieAtkableCfg()
     {
@@ -1165,10 +1166,10 @@ public class Config
             CydaFen.ObjID.Rubble2x2, 2));
 
         GetListProperties(CydaFen.ObjID.GunSmithBench).Add(new ZombieAtkableCfg(
-            CydaFen.ObjID.Rubble2x2, 2));
+            CydaFen.ObjID.Rubble2x3, 2));
 
         GetListProperties(CydaFen.ObjID.GunSmithBenchWorkShop).Add(new ZombieAtkableCfg(
-            CydaFen.ObjID.Rubble2x2, 2));
+            CydaFen.ObjID.Rubble2x3, 2));
 
         GetListProperties(CydaFen.ObjID.SewingTable).Add(new ZombieAtkableCfg(
             CydaFen.ObjID.Rubble2x2, 2));
@@ -1180,7 +1181,7 @@ public class Config
             CydaFen.ObjID.Rubble1x1, 2));
 
         GetListProperties(CydaFen.ObjID.WorkBench).Add(new ZombieAtkableCfg(
-            CydaFen.ObjID.Rubble2x2, 2));
+            CydaFen.ObjID.Rubble1x2, 2));
         
         GetListProperties(CydaFen.ObjID.AdvanceTurret).Add(new ZombieAtkableCfg(
             CydaFen.ObjID.Rubble2x2, 2));

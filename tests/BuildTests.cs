@@ -56,6 +56,16 @@ public class BuildTests
         Give(ObjID.Bolts, 20);
     }
 
+    /// <summary>The Workbench's blueprint and materials for n of them.</summary>
+    static void GiveWorkbenches(int n)
+    {
+        PlayerSave.Ins.AddBluePrint(ObjID.WorkBench);
+        Give(ObjID.PinePlank, 15 * n);
+        Give(ObjID.IronBar, 10 * n);
+        Give(ObjID.StoneBrick, 4 * n);
+        Give(ObjID.ScrapMetal, 4 * n);
+    }
+
     /// <summary>The centre of the first free cell from p on, going +x (trees and rocks take cells too).</summary>
     static Vector3 Free(Vector3 p)
     {
@@ -295,6 +305,24 @@ public class BuildTests
     }
 
     [Fact]
+    public void AWorkbenchLeftByTheHordeIsRubbleOfItsOwnSize()
+    {
+        Start();
+        GiveWorkbenches(1);
+        Host.Run("tap btnBluePrint");
+        Host.Run("tap BluePrintView/\"Workbench\"");
+        Host.Run("tap btnConfirm");
+        Host.Run("tap BuildView/btnClose");
+        BaseSave bench = Land(ObjID.WorkBench).Single();
+        List<Vector2Int> cells = LandCrl.Ins.GetCells(bench);
+        // A zombie's last blow leaves rubble (as CombatCrl does at 0 HP).
+        SavePropUtil.Ins.SetHP(bench, 0);
+        LandCrl.Ins.ReplaceLandObj(bench, GameUtil.Ins.GetCfg<ZombieAtkableCfg>(bench).rubbleID);
+        BaseSave rubble = PlayerSave.Ins.GetMapSave(ObjID.PlayerHome).listBaseSave.Single(bs => GameUtil.Ins.GetCfg<TagCfg>(bs).IsTag(ObjTag.Rubble));
+        Assert.Equal(cells, LandCrl.Ins.GetCells(rubble));
+    }
+
+    [Fact]
     public void NothingIsMovedOntoAFinalizedBuildingOrARubble()
     {
         Start();
@@ -351,11 +379,7 @@ public class BuildTests
     {
         Start();
         GiveCampFires(1);
-        PlayerSave.Ins.AddBluePrint(ObjID.WorkBench);
-        Give(ObjID.PinePlank, 30);
-        Give(ObjID.IronBar, 20);
-        Give(ObjID.StoneBrick, 8);
-        Give(ObjID.ScrapMetal, 8);
+        GiveWorkbenches(2);
         Host.Run("tap btnBluePrint");
         Host.Run("tap BluePrintView/\"Camp Fire\"");
         Host.Run("tap btnConfirm");
