@@ -14,10 +14,10 @@ public class LandCellCrl : AutoGenManagers<LandCellCrl>
 
     public Vector2Int GetCell(Vector3 coord3D)
     {
-        // Cells are one world unit wide; negative coordinates are shifted down by one so that -0.3
-        // lands in cell -1, not 0. An exact negative integer like -2.0 becomes cell -3.
-        int x = coord3D.x >= 0 ? (int)coord3D.x : (int)(coord3D.x - 1);
-        int z = coord3D.z >= 0 ? (int)coord3D.z : (int)(coord3D.z - 1);
+        // Cells are one world unit wide; negative coordinates are floored so that -0.3 lands in
+        // cell -1, not 0, and an exact negative integer like -2.0 stays cell -2.
+        int x = coord3D.x >= 0 ? (int)coord3D.x : (int)Mathf.Floor(coord3D.x);
+        int z = coord3D.z >= 0 ? (int)coord3D.z : (int)Mathf.Floor(coord3D.z);
 
         return new Vector2Int(x, z);
     }

@@ -167,10 +167,9 @@ public class LandCrl : MonoBehaviour
             {
                 listPos.Add(landObj.landObjCrl.transform.position);
                 float rotY = landObj.landObjCrl.transform.rotation.eulerAngles.y;
-                // Near 90 degrees the width and height are swapped. The second range can never
-                // match and reported eulerAngles are never negative, so 270 degrees keeps the
-                // unswapped order.
-                if ((rotY >= 89f && rotY <= 91f) || (rotY >= -89f && rotY <= -91f))
+                // Near 90 or 270 degrees (eulerAngles are never negative) the width and height are
+                // swapped.
+                if ((rotY >= 89f && rotY <= 91f) || (rotY >= 269f && rotY <= 271f))
                 {
                     listSize.Add(new Vector2Int(geoCfg.cellW, geoCfg.cellH));
                 }
@@ -379,9 +378,9 @@ public class LandCrl : MonoBehaviour
             zAxis = temp;
         }
         // With a half size of 30, an edge value of +1 gives 30, one past the last in-bounds cell,
-        // 29.
-        int intX = (int)(CydaFen.Const.HOMELAND_SIZE * 0.5f * xAxis);
-        int intZ = (int)(CydaFen.Const.HOMELAND_SIZE * 0.5f * zAxis);
+        // so it is kept at 29.
+        int intX = Mathf.Min((int)(CydaFen.Const.HOMELAND_SIZE * 0.5f * xAxis), CydaFen.Const.HOMELAND_SIZE / 2 - 1);
+        int intZ = Mathf.Min((int)(CydaFen.Const.HOMELAND_SIZE * 0.5f * zAxis), CydaFen.Const.HOMELAND_SIZE / 2 - 1);
         return new Vector2Int(intX, intZ);
     }
 

@@ -162,7 +162,7 @@ public class LandView : MonoBehaviour
 
         CydaFen.BuildVarID varID = SavePropUtil.Ins.GetVarID(bs);
         CydaFen.ObjPath objPath = GameUtil.Ins.GetCfg<TagCfg>(bs).Get(CydaFen.ObjPath.None);
-        if (varID == CydaFen.BuildVarID.None && varID == CydaFen.BuildVarID.Original)
+        if (varID == CydaFen.BuildVarID.None || varID == CydaFen.BuildVarID.Original)
         {
             path = Mapping.Ins.GetPrefabResPathFor(bs.objID, objPath, CydaFen.BuildVarID.None);
         }
