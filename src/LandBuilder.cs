@@ -768,7 +768,8 @@ public class LandBuilder : MonoBehaviour {
 		if ( isInEditMode ) {
 			SetGameObjectWithShader ( editStruct.gameobj , shaderDiffuse , Color.white );
 			Utils.LoadGameObjLayer ( editStruct.prevGOLayerInfo );
-			// It goes back to its saved spot and takes its cells again; the cells that shows are hidden.
+			// The structure goes back to its saved spot and takes its cells again; the cells this
+			// shows are hidden, as the view is closed.
 			CancelEditMode ();
 			LandCrl.Ins.HideAllCells ();
 		}
