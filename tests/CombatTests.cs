@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -203,9 +204,9 @@ public class CombatTests
         Assert.DoesNotContain("Exception", log);
     }
 
-    static int ZombiesUp()
+    static IEnumerable<LandObj> ZombiesUp()
     {
-        return LandView.Ins.GetListLandObj().Count(lo => GameUtil.Ins.GetCfg<TagCfg>(lo.baseSave)?.IsTag(ObjTag.Zombie) == true && SavePropUtil.Ins.GetHP(lo.baseSave) > 0);
+        return LandView.Ins.GetListLandObj().Where(lo => GameUtil.Ins.GetCfg<TagCfg>(lo.baseSave)?.IsTag(ObjTag.Zombie) == true && SavePropUtil.Ins.GetHP(lo.baseSave) > 0);
     }
 
     /// <summary>The horde of that wave level comes while the player comes home, to a base with nothing to
@@ -228,7 +229,7 @@ public class CombatTests
     /// <summary>Setup: a zombie takes a killing blow, as CombatCrl deals it.</summary>
     static string KillZombie()
     {
-        LandObj z = LandView.Ins.GetListLandObj().First(lo => GameUtil.Ins.GetCfg<TagCfg>(lo.baseSave)?.IsTag(ObjTag.Zombie) == true && SavePropUtil.Ins.GetHP(lo.baseSave) > 0);
+        LandObj z = ZombiesUp().First();
         SavePropUtil.Ins.SetHP(z.baseSave, 0);
         Req.Ins.Notify(z.landObjCrl.gameObject, GameEvent.OnGetHit.ToString(), new object[] { Player, null, Vector3.zero });
         return Host.Run("wait 3");
@@ -241,7 +242,7 @@ public class CombatTests
     {
         HordeKillsThePlayer(1);
         Assert.Equal(false, Req.Ins.Get(GameEvent.AskForBaseBeingAtk.ToString()));
-        Assert.Equal(2, ZombiesUp());
+        Assert.Equal(2, ZombiesUp().Count());
         string log = KillZombie() + KillZombie();
         Assert.DoesNotContain("zombie wave lv reset", log);
     }
@@ -251,7 +252,7 @@ public class CombatTests
     {
         HordeKillsThePlayer(10);   // 16 zombies, 10 at a time
         KillZombie();
-        Assert.Equal(9, ZombiesUp());
+        Assert.Equal(9, ZombiesUp().Count());
     }
 
     [Fact]
