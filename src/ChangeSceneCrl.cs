@@ -32,7 +32,7 @@ public class ChangeSceneCrl : Crl<ChangeSceneCrl>
             {
                 onBlackedOut();
             }
-            SceneManager.LoadSceneAsync("Loading");
+            SceneManager.LoadSceneAsync(CydaFen.Const.SCENENAME_LOADING);
         });
     }
 
@@ -45,7 +45,7 @@ public class ChangeSceneCrl : Crl<ChangeSceneCrl>
     {
         // First stage: the loading scene has arrived, so the target scene is requested from inside
         // it.
-        if (scene.name == "Loading")
+        if (scene.name == CydaFen.Const.SCENENAME_LOADING)
         {
             Evt.Ins.Fire(CydaFen.GameEvent.OnLoadingScene.ToString(), null);
             if (onloadingSceneLoaded != null)
