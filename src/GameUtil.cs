@@ -327,8 +327,8 @@ public class GameUtil : MonoBehaviour
         SlotSave subSlot = InventoryCrl.Ins.GetSubSlot();
         if (!subSlot.IsEmpty())
         {
-            ToolCfg tOfWeaponSlot = GameUtil.Ins.GetCfg<ToolCfg>(subSlot.ContentSave);
-            if (tOfWeaponSlot != null && tOfWeaponSlot.toolType == toolToMineType)
+            ToolCfg tOfSubSlot = GameUtil.Ins.GetCfg<ToolCfg>(subSlot.ContentSave);
+            if (tOfSubSlot != null && tOfSubSlot.toolType == toolToMineType)
             {
                 return subSlot;
             }
