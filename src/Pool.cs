@@ -81,7 +81,7 @@ public class Pool : MonoBehaviour
 
     public static void initPool(UnityEngine.Object res, int num)
     {
-        Ins.insInitPoolName(res, num);
+        Ins.insInitPool(res, num);
     }
 
     public static GameObject getGameObject(UnityEngine.Object res)
@@ -166,7 +166,7 @@ public class Pool : MonoBehaviour
         return go;
     }
 
-    void insInitPoolName(UnityEngine.Object res, int num)
+    void insInitPool(UnityEngine.Object res, int num)
     {
         List<GameObject> list = null;
         dicPool.TryGetValue(res, out list);
