@@ -200,8 +200,7 @@ public class SoundPlayer : Crl<SoundPlayer> {
 
 	AudioSource CreateAudioSource()
 	{
-		AudioSource newAudioSource = gameObject.AddComponent<AudioSource>();
-		return newAudioSource;
+		return gameObject.AddComponent<AudioSource>();
 	}
 
 	public void StopSound(AudioClip clip)
