@@ -283,85 +283,85 @@ public class Config
     /// </summary>
     private static void GenTagForFood()
     {
-        var recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        var tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByChew.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Carrot).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Carrot).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByChew.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Seeds).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Seeds).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByHeal.ToString()
         });
-        GetListProperties(CydaFen.ObjID.FirstAidKit).Add(recipe);
+        GetListProperties(CydaFen.ObjID.FirstAidKit).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByHeal.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Pill).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Pill).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByDrink.ToString()
         });
-        GetListProperties(CydaFen.ObjID.WaterBottle).Add(recipe);
+        GetListProperties(CydaFen.ObjID.WaterBottle).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByDrink.ToString()
         });
-        GetListProperties(CydaFen.ObjID.BerryTea).Add(recipe);
+        GetListProperties(CydaFen.ObjID.BerryTea).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByChew.ToString()
         });
-        GetListProperties(CydaFen.ObjID.CookedMeat).Add(recipe);
+        GetListProperties(CydaFen.ObjID.CookedMeat).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByChew.ToString()
         });
-        GetListProperties(CydaFen.ObjID.CarrotSoup).Add(recipe);
+        GetListProperties(CydaFen.ObjID.CarrotSoup).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByChew.ToString()
         });
-        GetListProperties(CydaFen.ObjID.RawMeat).Add(recipe);
+        GetListProperties(CydaFen.ObjID.RawMeat).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.ConsumeByChew.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Berry).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Berry).Add(tagCfg);
     }
 
     private static void GenTagForWildLife()
     {
-        var recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
+        var tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
         {
             CydaFen.ObjPath.WildLife.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Deer).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Deer).Add(tagCfg);
     }
 
     /// <summary>
@@ -371,60 +371,60 @@ public class Config
     /// </summary>
     private static void GenTagForZombies()
     {
-        var recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
+        var tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
         {
             CydaFen.ObjTag.Zombie.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
         {
             CydaFen.ObjPath.Zombies.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Walker).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Walker).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
         {
             CydaFen.ObjTag.Zombie.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
         {
             CydaFen.ObjPath.Zombies.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Skinner).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Skinner).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
         {
             CydaFen.ObjTag.Zombie.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
         {
             CydaFen.ObjPath.Zombies.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Boomer).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Boomer).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
         {
             CydaFen.ObjTag.Zombie.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
         {
             CydaFen.ObjPath.Zombies.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Creeper).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Creeper).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
         {
             CydaFen.ObjTag.Zombie.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>
         {
             CydaFen.ObjPath.Zombies.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Witcher).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Witcher).Add(tagCfg);
     }
 
     /// <summary>
@@ -434,259 +434,259 @@ public class Config
     /// </summary>
     private static void GenTagForStructure()
     {
-        var recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        var tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Turret.ToString()
         });
-        GetListProperties(CydaFen.ObjID.AdvanceTurret).Add(recipe);
+        GetListProperties(CydaFen.ObjID.AdvanceTurret).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Turret.ToString()
         });
-        GetListProperties(CydaFen.ObjID.WarfareTurret).Add(recipe);
+        GetListProperties(CydaFen.ObjID.WarfareTurret).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Turret.ToString()
         });
-        GetListProperties(CydaFen.ObjID.BasicTurret).Add(recipe);
+        GetListProperties(CydaFen.ObjID.BasicTurret).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Turret.ToString()
         });
-        GetListProperties(CydaFen.ObjID.EliteTurret).Add(recipe);
+        GetListProperties(CydaFen.ObjID.EliteTurret).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Rubble.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Rubble2x3).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Rubble2x3).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Rubble.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Rubble2x2).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Rubble2x2).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Rubble.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Rubble1x2).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Rubble1x2).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Rubble.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Rubble1x1).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Rubble1x1).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.RefinedMeltingFurnace).Add(recipe);
+        GetListProperties(CydaFen.ObjID.RefinedMeltingFurnace).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.GunSmith.ToString()
         });
-        GetListProperties(CydaFen.ObjID.GunSmithBench).Add(recipe);
+        GetListProperties(CydaFen.ObjID.GunSmithBench).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.GunSmith.ToString()
         });
-        GetListProperties(CydaFen.ObjID.GunSmithBenchWorkShop).Add(recipe);
+        GetListProperties(CydaFen.ObjID.GunSmithBenchWorkShop).Add(tagCfg);
        
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.SewingTable).Add(recipe);
+        GetListProperties(CydaFen.ObjID.SewingTable).Add(tagCfg);
         
         
         // The Chopper carries two tags. Chopper makes it count toward the build limit of 1, and
         // Vehicle marks it as drivable. Its workshop carries only Chopper.
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Chopper.ToString(),
             CydaFen.ObjTag.Vehicle.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Chopper).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Chopper).Add(tagCfg);
        
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Chopper.ToString(),
         });
-        GetListProperties(CydaFen.ObjID.ChopperWorkShop).Add(recipe);
+        GetListProperties(CydaFen.ObjID.ChopperWorkShop).Add(tagCfg);
        
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Well).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Well).Add(tagCfg);
        
 
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.StoneCutter).Add(recipe);
+        GetListProperties(CydaFen.ObjID.StoneCutter).Add(tagCfg);
         
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.WorkBench).Add(recipe);
+        GetListProperties(CydaFen.ObjID.WorkBench).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.WoodWorkingBench).Add(recipe);
+        GetListProperties(CydaFen.ObjID.WoodWorkingBench).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.MeltingFurnace).Add(recipe);
+        GetListProperties(CydaFen.ObjID.MeltingFurnace).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.SmallWareHouse).Add(recipe);
+        GetListProperties(CydaFen.ObjID.SmallWareHouse).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.TanningRack).Add(recipe);
+        GetListProperties(CydaFen.ObjID.TanningRack).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.GardenBed).Add(recipe);
+        GetListProperties(CydaFen.ObjID.GardenBed).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        GetListProperties(CydaFen.ObjID.CampFire).Add(recipe);
+        GetListProperties(CydaFen.ObjID.CampFire).Add(tagCfg);
 
         // WoodFence alone also gets Fence_NoColumn. The metal and concrete walls carry only Fence.
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Fence.ToString(),
             CydaFen.ObjTag.Fence_NoColumn.ToString()
         });
-        GetListProperties(CydaFen.ObjID.WoodFence).Add(recipe);
+        GetListProperties(CydaFen.ObjID.WoodFence).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.Fence.ToString()
         });
-        GetListProperties(CydaFen.ObjID.ScrapMetalWall).Add(recipe);
+        GetListProperties(CydaFen.ObjID.ScrapMetalWall).Add(tagCfg);
         
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Structure.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>
         {
             CydaFen.ObjTag.Fence.ToString()
         });
-        GetListProperties(CydaFen.ObjID.ConcreteWall).Add(recipe);
+        GetListProperties(CydaFen.ObjID.ConcreteWall).Add(tagCfg);
     }
 
     /// <summary>
@@ -695,54 +695,54 @@ public class Config
     /// </summary>
     private static void GenTagForMines()
     {
-        var recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        var tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.BerriesBush).Add(recipe);
+        GetListProperties(CydaFen.ObjID.BerriesBush).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.PlantFiberBush).Add(recipe);
+        GetListProperties(CydaFen.ObjID.PlantFiberBush).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.WoodStick).Add(recipe);
+        GetListProperties(CydaFen.ObjID.WoodStick).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Rock).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Rock).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.Tree).Add(recipe);
+        GetListProperties(CydaFen.ObjID.Tree).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.IronOreMine).Add(recipe);
+        GetListProperties(CydaFen.ObjID.IronOreMine).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Mine.ToString()
         });
-        GetListProperties(CydaFen.ObjID.LimeStoneMine).Add(recipe);
+        GetListProperties(CydaFen.ObjID.LimeStoneMine).Add(tagCfg);
     }
 
     /// <summary>
@@ -751,38 +751,38 @@ public class Config
     /// </summary>
     private static void GenTagForCrates()
     {
-        var recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        var tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.LootBox.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Crate.ToString()
         });
-        GetListProperties(CydaFen.ObjID.SupplyCrate).Add(recipe);
+        GetListProperties(CydaFen.ObjID.SupplyCrate).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.LootBox.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Crate.ToString()
         });
-        GetListProperties(CydaFen.ObjID.MilitaryCrate).Add(recipe);
+        GetListProperties(CydaFen.ObjID.MilitaryCrate).Add(tagCfg);
 
-        recipe = new TagCfg();
-        recipe.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
+        tagCfg = new TagCfg();
+        tagCfg.Tags.Add(typeof(CydaFen.ObjTag), new List<string>()
         {
             CydaFen.ObjTag.LootBox.ToString()
         });
-        recipe.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
+        tagCfg.Tags.Add(typeof(CydaFen.ObjPath), new List<string>()
         {
             CydaFen.ObjPath.Crate.ToString()
         });
-        GetListProperties(CydaFen.ObjID.EliteCrate).Add(recipe);
+        GetListProperties(CydaFen.ObjID.EliteCrate).Add(tagCfg);
     }
 
     /// <summary>
