@@ -3369,15 +3369,13 @@ public class Config
     {
         Dictionary<CydaFen.ObjID, T> dicResult = new Dictionary<CydaFen.ObjID, T>();
         
-        // The loop variable has the same name as the static field, which is why the field is
-        // qualified as Config.dicConfigNew.
-        foreach (var dicConfigNew in Config.dicConfigNew)
+        foreach (var pair in dicConfigNew)
         {
-            foreach (var v in dicConfigNew.Value)
+            foreach (var v in pair.Value)
             {
                 if (v is T)
                 {
-                    dicResult.Add(dicConfigNew.Key, v as T);
+                    dicResult.Add(pair.Key, v as T);
                     // Stops at the first match so a second entry of the same type, such as
                     // SteelBar's repeated InventoryInfoCfg, is not added under the same key.
                     break;
