@@ -1801,8 +1801,8 @@ public class Config
 
         GetListProperties(CydaFen.ObjID.SewingTable).Add(new GeometryCfg(2, 2));
         
-        // This 3x2 footprint has no matching rubble, because GunSmithBenchWorkShop and
-        // GunSmithBench both leave Rubble2x2 in InitNewConfigSystem_ZombieAtkableCfg.
+        // This 3x2 footprint matches Rubble2x3, which GunSmithBenchWorkShop and GunSmithBench
+        // both leave in InitNewConfigSystem_ZombieAtkableCfg.
         GetListProperties(CydaFen.ObjID.GunSmithBenchWorkShop).Add(new GeometryCfg(3, 2));
         
         GetListProperties(CydaFen.ObjID.GunSmithBench).Add(new GeometryCfg(3, 2));
