@@ -30,13 +30,13 @@ public class MineCfg : ConfigProperty
         CydaFen.ToolType mineToolType,
         List<ResourcePack> dropList,
         List<ResourcePack> additionDropList = null,
-        float additionChange = 0
+        float additionChance = 0
         )
     {
         this.mineType = mineToolType;
         this.dropList = dropList;
         this.addDropList = additionDropList;
-        this.addDropChance = additionChange;
+        this.addDropChance = additionChance;
     }
 
     /// <summary>
