@@ -45,7 +45,7 @@ public class TutorialCfg : ConfigProperty
     /// <summary>
     /// Returns the first tutorial with this ID, or null.
     /// </summary>
-    public Tutorial GetTurialID (string tutID) {
+    public Tutorial GetTutorial (string tutID) {
         return listTut.Find (item=>item.tutID == tutID);
     }
 }

@@ -57,7 +57,7 @@ public class TutorialCrl : MonoBehaviour {
 
 	void TriggerTutorial(string tutID, bool closeCountDown = true){
 		TutorialCfg cfg = GameUtil.Ins.GetCfg<TutorialCfg> (CydaFen.ObjID.TutorialCfg);
-		Tutorial t = cfg.GetTurialID(tutID);
+		Tutorial t = cfg.GetTutorial(tutID);
 
 		DialogTutorial dialog = DialogController.Ins.CreateDialogTutorial ();
 		dialog.closeCountDown = closeCountDown;
