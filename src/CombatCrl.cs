@@ -32,8 +32,7 @@ public class CombatCrl : MonoBehaviour
 			// Cleared before refilling so land objects that are gone or destroyed do not stay
 			// targetable.
 			listCacheLandObjAtkableTF.Clear();
-			ObserverList<LandObj> tmpList = LandView.Ins.GetListLandObj();
-			foreach (LandObj item in tmpList)
+			foreach (LandObj item in LandView.Ins.GetListLandObj())
 			{
 				ZombieAtkableCfg zcfg = GameUtil.Ins.GetCfg<ZombieAtkableCfg>(item.baseSave.objID);
 				if (zcfg != null)
@@ -504,11 +503,11 @@ public class CombatCrl : MonoBehaviour
 		}
 		else
 		{
-			BaseSave hpDrame = LandView.Ins.GetBaseSaveOnLand(victimMTF.gameObject);
-			int hp = SavePropUtil.Ins.GetHP(hpDrame);
+			BaseSave victimBS = LandView.Ins.GetBaseSaveOnLand(victimMTF.gameObject);
+			int hp = SavePropUtil.Ins.GetHP(victimBS);
 			hp -= cfg.dmg;
 			if (hp < 0) hp = 0;
-			SavePropUtil.Ins.SetHP(hpDrame, hp);
+			SavePropUtil.Ins.SetHP(victimBS, hp);
 
 			LandObjCrl oCrl = victimMTF.gameObject.GetComponent<LandObjCrl>();
 			if (oCrl != null)
@@ -517,12 +516,12 @@ public class CombatCrl : MonoBehaviour
 				// updates its damaged look.
 				if (hp == 0)
 				{
-					ZombieAtkableCfg azCfg = GameUtil.Ins.GetCfg<ZombieAtkableCfg>(hpDrame);
-					LandCrl.Ins.ReplaceLandObj(hpDrame, azCfg.rubbleID);
+					ZombieAtkableCfg azCfg = GameUtil.Ins.GetCfg<ZombieAtkableCfg>(victimBS);
+					LandCrl.Ins.ReplaceLandObj(victimBS, azCfg.rubbleID);
 				}
 				else
 				{
-					HPConfig hpcfg = GameUtil.Ins.GetCfg<HPConfig>(hpDrame);
+					HPConfig hpcfg = GameUtil.Ins.GetCfg<HPConfig>(victimBS);
 					float curRatioHP = (float)hp / (float)hpcfg.maxHP;
 					oCrl.RenderDmg_(curRatioHP);
 				}
@@ -571,23 +570,23 @@ public class CombatCrl : MonoBehaviour
 			}
 			else
 			{
-				BaseSave hpDrame = LandView.Ins.GetBaseSaveOnLand(victimMTF.gameObject);
-				int hp = SavePropUtil.Ins.GetHP(hpDrame);
+				BaseSave victimBS = LandView.Ins.GetBaseSaveOnLand(victimMTF.gameObject);
+				int hp = SavePropUtil.Ins.GetHP(victimBS);
 				hp -= zcfg.dmg;
 				if (hp < 0) hp = 0;
-				SavePropUtil.Ins.SetHP(hpDrame, hp);
+				SavePropUtil.Ins.SetHP(victimBS, hp);
 
 				LandObjCrl oCrl = victimMTF.gameObject.GetComponent<LandObjCrl>();
 				if (oCrl != null)
 				{
 					if (hp == 0)
 					{
-						ZombieAtkableCfg azCfg = GameUtil.Ins.GetCfg<ZombieAtkableCfg>(hpDrame);
-						LandCrl.Ins.ReplaceLandObj(hpDrame, azCfg.rubbleID);
+						ZombieAtkableCfg azCfg = GameUtil.Ins.GetCfg<ZombieAtkableCfg>(victimBS);
+						LandCrl.Ins.ReplaceLandObj(victimBS, azCfg.rubbleID);
 					}
 					else
 					{
-						HPConfig hpcfg = GameUtil.Ins.GetCfg<HPConfig>(hpDrame);
+						HPConfig hpcfg = GameUtil.Ins.GetCfg<HPConfig>(victimBS);
 						float curRatioHP = (float)hp / (float)hpcfg.maxHP;
 						oCrl.RenderDmg_(curRatioHP);
 					}
@@ -710,9 +709,8 @@ public class CombatCrl : MonoBehaviour
 			return false;
 		}
 
-		object tmpData = Req.Ins.GetDefaut(CydaFen.GameEvent.AskForZombieOnMap.ToString(), null);
-		List<Transform> zombieMapper = tmpData as List<Transform>;
-		if (null == zombieMapper || zombieMapper.Count == 0)
+		List<Transform> listZombies = Req.Ins.GetDefaut(CydaFen.GameEvent.AskForZombieOnMap.ToString(), null) as List<Transform>;
+		if (null == listZombies || listZombies.Count == 0)
 		{
 			return false;
 		}
