@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 public partial class MainCharLogic : MonoBehaviour
 {
 	public CharacterAvatar avatar;
-	private int zombieLayer;
+	private int zombieLayerMask;
 	private bool lockOrientation;
 	private bool isHarvesting;
 	private bool isDead;
@@ -30,7 +30,7 @@ public partial class MainCharLogic : MonoBehaviour
 		}
 
 		// Bit mask for raycasts, not the layer index.
-		zombieLayer = 1 << LayerMask.NameToLayer(CydaFen.Const.LAYERNAME_ZOMBIE);
+		zombieLayerMask = 1 << LayerMask.NameToLayer(CydaFen.Const.LAYERNAME_ZOMBIE);
 
 		Evt.Ins.AutoRegister(CydaFen.GameEvent.Input_DragOrientation.ToString(), OnReceiveOrientationInput, gameObject);
 		Evt.Ins.AutoRegister(CydaFen.GameEvent.Input_JoyStick.ToString(), OnJoyStickInput, gameObject);
@@ -77,8 +77,8 @@ public partial class MainCharLogic : MonoBehaviour
 
 		// A drag across the full screen width turns the view 180° times lookSensitive; for 1080
 		// px, a 540 px drag gives 90°.
-		Vector2 ve2 = new Vector2(delta.x / Screen.width * 180f, delta.y / Screen.height * 180f) * lookSensitive;
-		accumAngle += ve2;
+		Vector2 deltaAngle = new Vector2(delta.x / Screen.width * 180f, delta.y / Screen.height * 180f) * lookSensitive;
+		accumAngle += deltaAngle;
 		// Only pitch is clamped; yaw grows freely.
 		accumAngle.y = Mathf.Clamp(accumAngle.y, -pitchLimit, pitchLimit);
 
@@ -92,8 +92,7 @@ public partial class MainCharLogic : MonoBehaviour
 
 	private void OnJoyStickInput (object data)
 	{
-		Vector2 joyCta = (Vector2)data;
-		ReceiveInputNav(joyCta);
+		ReceiveInputNav((Vector2)data);
 	}
 
 	public void ReceiveInputNav (Vector2 navVec)
@@ -162,7 +161,7 @@ public partial class MainCharLogic : MonoBehaviour
 		});
 	}
 
-	public void Loot (int loopSec, Action onFinish)
+	public void Loot (int lootSec, Action onFinish)
 	{
 		if (isHarvesting)
 			return;
@@ -170,7 +169,7 @@ public partial class MainCharLogic : MonoBehaviour
 		ReceiveInputNav(Vector2.zero);
 		lockOrientation = true;
 		isHarvesting = true;
-		avatar.PerformLoot(loopSec, () => {
+		avatar.PerformLoot(lootSec, () => {
 			lockOrientation = false;
 			isHarvesting = false;
 			if (onFinish != null)
@@ -211,7 +210,7 @@ public partial class MainCharLogic : MonoBehaviour
 	private void OnMeleeAtkImpact (SlotSave wpSlot, float range)
 	{
 		Ray ray;
-		RaycastHit hit = GetCastHitInfo(zombieLayer, out ray);
+		RaycastHit hit = GetCastHitInfo(zombieLayerMask, out ray);
 		if (hit.collider != null)
 		{
 			Vector3 hitPos = hit.point;
