@@ -67,11 +67,11 @@ public class EmotionCrl : MonoBehaviour
     /// <summary>
     /// Matches by clip reference, so one clip has at most one node in the list.
     /// </summary>
-    private EmoteNode GetExistNodeFor(AudioClip intensityHard)
+    private EmoteNode GetExistNodeFor(AudioClip clip)
     {
         EmoteNode target = listEmoteNode.Find((item) =>
         {
-            return item.GetClip() == intensityHard;
+            return item.GetClip() == clip;
         });
         return target;
     }
