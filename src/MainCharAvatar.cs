@@ -265,7 +265,7 @@ public class MainCharAvatar : CharacterAvatar, ITPSCamTarget
 		}
 		else
 		{
-			animator.SetInteger("WeaponHoldID", 0);
+			animator.SetInteger("WeaponHoldID", (int)CydaFen.WeaponHoldID.None);
 			animator.SetTrigger("ReUpdateHand");
 		}
 
@@ -294,7 +294,7 @@ public class MainCharAvatar : CharacterAvatar, ITPSCamTarget
 
 		isPerformingMeleeAtk = true;
 		animator.SetTrigger(state_MeleeAtk);
-		animator.SetInteger("AtkType", 0);
+		animator.SetInteger("AtkType", (int)CydaFen.WeaponAtkType.Punch);
 		// Range with ints leaves out the top value, so this picks 1 or 2.
 		animator.SetInteger("PunchType", UnityEngine.Random.Range(1, 3));
 		this.onAtkImpact = onAtkImpact;

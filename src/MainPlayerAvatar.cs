@@ -239,7 +239,7 @@ public class MainPlayerAvatar : MonoBehaviour
             holdingWP = null;
             if (!isFreeState)
             {
-                EnableHandPose(6);
+                EnableHandPose((int)CydaFen.WeaponHoldID.Fist);
             }
             else
             {
