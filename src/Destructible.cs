@@ -9,7 +9,6 @@ public class Destructible : MonoBehaviour {
     /// </summary>
     public GameObject CreateDestroyVersion()
     {
-        GameObject broken = Instantiate(destroyedVersion,transform.position,transform.rotation) as GameObject;
-        return broken;
+        return Instantiate(destroyedVersion,transform.position,transform.rotation);
     }
 }
