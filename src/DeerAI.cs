@@ -45,7 +45,6 @@ public class DeerAI : MonoBehaviour
         int hp = (int)Req.Ins.Get(GameEvent.AskForHP.ToString(), transform);
         if (hp > 0)
         {
-            object from = data[0];
             Transform fromTF;
             Parser.GetBeHitInfo(data, out fromTF);
             Flee(fromTF);
