@@ -16,8 +16,7 @@ public class HLOverride : MonoBehaviour {
 	}
 
 	object OnEnableHL(object[] data){
-		bool onEnable = Parser.GetOnEnableHL (data);
-		enableHL = onEnable;
+		enableHL = Parser.GetOnEnableHL (data);
 		return null;
 	}
 
