@@ -107,7 +107,7 @@ public class NodeContainer : MonoBehaviour
                 // back to the field it was built for.
                 FieldInfo cpyFieldInfo = field;
                 Type fieldType = field.FieldType;
-                object fieldValue = field.GetValue(cfgNode.value) as object;
+                object fieldValue = field.GetValue(cfgNode.value);
 
                 if (IsPrimative(fieldType))
                 {
@@ -594,9 +594,9 @@ public class NodeContainer : MonoBehaviour
 
     BooleanInput CreateBoolInput()
     {
-        BooleanInput primativeInput = (Instantiate(resBooleanInput) as GameObject).GetComponent<BooleanInput>();
-        Utils.SetParent(primativeInput.transform, container);
-        return primativeInput;
+        BooleanInput boolInput = (Instantiate(resBooleanInput) as GameObject).GetComponent<BooleanInput>();
+        Utils.SetParent(boolInput.transform, container);
+        return boolInput;
     }
 
     ListInput CreateList()
