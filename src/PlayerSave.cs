@@ -42,8 +42,7 @@ public class PlayerSave : MonoBehaviour {
 		List<InboxItemSave> listIB = Ins.GetListInboxItems();
 		foreach (ResourcePack resPack in listResPack)
         {
-			var ibis = new InboxItemSave(resPack.objID, resPack.amount);
-			listIB.Add(ibis);
+			listIB.Add(new InboxItemSave(resPack.objID, resPack.amount));
 		}
 		ScheduleSave();
 	}
@@ -105,10 +104,10 @@ public class PlayerSave : MonoBehaviour {
 				return obj;
             }
         }
-		MissionSave val1 = new MissionSave(missionID);
-		list.Add(val1);
+		MissionSave newMission = new MissionSave(missionID);
+		list.Add(newMission);
 		ScheduleSave();
-		return val1;
+		return newMission;
 	}
 
 	public Dictionary<string,string> GetPushNotfID()
@@ -129,10 +128,10 @@ public class PlayerSave : MonoBehaviour {
 				return obj;
 			}
 		}
-		AchievementSave val1 = new AchievementSave(achieveID);
-		list.Add(val1);
+		AchievementSave newAchievement = new AchievementSave(achieveID);
+		list.Add(newAchievement);
 		ScheduleSave();
-		return val1;
+		return newAchievement;
 	}
 
 	public MapSave GetMapSave(CydaFen.ObjID mapID)
@@ -157,14 +156,13 @@ public class PlayerSave : MonoBehaviour {
 
 	public string GetJsonString()
     {
-		string savedString = JsonConvert.SerializeObject(latestData, GlobalController.jsonSettings);
-		return savedString;
+		return JsonConvert.SerializeObject(latestData, GlobalController.jsonSettings);
     }
 
 	public bool IsSufficentCoin(int amount)
     {
-		var playerSave = GetPlayerCoin();
-		return playerSave.Get<int>() >= amount;
+		var playerCoin = GetPlayerCoin();
+		return playerCoin.Get<int>() >= amount;
 	}
 
 	/// <summary>
@@ -292,8 +290,7 @@ public class PlayerSave : MonoBehaviour {
 
 	public ACValue2 GetSPSpent()
 	{
-		var spSpentObj = latestData.GetField(CydaFen.SaveField.AC_SkillPointSpent) as ACValue2;
-		return spSpentObj;
+		return latestData.GetField(CydaFen.SaveField.AC_SkillPointSpent) as ACValue2;
 	}
 
 	public void SetMuteSound(bool isMute)
