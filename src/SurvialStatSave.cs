@@ -84,7 +84,6 @@ public class SurvialStatSave
   public int GetLevel()
   {
     int curExp = this.exp.Get<int>();
-    int maxLevel = ExpCfg.Ins.GetMaxLv();
 
     return ExpCfg.Ins.GetLevel(curExp);
   }
@@ -106,10 +105,10 @@ public class SurvialStatSave
     if(expAdd > 0) {
       Evt.Ins.Fire(CydaFen.GameEvent.OnPlayerAddExp.ToString(),expAdd);
     }
-    int remainLevel = GetLevel();
+    int newLevel = GetLevel();
 
-    if(remainLevel > curLevel) {
-      Evt.Ins.Fire(CydaFen.GameEvent.OnCharacterLevelChange.ToString(),remainLevel);
+    if(newLevel > curLevel) {
+      Evt.Ins.Fire(CydaFen.GameEvent.OnCharacterLevelChange.ToString(),newLevel);
     }
 
   }
