@@ -56,14 +56,14 @@ public class EnumInput : MonoBehaviour, IInputField {
 		// Selects the option whose text matches the current value, for example the third sorted
 		// name gives 2.
 		string valueStr = enumValue.ToString();
-		int flag = 0;
+		int index = 0;
 		foreach(var op in tempList) {
 			if(op == valueStr) {
 				break;
 			}
-			flag ++;
+			index ++;
 		}
-		dropDown.value = flag;
+		dropDown.value = index;
 	}
 
 	/// <summary>
