@@ -237,15 +237,15 @@ public class ConfigSceneView : MonoBehaviour {
 		interactingCfgType = cfgPropType;
 		ClearDetailItem();
 
-		bool isNoteExist = false;
+		bool isNotExist = false;
 		interactConfigProp = interactConfigItem.GetConfigProperty(interactingCfgType);
-		// A missing property is shown as a fresh instance, and isNoteExist tells the container it
+		// A missing property is shown as a fresh instance, and isNotExist tells the container it
 		// is not yet stored.
 		if(interactConfigProp == null) {
-			isNoteExist = true;
+			isNotExist = true;
 			interactConfigProp = Activator.CreateInstance(cfgPropType) as ConfigProperty;
 		} else {
-			isNoteExist = false;
+			isNotExist = false;
 		}
 
 
@@ -253,7 +253,7 @@ public class ConfigSceneView : MonoBehaviour {
 		GameObject nodeObj = Instantiate(resNodeContainer) as GameObject;
 		NodeContainer container = nodeObj.GetComponent<NodeContainer>();
 		Utils.SetParentRecTransformIntact(container.transform, detailPanel.transform);
-		container.ContainNode(cfgNode, true, isNoteExist);
+		container.ContainNode(cfgNode, true, isNotExist);
 
 		nodeContainer = container;
 	}
