@@ -66,8 +66,7 @@ public class PlayerDataVersion1 : PlayerData
   /// </summary>
   public override PlayerData Upgrade(PlayerData prevPlayerData)
   { 
-    PlayerDataVersion1 newVersion = new PlayerDataVersion1();
-    return newVersion;
+    return new PlayerDataVersion1();
   }
   /// <summary>
   /// Some fields are created on first read when null; the rest return null if unset, and any
