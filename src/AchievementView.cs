@@ -139,7 +139,7 @@ public class AchievementView : MonoBehaviour
         //=========
 
         // Loads content to display        
-        var act = ((object)CydaFen.GameEvent.AskForNotification).ToString();
+        var act = CydaFen.GameEvent.AskForNotification.ToString();
         // Pulls the current badge state immediately instead of waiting for the next
         // OnUpdateNotify. ShowNotify expects an object[] of two bools.
         var obj = Req.Ins.Get(act);
