@@ -132,10 +132,10 @@ public class AchievementView : MonoBehaviour
             return;
         }
 
-        // Child 0 is the achievement tab, even though the variable is named btnMission. Invoking
-        // its onClick highlights it and shows page 0, so the panel always opens on achievements.
-        var btnMission = verticalList.GetChild(0).GetComponent<Button>();
-        btnMission.onClick.Invoke();
+        // Child 0 is the achievement tab. Invoking its onClick highlights it and shows page 0, so
+        // the panel always opens on achievements.
+        var btnAchieTab = verticalList.GetChild(0).GetComponent<Button>();
+        btnAchieTab.onClick.Invoke();
         //=========
 
         // Loads content to display        
