@@ -510,8 +510,8 @@ public class AchievementView : MonoBehaviour
         {
             // An empty instance is created for each reward object and added with the configured
             // amount.
-            var us = GameUtil.Ins.CreateEmptyBS(item.objID);
-            InventoryCrl.Ins.AddToInventory(us, item.amount);
+            var bs = GameUtil.Ins.CreateEmptyBS(item.objID);
+            InventoryCrl.Ins.AddToInventory(bs, item.amount);
         }
         playerSave.ScheduleSave();
 
