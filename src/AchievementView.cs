@@ -337,9 +337,9 @@ public class AchievementView : MonoBehaviour
             //====
 
             // Set progress bar
-            var sliderTF = Utils.FindDeepChild(missionItem, "Slider").GetComponent<Slider>();
+            var slider = Utils.FindDeepChild(missionItem, "Slider").GetComponent<Slider>();
             var ratio = AchievementCrl.Ins.GetCompleteRatio(mission.missionID);
-            sliderTF.value = ratio;
+            slider.value = ratio;
             //=============
 
             // set reward info
@@ -407,9 +407,9 @@ public class AchievementView : MonoBehaviour
             var btnClaim = Utils.FindDeepChild(achieveItem, "btnClaim").GetComponent<MButton>();
 
             // Set progress bar
-            var sliderTF = Utils.FindDeepChild(achieveItem, "Slider").GetComponent<Slider>();
+            var slider = Utils.FindDeepChild(achieveItem, "Slider").GetComponent<Slider>();
             var ratio = AchievementCrl.Ins.GetCompleteRatio(achievement.achieveID);
-            sliderTF.value = ratio;
+            slider.value = ratio;
             //=============
 
             // set reward info
