@@ -93,9 +93,9 @@ public class AchievementCrl: MonoBehaviour
         var missionCfg = Config.Get<MissionCfg>(CydaFen.ObjID.MissionCfg);
         var missionMdl = missionCfg.GetMission(missionID);
         
-        int curIdx = mission.count.Get<int>();
+        int curCount = mission.count.Get<int>();
         int requirement = missionMdl.target;
         // Capped at 1; for example 3 of a target of 5 gives 0.6.
-        return Mathf.Min(curIdx / (float)requirement, 1);
+        return Mathf.Min(curCount / (float)requirement, 1);
     }
 }
