@@ -24,10 +24,10 @@ public class MissionCrl : MonoBehaviour {
 		MissionSave missionSave = PlayerSave.Ins.GetPlayerMission(CydaFen.MissionID.BuyAnyFromShop);
 		missionSave.IncreaseCount(1);
 		//Achieve
-		AchievementCfg missionCfg = GameUtil.Ins.GetCfg<AchievementCfg>(CydaFen.ObjID.AchievementCfg);
-		Achievement mission = missionCfg.GetAchievement(CydaFen.AchievementID.BuyAnyFromShop);
+		AchievementCfg achieveCfg = GameUtil.Ins.GetCfg<AchievementCfg>(CydaFen.ObjID.AchievementCfg);
+		Achievement achieve = achieveCfg.GetAchievement(CydaFen.AchievementID.BuyAnyFromShop);
 		AchievementSave achieveSave = PlayerSave.Ins.GetPlayerAchievement(CydaFen.AchievementID.BuyAnyFromShop);
-		if (!mission.IsFinish(achieveSave.GetCount()))
+		if (!achieve.IsFinish(achieveSave.GetCount()))
         {
 			achieveSave.IncreaseCount(1);
 		}
