@@ -84,8 +84,7 @@ public class MissionCrl : MonoBehaviour {
 	/// </summary>
 	object AskForAchievementNotify(object[] data)
     {
-		object[] objRe = new object[] { IsAnyAchievementCompleteAndNotClaim(),IsAnyMissionCompleteAndNotClaim() };
-		return objRe;
+		return new object[] { IsAnyAchievementCompleteAndNotClaim(),IsAnyMissionCompleteAndNotClaim() };
 	}
 
 	void OnPlayerHarvest(object obj)
