@@ -132,14 +132,14 @@ public class AchievementView : MonoBehaviour
             return;
         }
 
-        // Child 0 is the achievement tab, even though the variable is named btnMission. Invoking
-        // its onClick highlights it and shows page 0, so the panel always opens on achievements.
-        var btnMission = verticalList.GetChild(0).GetComponent<Button>();
-        btnMission.onClick.Invoke();
+        // Child 0 is the achievement tab. Invoking its onClick highlights it and shows page 0, so
+        // the panel always opens on achievements.
+        var btnAchieTab = verticalList.GetChild(0).GetComponent<Button>();
+        btnAchieTab.onClick.Invoke();
         //=========
 
         // Loads content to display        
-        var act = ((object)CydaFen.GameEvent.AskForNotification).ToString();
+        var act = CydaFen.GameEvent.AskForNotification.ToString();
         // Pulls the current badge state immediately instead of waiting for the next
         // OnUpdateNotify. ShowNotify expects an object[] of two bools.
         var obj = Req.Ins.Get(act);
@@ -337,9 +337,9 @@ public class AchievementView : MonoBehaviour
             //====
 
             // Set progress bar
-            var sliderTF = Utils.FindDeepChild(missionItem, "Slider").GetComponent<Slider>();
+            var slider = Utils.FindDeepChild(missionItem, "Slider").GetComponent<Slider>();
             var ratio = AchievementCrl.Ins.GetCompleteRatio(mission.missionID);
-            sliderTF.value = ratio;
+            slider.value = ratio;
             //=============
 
             // set reward info
@@ -407,9 +407,9 @@ public class AchievementView : MonoBehaviour
             var btnClaim = Utils.FindDeepChild(achieveItem, "btnClaim").GetComponent<MButton>();
 
             // Set progress bar
-            var sliderTF = Utils.FindDeepChild(achieveItem, "Slider").GetComponent<Slider>();
+            var slider = Utils.FindDeepChild(achieveItem, "Slider").GetComponent<Slider>();
             var ratio = AchievementCrl.Ins.GetCompleteRatio(achievement.achieveID);
-            sliderTF.value = ratio;
+            slider.value = ratio;
             //=============
 
             // set reward info
@@ -510,8 +510,8 @@ public class AchievementView : MonoBehaviour
         {
             // An empty instance is created for each reward object and added with the configured
             // amount.
-            var us = GameUtil.Ins.CreateEmptyBS(item.objID);
-            InventoryCrl.Ins.AddToInventory(us, item.amount);
+            var bs = GameUtil.Ins.CreateEmptyBS(item.objID);
+            InventoryCrl.Ins.AddToInventory(bs, item.amount);
         }
         playerSave.ScheduleSave();
 
