@@ -776,8 +776,8 @@ public class InventoryCrl : MonoBehaviour
             List<SlotSave> slotSavesInvB = GetListInvSlotsB();
             // IsStillItemInBP returns true when any B slot is occupied, so B is cleared only when
             // it holds nothing, and items are never dropped by removing the backpack.
-            bool isInvBEmpty = IsStillItemInBP();
-            if (!isInvBEmpty)
+            bool isItemLeftInBP = IsStillItemInBP();
+            if (!isItemLeftInBP)
             {
                 slotSavesInvB.Clear();
             }
