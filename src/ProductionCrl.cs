@@ -104,16 +104,16 @@ public class ProductionCrl : MonoBehaviour
         int timeAccumPrevious = SavePropUtil.Ins.GetProductionOutputAccumTime(productBS);
         // Seconds still needed for the current item. Example: secondNeed 10, 4 already
         // accumulated, gives 6.
-        int limitTimeBeSix = usingRecipe.secondNeed - timeAccumPrevious;
+        int timeLeftForItem = usingRecipe.secondNeed - timeAccumPrevious;
 
         // Process
-        if (Mathf.Min(limitTimeBeSix, timeFromMaxBurnInput, timeFromMaxBurnFuel) != limitTimeBeSix) // not limited by time to produce 1 item
+        if (Mathf.Min(timeLeftForItem, timeFromMaxBurnInput, timeFromMaxBurnFuel) != timeLeftForItem) // not limited by time to produce 1 item
         {
             return -1;
         }
         else
         {
-            return limitTimeBeSix;
+            return timeLeftForItem;
         }
     }
 
@@ -358,8 +358,8 @@ public class ProductionCrl : MonoBehaviour
             return false;
 
         // Refuses to start unless at least one more batch still fits under the stack limit.
-        int maxStackCount = outputChestSlot.GetAmount() + usingRecipe.output.amount;
-        if (maxStackCount > GameUtil.Ins.GetCfg<InventoryInfoCfg>(usingRecipe.output.objID).maxStackCount)
+        int amountAfterBatch = outputChestSlot.GetAmount() + usingRecipe.output.amount;
+        if (amountAfterBatch > GameUtil.Ins.GetCfg<InventoryInfoCfg>(usingRecipe.output.objID).maxStackCount)
         {
             return false;
         }
@@ -385,7 +385,7 @@ public class ProductionCrl : MonoBehaviour
 
         // BEGIN THE PRODUCTION PROCESS
         // Recipie chg handle
-        bool ifRcpChd = false;
+        bool isRecipeChanged = false;
         Recipe recoveredRecipe = SavePropUtil.Ins.GetProductionRecipe(productBS);
         // A recipe change resets the partial progress, so time earned on the old recipe is never
         // carried over.
@@ -393,11 +393,11 @@ public class ProductionCrl : MonoBehaviour
         {
             if (!recoveredRecipe.Is(usingRecipe))
             {
-                ifRcpChd = true;
+                isRecipeChanged = true;
             }
         }
         SavePropUtil.Ins.SetProductionRecipe(productBS, usingRecipe);
-        if (ifRcpChd)
+        if (isRecipeChanged)
         {
             SavePropUtil.Ins.SetProductionOutputAccumTime(productBS, 0);
             timeAccumPrevious = 0;
@@ -532,17 +532,17 @@ public class ProductionCrl : MonoBehaviour
                 if (slot.IsEmpty())
                     continue;
 
-                bool foundM = true;
+                bool notInRecipe = true;
                 foreach (ResourcePack onePack in eachRecipe.listInput)
                 {
                     if (onePack.objID == slot.ContentSave.objID)
                     {
                         countFilled++;
-                        foundM = false;
+                        notInRecipe = false;
                         break;
                     }
                 }
-                if (foundM)
+                if (notInRecipe)
                 {
                     filledInput = false;
                     break;
