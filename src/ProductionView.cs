@@ -262,17 +262,17 @@ public class ProductionView : Crl<ProductionView>
 	
 	void CheckForProduction ()
 	{
-		bool consumedAll = false;
+		bool checkedTooSoon = false;
 		// On success the skip cost follows from the seconds returned. For example, 330 s gives 5
 		// minutes, costing 10 coins. Under 60 s the cost is still 1 coin. A result of -1 hides the
 		// button.
-		if(ProductionCrl.Ins.CheckForProduction (productionBS, out consumedAll, false)) {
-			int skipCoin = ProductionCrl.Ins.GetTimeForSkipCoin();
+		if(ProductionCrl.Ins.CheckForProduction (productionBS, out checkedTooSoon, false)) {
+			int secondsToSkip = ProductionCrl.Ins.GetTimeForSkipCoin();
 
-			if (skipCoin == -1) {
+			if (secondsToSkip == -1) {
 				btnSkip.gameObject.SetActive(false);
 			} else {
-				int minutes = (int)(skipCoin / 60f);
+				int minutes = (int)(secondsToSkip / 60f);
 				int finalCoin = System.Math.Max(minutes * 2, 1);
 				
 				btnSkip.gameObject.SetActive(true);
@@ -280,7 +280,7 @@ public class ProductionView : Crl<ProductionView>
 				skipCoinValue.Set(finalCoin);
 			}
 		}
-		else if(!consumedAll) {
+		else if(!checkedTooSoon) {
 			btnSkip.gameObject.SetActive(false);
 		}
 
