@@ -303,10 +303,10 @@ public class InventoryView : Crl<InventoryView> {
 		{
 			item.SetIcon(Mapping.Ins.GetSmallSizeSpriteFrom(slot.ContentSave.objID, BuildVarID.None));
 			item.SetAmount(slot.GetAmount());
-			DurationCfg ailCfg = Config.Get<DurationCfg>(slot.ContentSave.objID);
-			if(ailCfg != null)
+			DurationCfg durationCfg = Config.Get<DurationCfg>(slot.ContentSave.objID);
+			if(durationCfg != null)
 			{
-				float max = ailCfg.maxDuration;
+				float max = durationCfg.maxDuration;
 				float dur = SavePropUtil.Ins.GetItemDuration(slot.ContentSave);
 				// Bar takes a fraction of remaining duration, e.g. 30 of 120 gives 0.25.
 				item.SetDuration(dur / max);

@@ -100,9 +100,9 @@ public class StorageView : Crl<StorageView>
 
 			// Items with a DurationCfg show their fraction of maxDuration left, for example 25 of
 			// 100 gives 0.25. Other items hide the bar.
-			DurationCfg temp = Config.Get<DurationCfg> (slot.ContentSave.objID);
-			if (temp != null) {
-				float maxDuration = temp.maxDuration;
+			DurationCfg durationCfg = Config.Get<DurationCfg> (slot.ContentSave.objID);
+			if (durationCfg != null) {
+				float maxDuration = durationCfg.maxDuration;
 				float currentDuration = SavePropUtil.Ins.GetItemDuration(slot.ContentSave);
 				item.SetDuration(currentDuration / maxDuration);
 			} else {
