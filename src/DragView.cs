@@ -31,14 +31,14 @@ public class DragView : Crl<DragView>
 
 	public void DrawSpriteAt(Sprite sprite, Vector2 screenPoint)
 	{
-		Vector2 tmpPoint = canvasCam.ScreenToViewportPoint(screenPoint);
+		Vector2 viewportPoint = canvasCam.ScreenToViewportPoint(screenPoint);
 		gameObject.SetActive(true);
 		img.sprite = sprite;
 
 		// Equal min and max anchors pin the image to one viewport point, so position follows the
 		// pointer independent of canvas size.
-		ImgRect.anchorMin = tmpPoint;
-		ImgRect.anchorMax = tmpPoint;
+		ImgRect.anchorMin = viewportPoint;
+		ImgRect.anchorMax = viewportPoint;
 	}
 
 	public void AddToDragLayer(DragableItem dragable)
@@ -57,19 +57,19 @@ public class DragView : Crl<DragView>
 
 	private void OnPointerDragAction(DragableItem dragItem, PointerEventData evtData)
 	{
-		Sprite img = GetSpriteForDragItem(dragItem);
-		if (img == null)
+		Sprite sprite = GetSpriteForDragItem(dragItem);
+		if (sprite == null)
 		{
 			// Items whose model is not a filled slot are asked for a sprite via request; with
 			// none, nothing is drawn.
-			img = Req.Ins.Notify(dragItem.gameObject, ReqID.GetSpriteForDrag.ToString(), new object[] { dragItem.gameObject }) as Sprite;
+			sprite = Req.Ins.Notify(dragItem.gameObject, ReqID.GetSpriteForDrag.ToString(), new object[] { dragItem.gameObject }) as Sprite;
 		}
-		if(img == null)
+		if(sprite == null)
 		{
 			return;
 		}
 
-		DrawSpriteAt(img, evtData.position);
+		DrawSpriteAt(sprite, evtData.position);
 	}
 
 	private Sprite GetSpriteForDragItem(DragableItem dragableItem)
