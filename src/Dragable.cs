@@ -14,8 +14,7 @@ public class Dragable : Touchable, IDragHandler{
         if (actionOnDrag != null)
         {
             // Passes the pointer's movement since the last drag event, in screen pixels.
-            var clickDistance = new Vector2(eventData.delta.x, eventData.delta.y);
-            actionOnDrag(clickDistance);
+            actionOnDrag(eventData.delta);
         }
     }
 }
