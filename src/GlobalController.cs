@@ -646,7 +646,7 @@ public class GlobalController : MonoBehaviour
 	void OnTouchConfig(object obj)
 	{
 		GlobalEnv.Ins.masterCanvas.gameObject.SetActive (false);
-		SceneManager.LoadScene ("ConfigScene");
+		SceneManager.LoadScene (Const.SCENENAME_CONFIG);
 	}
 
 	void On1Sec()
