@@ -50,9 +50,9 @@ public class VehicleCrl : MonoBehaviour {
 
 			// Units of overflow round down. Value 10, tank space 25, 4 units: 15 over leaves 1
 			// unit, so a partly used unit is consumed.
-			int stillHaveRemain = (int)((float)numberPourOut / (float)flCfg.value);
-			if (stillHaveRemain > 0) {
-				ss.SetAmount (stillHaveRemain);
+			int unitsLeft = (int)((float)numberPourOut / (float)flCfg.value);
+			if (unitsLeft > 0) {
+				ss.SetAmount (unitsLeft);
 			} else {
 				ss.SetEmpty (); 
 			}
