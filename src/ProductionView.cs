@@ -87,9 +87,9 @@ public class ProductionView : Crl<ProductionView>
 
 	private void OnEnable ()
 	{
-		DetailInfoCfg cfg1 = GameUtil.Ins.GetCfg<DetailInfoCfg> (productionBS.objID);
-		if (cfg1 != null) {
-			productionName.text = Language.Ins.Get (cfg1.name);
+		DetailInfoCfg detailCfg = GameUtil.Ins.GetCfg<DetailInfoCfg> (productionBS.objID);
+		if (detailCfg != null) {
+			productionName.text = Language.Ins.Get (detailCfg.name);
 		} else {
 			productionName.text = AutoGenManagers<Mapping>.Ins.GetNameOfObjID(productionBS.objID, BuildVarID.None);
 		}
