@@ -202,23 +202,23 @@ public class ZombieAtkBaseCrl : MonoBehaviour
             {
                 break;
             }
-            BaseSave attackerBS = FindObjToAtk(pos);
-            if (attackerBS == null)
+            BaseSave targetBS = FindObjToAtk(pos);
+            if (targetBS == null)
             {
                 break;
             }
-            DmgCfg dmgCfg = GameUtil.Ins.GetCfg<DmgCfg>(attackerBS);
+            DmgCfg dmgCfg = GameUtil.Ins.GetCfg<DmgCfg>(targetBS);
             int selfDmg = dmgCfg != null ? dmgCfg.dmg : 0;
-            int hp = SavePropUtil.Ins.GetHP(attackerBS);
+            int hp = SavePropUtil.Ins.GetHP(targetBS);
             int consumeHP = Mathf.Min(hp, totalDmg);
             totalDmg -= consumeHP + selfDmg;
             hp -= consumeHP;
-            SavePropUtil.Ins.SetHP(attackerBS, hp);
+            SavePropUtil.Ins.SetHP(targetBS, hp);
             // Only an exact 0 is replaced by rubble. The hit is capped at the remaining HP, so a
             // target that is struck reaches 0 instead of going negative.
             if (hp == 0)
             {
-                LandCrl.Ins.ReplaceLandObj(attackerBS, GameUtil.Ins.GetCfg<ZombieAtkableCfg>(attackerBS).rubbleID);
+                LandCrl.Ins.ReplaceLandObj(targetBS, GameUtil.Ins.GetCfg<ZombieAtkableCfg>(targetBS).rubbleID);
             }
             totalZombieAtkDmg += consumeHP;
         }
