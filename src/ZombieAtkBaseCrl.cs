@@ -72,9 +72,9 @@ public class ZombieAtkBaseCrl : MonoBehaviour
         {
             return;
         }
-        MapSave mirrorSaveMS = PlayerSave.Ins.GetMapSave(ObjID.PlayerHome);
+        MapSave homeMS = PlayerSave.Ins.GetMapSave(ObjID.PlayerHome);
         int totalBaseHP = 0;
-        foreach (BaseSave bs in mirrorSaveMS.listBaseSave)
+        foreach (BaseSave bs in homeMS.listBaseSave)
         {
             ZombieAtkableCfg cfg = GameUtil.Ins.GetCfg<ZombieAtkableCfg>(bs);
             if (cfg != null)
