@@ -157,7 +157,7 @@ public class ZombieAtkBaseCrl : MonoBehaviour
         foreach (ObjID objID in listZToSpawn)
         {
             HPConfig cfg = GameUtil.Ins.GetCfg<HPConfig>(objID);
-            totalZHP += (int)cfg.maxHP;
+            totalZHP += cfg.maxHP;
         }
         Spawn();
     }
