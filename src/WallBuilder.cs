@@ -558,7 +558,7 @@ public class WallBuilder : MonoBehaviour {
   /// on a corner that check would also block.
   /// </summary>
   List<WallNodeAdj> GetWallNodeAdjAtA(WallNode targetWN) {
-    List<WallNodeAdj>   curlWNAdj     = new List<WallNodeAdj>();
+    List<WallNodeAdj>   listWNAdj     = new List<WallNodeAdj>();
 
     int         xCells          = (int)LandView.Ins.landX;
     int         zCells          = (int)LandView.Ins.landZ;
@@ -578,9 +578,9 @@ public class WallBuilder : MonoBehaviour {
       if ( topCell != CydaFen.Const.nullVec2 ) {
         var wallNode = FindWallNode(topCell);
         if ( null != wallNode && wallNode.IsRotateLeft() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+          listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
         } else if ( null != wallNode && wallNode.IsRotateBot() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+          listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
         }
       }
 
@@ -588,9 +588,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(topLeftCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateBot() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           }
         }
       }
@@ -599,9 +599,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(leftCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -610,9 +610,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(topCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateBot() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           }
         }
       }
@@ -621,9 +621,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(topRightCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateBot() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -632,7 +632,7 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(rightCell);
         if ( null != wallNode &&
              wallNode.IsRotateTop() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+          listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
         }
       }
     } else if ( targetWN.rotationY == 90.0f ) {
@@ -640,9 +640,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(leftCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateBot() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           }
         }
       }
@@ -651,9 +651,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(botLeftCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -661,12 +661,12 @@ public class WallBuilder : MonoBehaviour {
       if ( botCell != CydaFen.Const.nullVec2 ) {
         var wallNode = FindWallNode(botCell);
         if ( null != wallNode && wallNode.IsRotateLeft() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+          listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
         }
       }
     }
 
-    return curlWNAdj;
+    return listWNAdj;
   }
   
   /// <summary>
@@ -674,7 +674,7 @@ public class WallBuilder : MonoBehaviour {
   /// rotations as CanBuildBColumn.
   /// </summary>
   List<WallNodeAdj> GetWallNodeAdjAtB(WallNode targetWN) {
-    List<WallNodeAdj>   curlWNAdj     = new List<WallNodeAdj>();
+    List<WallNodeAdj>   listWNAdj     = new List<WallNodeAdj>();
 
     int         xCells          = (int)LandView.Ins.landX;
     int         zCells          = (int)LandView.Ins.landZ;
@@ -694,7 +694,7 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(topCell);
         if ( null != wallNode &&
              wallNode.IsRotateRight() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+          listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
         }
       }
       
@@ -702,9 +702,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(topRightCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateBot() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -713,9 +713,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(rightCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           } else if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -725,9 +725,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(rightCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateBot() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           } else if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           }
         }
       }
@@ -736,9 +736,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(botRightCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           } else if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -747,9 +747,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(botCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -757,7 +757,7 @@ public class WallBuilder : MonoBehaviour {
       if ( leftCell != CydaFen.Const.nullVec2 ) {
         var wallNode = FindWallNode(leftCell);
         if ( null != wallNode && wallNode.IsRotateBot() ) {
-          curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+          listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
         }
       }
 
@@ -765,9 +765,9 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(botLeftCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, false ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, false ) );
           } else if ( wallNode.IsRotateRight() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
@@ -776,15 +776,15 @@ public class WallBuilder : MonoBehaviour {
         var wallNode = FindWallNode(botCell);
         if ( null != wallNode ) {
           if ( wallNode.IsRotateTop() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           } else if ( wallNode.IsRotateLeft() ) {
-            curlWNAdj.Add( new WallNodeAdj( wallNode, true ) );
+            listWNAdj.Add( new WallNodeAdj( wallNode, true ) );
           }
         }
       }
     }
 
-    return curlWNAdj;
+    return listWNAdj;
   }
 
   void CreateColumnAAndSetPosition(WallNode wn) {
