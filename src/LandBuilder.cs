@@ -693,14 +693,14 @@ public class LandBuilder : MonoBehaviour {
 			SetGameObjectWithShader ( structTemp.gameobj , shaderDiffuse , Color.white );
 			LandCrl.Ins.AddStructure ( structTemp.objID , structTemp.orientation , structTemp.cornerCell , structTemp.gameobj.transform.rotation , structTemp.gameobj.transform.localScale , structTemp.varID );
 			LandCrl.Ins.ShowOccupiedCells ();
-			Vector2Int modCcell = CydaFen.Const.nullVec2;
+			Vector2Int cornerOffset = CydaFen.Const.nullVec2;
 			// The offset from the previous placed corner decides where the next suggestion goes.
-			// The first placement has no previous corner, so modCcell stays nullVec2 and goes
+			// The first placement has no previous corner, so cornerOffset stays nullVec2 and goes
 			// through the axis-aligned branch.
 			if ( prevBuildCorner == CydaFen.Const.nullVec2 ) {
 				prevBuildCorner = structTemp.cornerCell;
 			} else {
-				modCcell = structTemp.cornerCell - prevBuildCorner;
+				cornerOffset = structTemp.cornerCell - prevBuildCorner;
 				prevBuildCorner = structTemp.cornerCell;
 			}
 
@@ -709,8 +709,8 @@ public class LandBuilder : MonoBehaviour {
 			// A straight offset, where one component is zero, continues the line in that
 			// direction. A diagonal offset only tries the cross cells when the item allows
 			// continuous builds.
-			if ( modCcell.x == 0 || modCcell.y == 0 ) {
-				cornerCell = FindNextBuildCell ( structTemp.cornerCell , modCcell , structTemp.objID , structTemp.orientation );
+			if ( cornerOffset.x == 0 || cornerOffset.y == 0 ) {
+				cornerCell = FindNextBuildCell ( structTemp.cornerCell , cornerOffset , structTemp.objID , structTemp.orientation );
 			} else {
 				var buildVarCfg = GameUtil.Ins.GetCfg<BuildVariationCfg> ( structTemp.objID );
 				if ( buildVarCfg != null && buildVarCfg.IsContinuousBuild() ) {
