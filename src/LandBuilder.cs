@@ -127,9 +127,9 @@ public class LandBuilder : MonoBehaviour {
 			}
 
 			CydaFen.Orientation modOri = currentStructTemp.orientation;
-			bool bo = GetRotationThatFixAtCorner ( currentStructTemp.objID , cell , currentStructTemp.orientation , out modOri );
+			bool fits = GetRotationThatFixAtCorner ( currentStructTemp.objID , cell , currentStructTemp.orientation , out modOri );
 
-			if ( !bo ) {
+			if ( !fits ) {
 				return;
 			}
 
@@ -420,8 +420,8 @@ public class LandBuilder : MonoBehaviour {
 		ShowGreenCell ( currentStructTemp );
 
 		CydaFen.Orientation modifiedOri = currentStructTemp.orientation;
-		bool bo = GetRotationThatFixAtCorner ( currentStructTemp.objID , currentStructTemp.cornerCell , currentStructTemp.orientation , out modifiedOri );
-		if ( modifiedOri != currentStructTemp.orientation || !bo ) {
+		bool fits = GetRotationThatFixAtCorner ( currentStructTemp.objID , currentStructTemp.cornerCell , currentStructTemp.orientation , out modifiedOri );
+		if ( modifiedOri != currentStructTemp.orientation || !fits ) {
 			Crl<BuildView>.Ins.buildInspectorPanel.SetConfirmAvailable ( false );
 			SetGameObjectWithShader ( currentStructTemp.gameobj , shaderSemiTrans , buildNotAvailableColor );
 		} else {
