@@ -213,11 +213,11 @@ public class LandView : MonoBehaviour
 
     public BaseSave GetBaseSaveOnLand(GameObject go)
     {
-        foreach (LandObj bs in listLandObj)
+        foreach (LandObj landObj in listLandObj)
         {
-            if (bs.landObjCrl.gameObject == go)
+            if (landObj.landObjCrl.gameObject == go)
             {
-                return bs.baseSave;
+                return landObj.baseSave;
             }
         }
         return null;
@@ -225,11 +225,11 @@ public class LandView : MonoBehaviour
 
     public GameObject GetGOOnLand(BaseSave bsOnland)
     {
-        foreach (LandObj bs in listLandObj)
+        foreach (LandObj landObj in listLandObj)
         {
-            if (bs.baseSave == bsOnland)
+            if (landObj.baseSave == bsOnland)
             {
-                return bs.landObjCrl.gameObject;
+                return landObj.landObjCrl.gameObject;
             }
         }
         return null;
@@ -237,11 +237,11 @@ public class LandView : MonoBehaviour
 
     public LandObjCrl GetLandObjCrl(GameObject go)
     {
-        foreach (LandObj bs in listLandObj)
+        foreach (LandObj landObj in listLandObj)
         {
-            if (bs.landObjCrl.gameObject == go)
+            if (landObj.landObjCrl.gameObject == go)
             {
-                return bs.landObjCrl;
+                return landObj.landObjCrl;
             }
         }
         return null;
