@@ -275,8 +275,8 @@ public class LandCrl : MonoBehaviour
         {
             for (int i = listOccupiedCell.Count - 1; i >= 0; i--)
             {
-                var listCell = listOccupiedCell[i];
-                if (listCell.x == cell.x && listCell.y == cell.y)
+                var occupiedCell = listOccupiedCell[i];
+                if (occupiedCell.x == cell.x && occupiedCell.y == cell.y)
                 {
                     listOccupiedCell.RemoveAt(i);
                     break;
