@@ -81,23 +81,23 @@ public class LandCellCrl : AutoGenManagers<LandCellCrl>
 
     public Vector2Int GetTopLeftCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x - 1, cell.y + 1);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int topLeftCell = new Vector2Int(cell.x - 1, cell.y + 1);
+        if (IsCellOutOfBound(topLeftCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return topLeftCell;
     }
 
     public Vector2Int GetTopCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x, cell.y + 1);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int topCell = new Vector2Int(cell.x, cell.y + 1);
+        if (IsCellOutOfBound(topCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return topCell;
     }
 
     public Vector2Int GetBotLeftCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x - 1, cell.y - 1);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int botLeftCell = new Vector2Int(cell.x - 1, cell.y - 1);
+        if (IsCellOutOfBound(botLeftCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return botLeftCell;
     }
 
     /// <summary>
@@ -117,29 +117,29 @@ public class LandCellCrl : AutoGenManagers<LandCellCrl>
 
     public Vector2Int GetTopRightCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x + 1, cell.y + 1);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int topRightCell = new Vector2Int(cell.x + 1, cell.y + 1);
+        if (IsCellOutOfBound(topRightCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return topRightCell;
     }
 
     public Vector2Int GetRightCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x + 1, cell.y);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int rightCell = new Vector2Int(cell.x + 1, cell.y);
+        if (IsCellOutOfBound(rightCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return rightCell;
     }
 
     public Vector2Int GetBotRightCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x + 1, cell.y - 1);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int botRightCell = new Vector2Int(cell.x + 1, cell.y - 1);
+        if (IsCellOutOfBound(botRightCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return botRightCell;
     }
 
     public Vector2Int GetBotCell(Vector2Int cell, int landX, int landZ)
     {
-        Vector2Int leftCell = new Vector2Int(cell.x, cell.y - 1);
-        if (IsCellOutOfBound(leftCell, landX, landZ)) return CydaFen.Const.nullVec2;
-        return leftCell;
+        Vector2Int botCell = new Vector2Int(cell.x, cell.y - 1);
+        if (IsCellOutOfBound(botCell, landX, landZ)) return CydaFen.Const.nullVec2;
+        return botCell;
     }
 }
