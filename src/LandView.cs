@@ -192,11 +192,11 @@ public class LandView : MonoBehaviour
         Transform markPoint = MultiTag.FindGameObjectsWithTags(Tags.MarkPoint, TagMatch.Or)[0].transform;
         if (markPoint != null && markPoint.childCount > 0)
         {
-            Transform cratesContainer = Utils.FindDeepChild(markPoint, container);
+            Transform pointsContainer = Utils.FindDeepChild(markPoint, container);
 
-            if (cratesContainer != null)
+            if (pointsContainer != null)
             {
-                foreach (Transform tf in cratesContainer)
+                foreach (Transform tf in pointsContainer)
                 {
                     listPos.Add(tf.position);
                 }
