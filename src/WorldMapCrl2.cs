@@ -43,11 +43,11 @@ public class WorldMapCrl2 : MonoBehaviour
 		}
 
 		// Change ref 2 in hierarchy
-		GameObject okObj = worldMapViewTF.parent.parent.gameObject;
+		GameObject sceneCanvasObj = worldMapViewTF.parent.parent.gameObject;
 		// Moves the map view under layer1 while keeping its rect, and only then destroys its old
 		// grandparent; reversing the order would destroy the view with it.
 		Utils.SetParentRecTransformIntact(worldMapViewTF, GlobalEnv.Ins.layer1);
-		UnityEngine.Object.Destroy(okObj);
+		UnityEngine.Object.Destroy(sceneCanvasObj);
 		
 		resMapInfo.SetActive(false);
 		sampleGuidLine.SetActive(false);
