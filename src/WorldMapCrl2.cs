@@ -260,17 +260,17 @@ public class WorldMapCrl2 : MonoBehaviour
 
 		// Zombie journey
 		long tZombieArriveSec = PlayerSave.Ins.GetZombieHordArriveTime();
-		int tSecRemain2 = (int) (tZombieArriveSec - currentTime);
-		Text tTimer2 = Utils.FindDeepChild(zombieHordAvatar.transform, "Timer").GetComponent<Text>();
+		int tZombieSecRemain = (int) (tZombieArriveSec - currentTime);
+		Text tZombieTimer = Utils.FindDeepChild(zombieHordAvatar.transform, "Timer").GetComponent<Text>();
 		// Once the horde has arrived it is parked at home and its line hidden. The return skips
 		// the stamina and location refresh for this tick.
-		if (tSecRemain2 <= 0) {
+		if (tZombieSecRemain <= 0) {
 			zombieHordAvatar.anchoredPosition = GetMapAnchorPosition(CydaFen.ObjID.PlayerHome);
 			zombieHordGuildLine.gameObject.SetActive(false);
-			tTimer2.text = string.Empty;
+			tZombieTimer.text = string.Empty;
 			return;
 		} else {
-			tTimer2.text = Utils.ToTimeHMS(tSecRemain2);
+			tZombieTimer.text = Utils.ToTimeHMS(tZombieSecRemain);
 			zombieHordGuildLine.gameObject.SetActive(true);
 			long endTime = PlayerSave.Ins.GetZombieHordArriveTime();
 			long startTime = endTime - 86400;
