@@ -198,9 +198,9 @@ public class WorldMapCrl2 : MonoBehaviour
 		zombieHordGuildLine.SetColor(Utils.GetColorFromHex("810000FF"));
 
 		long endTime = PlayerSave.Ins.GetZombieHordArriveTime();
-		// The horde line is drawn as a one-day trip, 86400 seconds, ending at the saved arrival
+		// The horde line is drawn as a trip of one attack interval, ending at the saved arrival
 		// time.
-		long startTime = endTime - 86400;
+		long startTime = endTime - Config.zombieHordAtkInterval;
 		zombieHordGuildLine.EnableGuildLineMove(startTime, endTime, false);
 
 		zombieHordGuildLine.OnUpdate(delegate{
@@ -273,7 +273,7 @@ public class WorldMapCrl2 : MonoBehaviour
 			tZombieTimer.text = Utils.ToTimeHMS(tZombieSecRemain);
 			zombieHordGuildLine.gameObject.SetActive(true);
 			long endTime = PlayerSave.Ins.GetZombieHordArriveTime();
-			long startTime = endTime - 86400;
+			long startTime = endTime - Config.zombieHordAtkInterval;
 			zombieHordGuildLine.EnableGuildLineMove(startTime, endTime, false);
 		}
 
