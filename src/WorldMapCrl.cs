@@ -284,14 +284,14 @@ public class WorldMapCrl : MonoBehaviour
         MapObj fromObj = GetMapObj(fromMapID.ToString());
         MapObj toObj = GetMapObj(toMapID.ToString());
 
-        Vector3 dir = fromObj.transform.position;
+        Vector3 fromPos = fromObj.transform.position;
         Vector3 toPos = toObj.transform.position;
 
         // Height is ignored, so the distance is measured on the ground plane only; a raised map
         // point is no farther away than one at ground level.
-        dir.y = toPos.y = 0;
+        fromPos.y = toPos.y = 0;
 
-        return Vector3.Distance(dir, toPos);
+        return Vector3.Distance(fromPos, toPos);
     }
 
     void UpdateJourney (PlayerJourney jour, CydaFen.ObjID departureMapID, CydaFen.ObjID arriveMapID, long departureTime, long arriveTime, bool isWalking)
