@@ -251,8 +251,8 @@ public class WorldMapCrl : MonoBehaviour
         // Fuel is priced on the walking time, not the shorter driving time, and is at least 1.
         // With 100 s and 0.2 per unit, driving needs 20 fuel.
         int needGasCost = CalGasCost(timeCostBetweenArriveToMapID);
-        int craftedFuel = SavePropUtil.Ins.GetVehicleFuel(usingVehicle);
-        if (craftedFuel < needGasCost)
+        int vehicleFuel = SavePropUtil.Ins.GetVehicleFuel(usingVehicle);
+        if (vehicleFuel < needGasCost)
         {
             Crl<Notice>.Ins.ShowNotice(Language.Ins.Get("Insufficient Gas"));
             return;
@@ -260,8 +260,8 @@ public class WorldMapCrl : MonoBehaviour
 
         // Fuel is deducted only after the check passes, so the stored fuel never goes below zero
         // here.
-        craftedFuel -= needGasCost;
-        SavePropUtil.Ins.SetVehicleFuel(usingVehicle, craftedFuel);
+        vehicleFuel -= needGasCost;
+        SavePropUtil.Ins.SetVehicleFuel(usingVehicle, vehicleFuel);
 
         
         WorldMapView.Ins.HideSpeedUp();
