@@ -79,9 +79,9 @@ public class PushNotfCrl : AutoGenManagers<PushNotfCrl>
 
         OneSignal.PostNotification(notification, responseSuccess =>
         {
-            string secretKey = responseSuccess["id"] as string;
+            string notfID = responseSuccess["id"] as string;
             Dictionary<string, string> mapNotfIDs = PlayerSave.Ins.GetPushNotfID();
-            mapNotfIDs.Add(arriveMapPushKey, secretKey);
+            mapNotfIDs.Add(arriveMapPushKey, notfID);
             PlayerSave.Ins.ScheduleSave();
         }, (responseFailure) =>
         {
