@@ -298,13 +298,13 @@ public class WorldDrag : MonoBehaviour
 			Touch touch2 = Input.GetTouch(1);
 			// Pinch gap last frame minus gap now: positive when the fingers close, which lowers
 			// curZoomPix and moves the camera up.
-			float f = (touch1.position - touch1.deltaPosition - (touch2.position - touch2.deltaPosition)).magnitude;
-			float h = (touch1.position - touch2.position).magnitude;
-			float m = f - h;
+			float lastGap = (touch1.position - touch1.deltaPosition - (touch2.position - touch2.deltaPosition)).magnitude;
+			float curGap = (touch1.position - touch2.position).magnitude;
+			float gapShrink = lastGap - curGap;
 
 			// Keeping 10 px away from each end stops the camera from ever reaching either end of
 			// the zoom line.
-			curZoomPix = Mathf.Clamp(curZoomPix - (int)m, 10f, totalZoomPix - 10f);
+			curZoomPix = Mathf.Clamp(curZoomPix - (int)gapShrink, 10f, totalZoomPix - 10f);
 
 			// PrepareZoom runs after the clamp, so on the first pinch frame curZoomPix is reset
 			// from the camera position and that frame's delta is dropped.
