@@ -238,8 +238,7 @@ public class WorldMapView:MonoBehaviour
 
     public void ShowTravelTime(int sec)
     {
-        var str = Utils.ToTimeHMS(sec);
-        avatarTravelRemainTime.text = str;
+        avatarTravelRemainTime.text = Utils.ToTimeHMS(sec);
     }
 
     public void HideTravelTime()
@@ -260,8 +259,7 @@ public class WorldMapView:MonoBehaviour
         }else
         {
             zombieHordGuildLine.gameObject.SetActive(true);
-            var str = Utils.ToTimeHMS(remainSec);
-            zombieHordRemainTime.text = str;
+            zombieHordRemainTime.text = Utils.ToTimeHMS(remainSec);
             // t is the remaining share of the interval. For example, 150 seconds left of 600 gives
             // 0.25, a quarter of the way from home toward the departure point. Vector3.Lerp clamps
             // t to 0..1.
