@@ -207,12 +207,12 @@ public class WorldMapView:MonoBehaviour
     bool updateSpeedUpBtn;
     Transform markPointToShowSpeedUp;
 
-    internal void ShowEnter(Transform transform)
+    internal void ShowEnter(Transform mapTF)
     {
         showEnter = true;
         // The target needs a child named "LowerPoint", because Update positions the button from it
         // every frame while showEnter is true.
-        markPointToShowEnter = transform.FindDeepChild("LowerPoint");
+        markPointToShowEnter = mapTF.FindDeepChild("LowerPoint");
         btnEnter.gameObject.SetActive(true);
     }
 
