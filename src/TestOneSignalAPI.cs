@@ -30,10 +30,10 @@ public class TestOneSignalAPI : MonoBehaviour {
         btnPush.onClick.AddListener(delegate {
             // Sends to this device's own player id, which is empty until the subscription
             // completes.
-            var str = OneSignal.GetPermissionSubscriptionState().subscriptionStatus.userId;
+            var playerId = OneSignal.GetPermissionSubscriptionState().subscriptionStatus.userId;
             var jData = new Dictionary<string, object>();
             jData["contents"] = new Dictionary<string, string> { { "en", "Test Message" } };
-            jData["include_player_ids"] = new List<string> { str };
+            jData["include_player_ids"] = new List<string> { playerId };
             // Scheduled ten seconds ahead in UTC; the "U" format gives universal full date and
             // time text.
             jData["send_after"] = DateTime.Now.ToUniversalTime().AddSeconds(10).ToString("U");
