@@ -251,8 +251,8 @@ public class WorldMapCrl : MonoBehaviour
         // Fuel is priced on the walking time, not the shorter driving time, and is at least 1.
         // With 100 s and 0.2 per unit, driving needs 20 fuel.
         int needGasCost = CalGasCost(timeCostBetweenArriveToMapID);
-        int craftedFuel = SavePropUtil.Ins.GetVehicleFuel(usingVehicle);
-        if (craftedFuel < needGasCost)
+        int vehicleFuel = SavePropUtil.Ins.GetVehicleFuel(usingVehicle);
+        if (vehicleFuel < needGasCost)
         {
             Crl<Notice>.Ins.ShowNotice(Language.Ins.Get("Insufficient Gas"));
             return;
@@ -260,8 +260,8 @@ public class WorldMapCrl : MonoBehaviour
 
         // Fuel is deducted only after the check passes, so the stored fuel never goes below zero
         // here.
-        craftedFuel -= needGasCost;
-        SavePropUtil.Ins.SetVehicleFuel(usingVehicle, craftedFuel);
+        vehicleFuel -= needGasCost;
+        SavePropUtil.Ins.SetVehicleFuel(usingVehicle, vehicleFuel);
 
         
         WorldMapView.Ins.HideSpeedUp();
@@ -284,14 +284,14 @@ public class WorldMapCrl : MonoBehaviour
         MapObj fromObj = GetMapObj(fromMapID.ToString());
         MapObj toObj = GetMapObj(toMapID.ToString());
 
-        Vector3 dir = fromObj.transform.position;
+        Vector3 fromPos = fromObj.transform.position;
         Vector3 toPos = toObj.transform.position;
 
         // Height is ignored, so the distance is measured on the ground plane only; a raised map
         // point is no farther away than one at ground level.
-        dir.y = toPos.y = 0;
+        fromPos.y = toPos.y = 0;
 
-        return Vector3.Distance(dir, toPos);
+        return Vector3.Distance(fromPos, toPos);
     }
 
     void UpdateJourney (PlayerJourney jour, CydaFen.ObjID departureMapID, CydaFen.ObjID arriveMapID, long departureTime, long arriveTime, bool isWalking)

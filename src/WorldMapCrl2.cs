@@ -43,11 +43,11 @@ public class WorldMapCrl2 : MonoBehaviour
 		}
 
 		// Change ref 2 in hierarchy
-		GameObject okObj = worldMapViewTF.parent.parent.gameObject;
+		GameObject sceneCanvasObj = worldMapViewTF.parent.parent.gameObject;
 		// Moves the map view under layer1 while keeping its rect, and only then destroys its old
 		// grandparent; reversing the order would destroy the view with it.
 		Utils.SetParentRecTransformIntact(worldMapViewTF, GlobalEnv.Ins.layer1);
-		UnityEngine.Object.Destroy(okObj);
+		UnityEngine.Object.Destroy(sceneCanvasObj);
 		
 		resMapInfo.SetActive(false);
 		sampleGuidLine.SetActive(false);
@@ -198,9 +198,9 @@ public class WorldMapCrl2 : MonoBehaviour
 		zombieHordGuildLine.SetColor(Utils.GetColorFromHex("810000FF"));
 
 		long endTime = PlayerSave.Ins.GetZombieHordArriveTime();
-		// The horde line is drawn as a one-day trip, 86400 seconds, ending at the saved arrival
+		// The horde line is drawn as a trip of one attack interval, ending at the saved arrival
 		// time.
-		long startTime = endTime - 86400;
+		long startTime = endTime - Config.zombieHordAtkInterval;
 		zombieHordGuildLine.EnableGuildLineMove(startTime, endTime, false);
 
 		zombieHordGuildLine.OnUpdate(delegate{
@@ -260,20 +260,20 @@ public class WorldMapCrl2 : MonoBehaviour
 
 		// Zombie journey
 		long tZombieArriveSec = PlayerSave.Ins.GetZombieHordArriveTime();
-		int tSecRemain2 = (int) (tZombieArriveSec - currentTime);
-		Text tTimer2 = Utils.FindDeepChild(zombieHordAvatar.transform, "Timer").GetComponent<Text>();
+		int tZombieSecRemain = (int) (tZombieArriveSec - currentTime);
+		Text tZombieTimer = Utils.FindDeepChild(zombieHordAvatar.transform, "Timer").GetComponent<Text>();
 		// Once the horde has arrived it is parked at home and its line hidden. The return skips
 		// the stamina and location refresh for this tick.
-		if (tSecRemain2 <= 0) {
+		if (tZombieSecRemain <= 0) {
 			zombieHordAvatar.anchoredPosition = GetMapAnchorPosition(CydaFen.ObjID.PlayerHome);
 			zombieHordGuildLine.gameObject.SetActive(false);
-			tTimer2.text = string.Empty;
+			tZombieTimer.text = string.Empty;
 			return;
 		} else {
-			tTimer2.text = Utils.ToTimeHMS(tSecRemain2);
+			tZombieTimer.text = Utils.ToTimeHMS(tZombieSecRemain);
 			zombieHordGuildLine.gameObject.SetActive(true);
 			long endTime = PlayerSave.Ins.GetZombieHordArriveTime();
-			long startTime = endTime - 86400;
+			long startTime = endTime - Config.zombieHordAtkInterval;
 			zombieHordGuildLine.EnableGuildLineMove(startTime, endTime, false);
 		}
 
