@@ -106,10 +106,10 @@ public class CharacterStat : MonoBehaviour
         cachedAtkSpd = primaryCfg.atkRate;
       }
       else if(subSlot.IsEmpty() == false) {
-        WeaponCfg weaponPrimaryCfg = GameUtil.Ins.GetCfg<WeaponCfg>(subSlot.ContentSave);
-        if(weaponPrimaryCfg!=null) {
-          cachedDmg = weaponPrimaryCfg.dmg;
-          cachedAtkSpd = weaponPrimaryCfg.atkRate;
+        WeaponCfg subCfg = GameUtil.Ins.GetCfg<WeaponCfg>(subSlot.ContentSave);
+        if(subCfg!=null) {
+          cachedDmg = subCfg.dmg;
+          cachedAtkSpd = subCfg.atkRate;
         }
       }
     }

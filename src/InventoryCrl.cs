@@ -696,13 +696,13 @@ public class InventoryCrl : MonoBehaviour
         SlotConstraints invSlotCts = SavePropUtil.Ins.GetSlotConstraints(invSlot);
         if (invSlotCts != null)
         {
-            SlotConstraintsCfg domainInventorySlotCts = Config.Get<SlotConstraintsCfg>(objID);
-            if (domainInventorySlotCts == null )
+            SlotConstraintsCfg objCtsCfg = Config.Get<SlotConstraintsCfg>(objID);
+            if (objCtsCfg == null )
             {
                 return false;
             }
 
-            if (invSlotCts.Contain(domainInventorySlotCts.constraints.ToArray()))
+            if (invSlotCts.Contain(objCtsCfg.constraints.ToArray()))
             {
                 return true;
             }
