@@ -11,7 +11,7 @@ public class ChangeSceneCrl : Crl<ChangeSceneCrl>
     public Image loadingIcon;
     public Transform loadingPart;
 
-    string loadingSceneName;
+    string targetSceneName;
     System.Action onloadingSceneLoaded;
 
     //透传
@@ -27,7 +27,7 @@ public class ChangeSceneCrl : Crl<ChangeSceneCrl>
             loadingPart.gameObject.SetActive(true);
             // Turns the icon 36 degrees every 0.25 seconds until the target scene has loaded.
             InvokeRepeating("RotateLoadingIcon", 0.1f, 0.25f);
-            loadingSceneName = sceneName;
+            targetSceneName = sceneName;
             if (onBlackedOut != null)
             {
                 onBlackedOut();
@@ -54,12 +54,12 @@ public class ChangeSceneCrl : Crl<ChangeSceneCrl>
                 // Cleared so the callback runs only once.
                 onloadingSceneLoaded = null;
             }
-            SceneManager.LoadSceneAsync(loadingSceneName);
+            SceneManager.LoadSceneAsync(targetSceneName);
         }
-        else if (scene.name == loadingSceneName)
+        else if (scene.name == targetSceneName)
         {
             // Cleared so that a later load of the same scene name does not fade in again.
-            loadingSceneName = string.Empty;
+            targetSceneName = string.Empty;
             this.CancelInvoke("RotateLoadingIcon");
             loadingPart.gameObject.SetActive(false);
             LightOn(null);
