@@ -397,9 +397,9 @@ public class WorldMapCrl2 : MonoBehaviour
 		}
 
 		// Extra info
-		foreach (CydaFen.MapIndication mi1 in Enum.GetValues(typeof(CydaFen.MapIndication))) {
-			int value = SpawnSettings.Ins.GetMapIndication(mapID, mi1);
-			dialog.AddPropName(Language.Ins.Get(mi1.ToString()), value);
+		foreach (CydaFen.MapIndication indication in Enum.GetValues(typeof(CydaFen.MapIndication))) {
+			int value = SpawnSettings.Ins.GetMapIndication(mapID, indication);
+			dialog.AddPropName(Language.Ins.Get(indication.ToString()), value);
 		}
 
 	}
