@@ -546,8 +546,8 @@ public class AchievementView : MonoBehaviour
     /// </summary>
     void SetReward(Transform missionItemTF, CydaFen.MissionID misionID)
     {
-        var miss = Config.Get<MissionCfg>(CydaFen.ObjID.MissionCfg);
-        var currMission = miss.GetMission(misionID);
+        var missionCfg = Config.Get<MissionCfg>(CydaFen.ObjID.MissionCfg);
+        var currMission = missionCfg.GetMission(misionID);
 
         var rewardTF = Utils.FindDeepChild(missionItemTF, "Reward");
         var rewardPrefab = rewardTF.GetChild(0).gameObject;
