@@ -157,14 +157,14 @@ public class StoreView : Crl<StoreView>
     /// the pack starts the next row. Example: single, pack, pack gives 1, then 3, then 5 &gt; 4, so
     /// row 0 gets one placeholder and row 1 starts at 2. containerTF needs one child per row used.
     /// </summary>
-    private void SetPackage(List<SalePack> listMatPack, Transform containerTF)
+    private void SetPackage(List<SalePack> listSalePack, Transform containerTF)
     {
         int currentPaddingCount = 0;
         const int SIZE_IN_LINE = 4;
         int currentLineIdx = 0;
-        for (int i = 0; i < listMatPack.Count; i++)
+        for (int i = 0; i < listSalePack.Count; i++)
         {
-            SalePack salePack = listMatPack[i];
+            SalePack salePack = listSalePack[i];
             int getCount = 1;
             if (salePack.IsPack())
             {
@@ -183,7 +183,7 @@ public class StoreView : Crl<StoreView>
                 currentPaddingCount += getCount;
             }
             Transform lineTF = containerTF.GetChild(currentLineIdx);
-            SetPack(listMatPack[i], lineTF);
+            SetPack(listSalePack[i], lineTF);
         }
         // The last row is always padded to four slots. An empty list still puts four placeholders
         // into row 0.
