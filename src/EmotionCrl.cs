@@ -241,7 +241,7 @@ public class EmotionCrl : MonoBehaviour
     private class EmoteNode
     {
         AudioClip clip;
-        List<AudioClip> listInteruptableNode;
+        List<AudioClip> listInteruptableClip;
         EmoteNode mainNode;
         Coroutine coRountine;
         float minDuration = -1;
@@ -268,9 +268,9 @@ public class EmotionCrl : MonoBehaviour
             return minDuration;
         }
 
-        public void SetInteruptableClip(List<AudioClip> listInteruptableNode)
+        public void SetInteruptableClip(List<AudioClip> listInteruptableClip)
         {
-            this.listInteruptableNode = listInteruptableNode;
+            this.listInteruptableClip = listInteruptableClip;
         }
 
         public AudioClip GetClip()
@@ -298,7 +298,7 @@ public class EmotionCrl : MonoBehaviour
         /// </summary>
         public bool CanBeInteruptBy(EmoteNode node)
         {
-            return listInteruptableNode != null ? listInteruptableNode.Contains(node.GetClip()) : false;
+            return listInteruptableClip != null ? listInteruptableClip.Contains(node.GetClip()) : false;
         }
     }
 }
