@@ -231,12 +231,12 @@ public class CombatCrl : MonoBehaviour
 	/// </summary>
 	void OnMainPlayerFire(object obj)
 	{
-		BaseSave slotEquipment = obj as BaseSave;
-		if (slotEquipment == null)
+		BaseSave gunSave = obj as BaseSave;
+		if (gunSave == null)
 		{
 			return;
 		}
-		GlobalController.Ins.DecreaseDuration(slotEquipment);
+		GlobalController.Ins.DecreaseDuration(gunSave);
 
 		int mask = LayerMask.GetMask(new string[] { CydaFen.Const.LAYERNAME_WILDLIFE, CydaFen.Const.LAYERNAME_ZOMBIE });
 		System.Object raycastObj = Req.Ins.Get(CydaFen.GameEvent.GetRayCastHit.ToString(), new object[] { LandCrl.Ins.mainCharTF, mask });
@@ -253,7 +253,7 @@ public class CombatCrl : MonoBehaviour
 				BaseSave victimBS = LandView.Ins.GetBaseSaveOnLand(victimMTF.gameObject);
 				if (victimBS != null)
 				{
-					int dmg = GameUtil.Ins.GetCfg<WeaponCfg>(slotEquipment).dmg;
+					int dmg = GameUtil.Ins.GetCfg<WeaponCfg>(gunSave).dmg;
 					// Damage is deferred in this action so the hit happens when the rendered
 					// bullet reaches its target, not at the moment of firing.
 					ralatedAction = () =>
