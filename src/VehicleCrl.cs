@@ -33,20 +33,20 @@ public class VehicleCrl : MonoBehaviour {
 			return;
 		}
 
-		int oldGasoline = SavePropUtil.Ins.GetVehicleFuel (curBS);
+		int gasoline = SavePropUtil.Ins.GetVehicleFuel (curBS);
 		int maxGasoline = veCfg.maxGasoline;
-		if (oldGasoline >= maxGasoline) { //already full, no longer Pour
+		if (gasoline >= maxGasoline) { //already full, no longer Pour
 			return;
 		}
 
 		//start pour
 		int fuelAmount = flCfg.value * ss.GetAmount ();
 
-		oldGasoline += fuelAmount;
+		gasoline += fuelAmount;
 
-		int numberPourOut = oldGasoline - veCfg.maxGasoline;
+		int numberPourOut = gasoline - veCfg.maxGasoline;
 		if (numberPourOut > 0) {
-			oldGasoline = veCfg.maxGasoline;
+			gasoline = veCfg.maxGasoline;
 
 			// Units of overflow round down. Value 10, tank space 25, 4 units: 15 over leaves 1
 			// unit, so a partly used unit is consumed.
@@ -60,9 +60,9 @@ public class VehicleCrl : MonoBehaviour {
 			ss.SetEmpty ();
 		}
 
-		SavePropUtil.Ins.SetVehicleFuel (curBS, oldGasoline);
+		SavePropUtil.Ins.SetVehicleFuel (curBS, gasoline);
 
-		VehicleView.Ins.UpdateUI (ss, oldGasoline);
+		VehicleView.Ins.UpdateUI (ss, gasoline);
 	}
 
 	internal void Init (BaseSave bs)
