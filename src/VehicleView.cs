@@ -121,8 +121,8 @@ public class VehicleView:MonoBehaviour
 
     private void UpdateFuelSlider(int fuelVal)
     {
-        var basicCfg = GameUtil.Ins.GetCfg<VehicleCfg>(curBS.objID);
-        var maxGasoline = basicCfg.maxGasoline;
+        var vehicleCfg = GameUtil.Ins.GetCfg<VehicleCfg>(curBS.objID);
+        var maxGasoline = vehicleCfg.maxGasoline;
         // The slider takes a fraction. For example, 30 fuel with maxGasoline 60 gives 0.5. Without
         // the float casts, integer division would give 0.
         vehicleFuel.value = (float)fuelVal / (float) maxGasoline;
