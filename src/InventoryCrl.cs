@@ -541,17 +541,17 @@ public class InventoryCrl : MonoBehaviour
 
     public List<SlotSave> GetListSlot(CydaFen.ObjID objID)
     {
-        List<SlotSave> listAllSlot = new List<SlotSave>();
+        List<SlotSave> listFoundSlot = new List<SlotSave>();
         // This reads only listInventorySlot, so backpack slots are never included, unlike
         // GetCountFor and GetSlot.
         foreach (SlotSave slot in Inventory.listInventorySlot)
         {
             if (!slot.IsEmpty() && slot.ContentSave.objID == objID)
             {
-                listAllSlot.Add(slot);
+                listFoundSlot.Add(slot);
             }
         }
-        return listAllSlot;
+        return listFoundSlot;
     }
 
     /// <summary>
