@@ -532,9 +532,9 @@ public class LandBuilder : MonoBehaviour {
 	private BaseSave GetFenceAt ( Vector2Int cell ) {
 		// Scans every saved object on the home map on each call, then returns the first fence
 		// whose position rounds to the given cell.
-		var listMapSave = PlayerSave.Ins.GetMapSave ( CydaFen.ObjID.PlayerHome ).listBaseSave;
+		var listBS = PlayerSave.Ins.GetMapSave ( CydaFen.ObjID.PlayerHome ).listBaseSave;
 		// find fence obj
-		var listFence = listMapSave.FindAll ( item => {
+		var listFence = listBS.FindAll ( item => {
 			TagCfg cfg = GameUtil.Ins.GetCfg<TagCfg> ( item );
 			if ( cfg != null && cfg.IsTag ( CydaFen.ObjTag.Fence ) ) {
 				return true;
