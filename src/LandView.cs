@@ -46,9 +46,9 @@ public class LandView : MonoBehaviour
     }
     object OnAskForSaveObj(object[] data)
     {
-        Transform go;
-        Parser.GetAskForSaveObj(data, out go);
-        LandObjCrl landObjCrl = go.GetComponent<LandObjCrl>();
+        Transform tf;
+        Parser.GetAskForSaveObj(data, out tf);
+        LandObjCrl landObjCrl = tf.GetComponent<LandObjCrl>();
         return landObjCrl.propContainer;
     }
 
