@@ -146,10 +146,10 @@ public class LandView : MonoBehaviour
         crl.OnDeployOnLand_();
     }
 
-    public List<GameObject> CreateGOFromListBS(List<BaseSave> listBSSpawned)
+    public List<GameObject> CreateGOFromListBS(List<BaseSave> listBS)
     {
         List<GameObject> listGO = new List<GameObject>();
-        foreach (BaseSave bs in listBSSpawned)
+        foreach (BaseSave bs in listBS)
         {
             listGO.Add(CreateGO(bs));
         }
