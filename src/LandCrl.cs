@@ -226,8 +226,8 @@ public class LandCrl : MonoBehaviour
     List<BaseSave> SpawnListBSFromMap(CydaFen.ObjID mapID)
     {
         List<BaseSave> listBSSpawned = new List<BaseSave>();
-        List<BaseSave> listLandObj = SpawnSettings.Ins.Spawn(mapID);
-        listBSSpawned.AddRange(listLandObj);
+        List<BaseSave> listBS = SpawnSettings.Ins.Spawn(mapID);
+        listBSSpawned.AddRange(listBS);
         return listBSSpawned;
     }
     internal void ShowGreenCell(List<Vector2Int> listCells)
