@@ -46,9 +46,9 @@ public class LandView : MonoBehaviour
     }
     object OnAskForSaveObj(object[] data)
     {
-        Transform go;
-        Parser.GetAskForSaveObj(data, out go);
-        LandObjCrl landObjCrl = go.GetComponent<LandObjCrl>();
+        Transform tf;
+        Parser.GetAskForSaveObj(data, out tf);
+        LandObjCrl landObjCrl = tf.GetComponent<LandObjCrl>();
         return landObjCrl.propContainer;
     }
 
@@ -146,10 +146,10 @@ public class LandView : MonoBehaviour
         crl.OnDeployOnLand_();
     }
 
-    public List<GameObject> CreateGOFromListBS(List<BaseSave> listBSSpawned)
+    public List<GameObject> CreateGOFromListBS(List<BaseSave> listBS)
     {
         List<GameObject> listGO = new List<GameObject>();
-        foreach (BaseSave bs in listBSSpawned)
+        foreach (BaseSave bs in listBS)
         {
             listGO.Add(CreateGO(bs));
         }
