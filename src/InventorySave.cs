@@ -21,8 +21,7 @@ public class InventorySave
     InventorySave inv = new InventorySave();
     inv.listInventorySlot = new List<SlotSave>();
     for(int i = 0; i<slotCount; i++) {
-      SlotSave slotSave = SlotSave.Create();
-      inv.listInventorySlot.Add(slotSave);
+      inv.listInventorySlot.Add(SlotSave.Create());
     }
     inv.listInventorySlot.Add(SlotSave.Create(CydaFen.SlotConstraintsID.Hat));
     inv.listInventorySlot.Add(SlotSave.Create(CydaFen.SlotConstraintsID.Top));
