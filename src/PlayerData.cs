@@ -261,19 +261,19 @@ public class PlayerDataVersion2 : PlayerDataVersion1
     SlotSave backPackSlot = this.inventory.GetBackpackSlot();
     if(backPackSlot!=null && backPackSlot.IsEmpty()==false ) {
       // Gathers the unconstrained slots as candidates to become backpack slots.
-      List<SlotSave> listAllActiveSlots = new List<SlotSave>();
+      List<SlotSave> listUnconstrainedSlots = new List<SlotSave>();
       foreach(SlotSave slot in this.inventory.listInventorySlot) {
         SlotConstraints cons = SavePropUtil.Ins.GetSlotConstraints(slot);
         if(cons == null) {
-          listAllActiveSlots.Add(slot);
+          listUnconstrainedSlots.Add(slot);
         }
       }
       BackpackCfg cfg = Config.Get<BackpackCfg>(backPackSlot.ContentSave.objID);
-      int lastElementIndex = listAllActiveSlots.Count - 1;
+      int lastElementIndex = listUnconstrainedSlots.Count - 1;
       // Moves the last addSlot unconstrained slots into the backpack list, walking from the end.
       // For example, with 20 candidates and addSlot 5, indices 19 down to 15 move.
-      for(int firstIndex = listAllActiveSlots.Count- cfg.addSlot, index = lastElementIndex;index >= firstIndex ;index--) {
-        SlotSave  slot = listAllActiveSlots[index];
+      for(int firstIndex = listUnconstrainedSlots.Count- cfg.addSlot, index = lastElementIndex;index >= firstIndex ;index--) {
+        SlotSave  slot = listUnconstrainedSlots[index];
         this.inventory.listBackpackSlots.Add(slot);
         this.inventory.listInventorySlot.Remove(slot);
       }
