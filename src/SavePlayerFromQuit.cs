@@ -63,11 +63,11 @@ public class SavePlayerFromQuit : MonoBehaviour {
             if (mining && chopping) return;
         }
 
-        DetailInfoCfg info1 = GameUtil.Ins.GetCfg<DetailInfoCfg>(ObjID.StoneHatchet);
-        DetailInfoCfg info2 = GameUtil.Ins.GetCfg<DetailInfoCfg>(ObjID.StonePickaxe);
+        DetailInfoCfg hatchetInfo = GameUtil.Ins.GetCfg<DetailInfoCfg>(ObjID.StoneHatchet);
+        DetailInfoCfg pickaxeInfo = GameUtil.Ins.GetCfg<DetailInfoCfg>(ObjID.StonePickaxe);
 
         // Materials for both tools combined, so only the combined need is checked.
-        List<ResourcePack> requires = ResourcePack.CombineRef(info1.GetImListBuildMaterials(), info2.GetImListBuildMaterials());
+        List<ResourcePack> requires = ResourcePack.CombineRef(hatchetInfo.GetImListBuildMaterials(), pickaxeInfo.GetImListBuildMaterials());
         
         if ( InventoryCrl.Ins.IsSufficient(sumSlot, requires))
         {
