@@ -28,8 +28,8 @@ public class ConfigSceneView : MonoBehaviour {
 
 	//=============
 	private UnityEngine.Object menuItemObj;
-	private UnityEngine.Object primativeInput;
-	private UnityEngine.Object enumInput;
+	private UnityEngine.Object resPrimativeInput;
+	private UnityEngine.Object resEnumInput;
 	private UnityEngine.Object resListInput;
 	private UnityEngine.Object resListInputItem;
 	private UnityEngine.Object resSubDialog;
@@ -38,7 +38,7 @@ public class ConfigSceneView : MonoBehaviour {
 	private UnityEngine.Object resNodeContainer;
 
 	private List<ConfigMenuItem> listObjIDs = new List<ConfigMenuItem>();
-	private List<ConfigMenuItem> listConfigItems = new List<ConfigMenuItem>();
+	private List<ConfigMenuItem> listConfigPropItems = new List<ConfigMenuItem>();
 	private List<Transform> listDetailTransform = new List<Transform>();
 
 	private ObjID selectedObjID;
@@ -47,7 +47,7 @@ public class ConfigSceneView : MonoBehaviour {
 	private ConfigProperty interactConfigProp;
 	private NodeContainer nodeContainer;
 
-	private ConfigMenuItem selectingCfgItem;
+	private ConfigMenuItem selectingCfgPropItem;
 
 	//=============
 
@@ -58,8 +58,8 @@ public class ConfigSceneView : MonoBehaviour {
 	void Start () {
 		//load resources
 		menuItemObj = Resources.Load("ConfigScene/MenuItem");
-		primativeInput = Resources.Load("ConfigScene/PrimativeInput");
-		enumInput = Resources.Load("ConfigScene/EnumInput");
+		resPrimativeInput = Resources.Load("ConfigScene/PrimativeInput");
+		resEnumInput = Resources.Load("ConfigScene/EnumInput");
 		resListInput = Resources.Load("ConfigScene/ListInput");
 		resListInputItem = Resources.Load("ConfigScene/ListInputItem");
 		resSubDialog = Resources.Load("ConfigScene/SubDialog");
@@ -188,18 +188,18 @@ public class ConfigSceneView : MonoBehaviour {
 		foreach(var t in list) {
 			GameObject itemObj = Instantiate(menuItemObj) as GameObject;
 
-			ConfigMenuItem cfgItem = itemObj.GetComponent<ConfigMenuItem>();
-			Utils.SetParent(cfgItem.transform, configPropContainer);
-			listConfigItems.Add(cfgItem);
+			ConfigMenuItem cfgPropItem = itemObj.GetComponent<ConfigMenuItem>();
+			Utils.SetParent(cfgPropItem.transform, configPropContainer);
+			listConfigPropItems.Add(cfgPropItem);
 			ConfigProperty cfgProperty = interactConfigItem.GetConfigProperty(t);
 			if(cfgProperty != null) {
-				cfgItem.SetCheckMark(true);
+				cfgPropItem.SetCheckMark(true);
 			}
 
-			cfgItem.label.text = t.Name;
-			cfgItem.btn.onClick.AddListener(()=> {
-				selectingCfgItem = cfgItem;
-				foreach(var item in listConfigItems) {
+			cfgPropItem.label.text = t.Name;
+			cfgPropItem.btn.onClick.AddListener(()=> {
+				selectingCfgPropItem = cfgPropItem;
+				foreach(var item in listConfigPropItems) {
 					item.SetColor(Color.white);
 				}
 
@@ -209,10 +209,10 @@ public class ConfigSceneView : MonoBehaviour {
 	}
 
 	private void ClearConfigPropItem() {
-		foreach(var item in listConfigItems) {
+		foreach(var item in listConfigPropItems) {
 			Destroy(item.gameObject);
 		}
-		listConfigItems.Clear();
+		listConfigPropItems.Clear();
 	}
 
 	private void ClearDetailItem() {
@@ -230,8 +230,8 @@ public class ConfigSceneView : MonoBehaviour {
 	}
 
 	private void OnClickConfig(Type cfgPropType) {
-		if(selectingCfgItem != null) {
-			selectingCfgItem.SetColor(Color.gray);
+		if(selectingCfgPropItem != null) {
+			selectingCfgPropItem.SetColor(Color.gray);
 		}
 
 		interactingCfgType = cfgPropType;
